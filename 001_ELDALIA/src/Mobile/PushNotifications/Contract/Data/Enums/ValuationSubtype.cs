@@ -1,0 +1,10 @@
+namespace ELDALIA.Mobile.PushNotifications.Contract.Data.Enums
+{
+  /// <summary>
+  /// Only member, and the only subtype the valuation text handles.
+  /// </summary>
+  public enum ValuationSubtype
+  {
+    ValuationReportCreated
+  }
+}

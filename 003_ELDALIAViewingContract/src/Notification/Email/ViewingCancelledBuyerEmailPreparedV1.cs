@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using ELDALIA.Viewing.Contract.Enums;
+
+namespace ELDALIA.Viewing.Contract.Notification.Email
+{
+    /// <summary>
+    /// Recipients may be null or empty, and the email is addressed to the listed recipients only.
+    /// </summary>
+    public class ViewingCancelledBuyerEmailPreparedV1
+    {
+        public Guid ViewingId { get; set; }
+        public Guid? AppointmentId { get; set; }
+        public string PropertyAddress { get; set; }
+        public string BuyerName { get; set; }
+        public List<string> Recipients { get; set; }
+        public EnumCancellationReasonV1 CancellationReasonV1 { get; set; }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using Dranono.Mobile.Core.Common.Utilities;
+using Dranono.Mobile.Shared;
+using Xamarin.Forms.Xaml;
+
+namespace Dranono.Mobile.Core.AppFeedback.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class AppFeedbackUnhappyView 
+    {
+        /// <summary>
+        /// Analytics are enabled for this page through the base page.
+        /// </summary>
+        public AppFeedbackUnhappyView() : base(analyticsEnabled: true)
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Image height is half the screen width, rounded up, not the allocated page width; e.g. a
+        /// 375-wide screen gives 188.
+        /// </summary>
+        protected override void OnSizeAllocated(double width, double height)
+        {
+            base.OnSizeAllocated(width, height);
+            FeedbackImage.HeightRequest = Math.Ceiling(AppGlobals.ScreenSize.Width/2); 
+        } 
+    }
+}

@@ -1,0 +1,12 @@
+namespace Dranono.Mobile.Core
+{
+    /// <summary>
+    /// Values are implicit from 0, so the order of members fixes their numbers.
+    /// </summary>
+    public enum AppointmentType
+    {
+        Valuation,
+        OpenDay,
+        Viewing
+    }
+}

@@ -1,0 +1,18 @@
+using Dranono.Mobile.Services.Common.Services.Application.Interfaces;
+using Dranono.Mobile.Services.Common.Services.Telemetry.Interfaces;
+
+namespace Dranono.Mobile.Core.Review.Views
+{
+    /// <summary>
+    /// The user action that led to the review prompt.
+    /// </summary>
+    public enum ReviewType
+    {
+        Unspecified,
+        AfterMakingOffer,
+        AfterCompletedSearches,
+        AfterAcceptingViewing,
+        AfterAcceptingOffer,
+        AfterSuccessfullyBookingViewing
+    }
+}

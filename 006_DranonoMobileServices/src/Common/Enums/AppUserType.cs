@@ -1,0 +1,17 @@
+namespace Dranono.Mobile.Services.Common.Enums
+{
+    /// <summary>
+    /// Explicit values; keep them stable if persisted or sent over the wire.
+    /// </summary>
+    public enum AppUserType
+    {
+        Unknown = 0,
+        LoggedOut = 1,
+        SinglePropertySeller = 2,
+        MultiplePropertySeller = 3,
+        Buyer = 4,
+        Landlord = 5,
+        Tenant = 6,
+        NewUser = 7
+    }
+}

@@ -1,0 +1,13 @@
+namespace Dranono.Mobile.Services.Common.Enums
+{
+    /// <summary>
+    /// None is the default value 0.
+    /// </summary>
+    public enum AvailabilityTypes
+    {
+        None,
+        RepeatedDay,
+        OneOff,
+        OpenDay,
+    }
+}

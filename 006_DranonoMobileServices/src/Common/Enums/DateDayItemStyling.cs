@@ -1,0 +1,11 @@
+namespace Dranono.Mobile.Services.Common.Enums
+{
+	/// <summary>
+	/// None is the default value 0.
+	/// </summary>
+	public enum DateDayItemStyling
+	{
+		None,
+		Default
+	}
+}

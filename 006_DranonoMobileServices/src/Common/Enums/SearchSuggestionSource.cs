@@ -1,0 +1,11 @@
+namespace Dranono.Mobile.Services.Common.Enums
+{
+    /// <summary>
+    /// TypedText is 0.
+    /// </summary>
+    public enum SearchSuggestionSource
+    {
+        TypedText,
+        GeoLocation
+    }
+}

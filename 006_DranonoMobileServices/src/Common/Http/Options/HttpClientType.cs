@@ -1,0 +1,13 @@
+namespace Dranono.Mobile.Services.Common.Http.Options
+{
+    public enum HttpClientType
+    {
+        /// <summary>
+        /// The Pb prefix marks the app's own services; ExternalClient marks other hosts.
+        /// </summary>
+        PbClient,
+        PbClientWithoutAuth,
+        PbUnAuthenticated,
+        ExternalClient
+    }
+}

@@ -1,0 +1,11 @@
+namespace Dranono.Mobile.Services.Notifications.Services
+{
+    /// <summary>
+    /// Picks the registration service or the core service.
+    /// </summary>
+    public enum NotificatioServiceType
+    {
+        Registration,
+        Core
+    }
+}

@@ -1,0 +1,9 @@
+namespace Dranono.Mobile.Services.Offers.Models.Request
+{
+    /// <summary>
+    /// Carries no fields of its own; everything it sends comes from BaseNegotiationRequestModel.
+    /// </summary>
+    public class WithdrawOfferRequestModel : BaseNegotiationRequestModel
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dranono.Mobile.Services
+{
+    /// <summary>
+    /// Target server environments.
+    /// </summary>
+    public enum PbEnvironment { Development, QA, Hotfix, Production }
+}

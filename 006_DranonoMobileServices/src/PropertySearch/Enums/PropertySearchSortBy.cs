@@ -1,0 +1,13 @@
+namespace Dranono.Mobile.Services.PropertySearch.Enums
+{
+    public enum PropertySearchSortBy
+    {
+        /// <summary>
+        /// Numbered from 1, so a default of 0 is not a valid sort.
+        /// </summary>
+        Distance = 1,
+        HighestPrice = 2,
+        LowestPrice = 3,
+        MostRecent = 4
+    }
+}

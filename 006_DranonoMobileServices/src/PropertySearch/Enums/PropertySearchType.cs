@@ -1,0 +1,8 @@
+namespace Dranono.Mobile.Services.PropertySearch.Enums
+{
+    public enum PropertySearchType
+    {
+        ForSale,
+        ForRent
+    }
+}

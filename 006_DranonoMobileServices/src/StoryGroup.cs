@@ -1,0 +1,7 @@
+namespace Dranono.Mobile.Services
+{
+    /// <summary>
+    /// Groups used to select stories.
+    /// </summary>
+    public enum StoryGroup { HomepageBuyers, OnboardingBuyer, OnboardingSeller, OnboardingRenter, OnboardingExplorer, Availability }
+}

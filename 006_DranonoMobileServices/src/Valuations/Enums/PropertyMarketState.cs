@@ -1,0 +1,12 @@
+namespace Dranono.Mobile.Services.Valuations.Enums
+{
+    public enum PropertyMarketState
+    {
+        Sold,
+        OnMarket,
+        Let,
+        ToLet,
+        Pending,
+        Active
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dranono.Mobile.Services.Valuations.Enums
+{
+    public enum ValuationType
+    {
+    Upcoming
+    };
+}

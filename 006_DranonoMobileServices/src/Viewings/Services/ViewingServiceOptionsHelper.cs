@@ -1,0 +1,28 @@
+using MvvmCross;
+using Dranono.Mobile.Services.Common.Http.Options;
+using Dranono.Mobile.Services.SiteConfig;
+
+namespace Dranono.Mobile.Services.Viewings.Services
+{
+    public static class ViewingServiceOptionsHelper
+    {
+        /// <summary>
+        /// This resolves on the first use of the class, so ISiteConfig must be registered with the
+        /// Mvx container before that point.
+        /// </summary>
+        private static readonly ISiteConfig siteConfig = Mvx.IoCProvider.Resolve<ISiteConfig>();
+        private const string SchedulingDomain = "scheduling";
+        
+        /// <summary>
+        /// SchedulingDomain is appended straight after BaseDomain, with no separator, so the result
+        /// depends on how BaseDomain ends.
+        /// </summary>
+        public static string UserTaskJson
+            => new HttpServiceOptions()
+            {
+                ClientType = HttpClientType.PbClient,
+                BaseUrl = $"https://{siteConfig.BaseDomain}" + SchedulingDomain,
+                RequestTaskType = HttpRequestTaskType.UserInitialised,
+            }.ToJson();
+    }
+}
