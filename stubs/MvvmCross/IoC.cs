@@ -175,3 +175,16 @@ namespace MvvmCross.IoC
             => assembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructors().Any());
     }
 }
+
+namespace MvvmCross
+{
+    /// <summary>
+    /// Marks what the linker must keep; nothing is linked away here.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class PreserveAttribute : Attribute
+    {
+        public bool AllMembers;
+        public bool Conditional;
+    }
+}

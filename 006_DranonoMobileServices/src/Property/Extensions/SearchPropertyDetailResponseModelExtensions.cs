@@ -4,6 +4,8 @@ using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Models.Domain;
 using Dranono.Mobile.Services.Property.Models.Response;
 using Dranono.Mobile.Services.PropertySearch.Models.Domain;
+using PriceRange = Dranono.Mobile.Services.PropertySearch.Models.Domain.PriceRange;
+using PropertyPrice = Dranono.Mobile.Services.PropertySearch.Models.Domain.PropertyPrice;
 
 namespace Dranono.Mobile.Services.Property.Extensions
 {

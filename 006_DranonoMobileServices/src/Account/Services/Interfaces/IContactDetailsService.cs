@@ -1,6 +1,4 @@
 using System.Threading.Tasks;
-using ELDALIA.Viewing.Contract.Models.Interfaces.Request.Contact;
-using ELDALIA.Viewing.Contract.Models.Interfaces.Response.Contact;
 using Dranono.Mobile.Services.Account.Models.Response;
 using Refit;
 using ContactDetailsResponseModel = Dranono.Mobile.Services.Account.Models.Response.ContactDetailsResponseModel;

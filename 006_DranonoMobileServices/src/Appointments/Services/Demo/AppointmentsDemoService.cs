@@ -6,9 +6,7 @@ using Dranono.Mobile.Services.Appointments.Services.Interfaces;
 using Dranono.Mobile.Services.Appointments.Services.Queries;
 using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Utils;
-using Dranono.Mobile.Services.Common.Utils.Managers.Interfaces;
 using Refit;
-using Dranono.Mobile.Services.Account.Extensions;
 
 namespace Dranono.Mobile.Services.Appointments.Services.Demo
 {

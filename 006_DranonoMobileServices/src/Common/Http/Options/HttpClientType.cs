@@ -8,6 +8,10 @@ namespace Dranono.Mobile.Services.Common.Http.Options
         PbClient,
         PbClientWithoutAuth,
         PbUnAuthenticated,
-        ExternalClient
+        ExternalClient,
+        /// <summary>
+        /// The portal's user API: the same authenticated client as PbClient.
+        /// </summary>
+        PortalApi = PbClient
     }
 }

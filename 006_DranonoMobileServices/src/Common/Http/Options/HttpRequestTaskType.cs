@@ -6,6 +6,11 @@ namespace Dranono.Mobile.Services.Common.Http.Options
         /// UserInitialised is 0 and so is the default.
         /// </summary>
         UserInitialised,
-        Background
+        Background,
+        Token,
+        /// <summary>
+        /// A download the user waits for, given a longer timeout.
+        /// </summary>
+        AwaitableLongTimeOut
     }
 }

@@ -5,7 +5,6 @@ using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Dranono.Mobile.Services.Common.Models;
-using Dranono.Mobile.Services.Common.Models.Enums;
 using Dranono.Mobile.Services.Common.Models.Response;
 using Dranono.Mobile.Services.Offers.Enums;
 using Dranono.Mobile.Services.Offers.Models.Response;

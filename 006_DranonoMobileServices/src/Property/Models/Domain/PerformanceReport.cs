@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Dranono.Mobile.Services.Feedback.Models.Domain;
-using Dranono.Mobile.Services.Mvvm.ViewModels.Interfaces;
 
 namespace Dranono.Mobile.Services.Property.Models.Domain
 {

@@ -1,5 +1,4 @@
 using System;
-using Dranono.Mobile.Services.Mvvm.ViewModels.Interfaces;
 
 namespace Dranono.Mobile.Services.Property.Models.Domain
 {

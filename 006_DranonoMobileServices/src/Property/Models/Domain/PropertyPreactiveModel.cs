@@ -1,6 +1,5 @@
 using System;
 using Dranono.Mobile.Services.Common.Enums;
-using Dranono.Mobile.Services.Mvvm.ViewModels.Interfaces;
 using Dranono.Mobile.Services.Property.Enums;
 
 namespace Dranono.Mobile.Services.Property.Models.Domain

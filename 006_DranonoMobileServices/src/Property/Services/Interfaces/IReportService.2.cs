@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Dranono.Mobile.Services.Property.Models.Response;
-using Dranono.Mobile.Services.PropertyReport.Models.Response;
 using Refit;
 
 namespace Dranono.Mobile.Services.Property.Services.Interfaces

@@ -240,7 +240,7 @@ namespace Dranono.Mobile.Services.PropertySearch.Models.Domain
         public string VirtualTourUrl { get; set; }
         public string FloorplanUrl { get; set; }
         public PriceData PriceData { get; set; }
-        public Services.Property.Models.Response.SearchContractTenancyData TenancyData { get; set; }
+        public Dranono.Mobile.Services.Property.Models.Response.SearchContractTenancyData TenancyData { get; set; }
         public SalesChannel SalesChannel { get; set; }
         public string LocaleFormattedStatus { get; set; }
         public AdvertListingType AdvertListingType { get; set; }

@@ -10,7 +10,7 @@ using Dranono.Mobile.Services.Property.Enums;
 using Dranono.Mobile.Services.PropertySearch.Models.Domain;
 using Dranono.Mobile.Services.Viewings.Models.Domain;
 
-namespace Dranono.Mobile.Services.PropertySearch.Models.Response
+namespace Dranono.Mobile.Services.Property.Models.Response
 {
     /// <summary>
     /// Buyer-facing listing detail. It has no JSON attributes, so it depends on the serializer's

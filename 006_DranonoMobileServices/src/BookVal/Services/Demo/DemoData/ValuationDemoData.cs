@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Dranono.Mobile.Services.Property.Services.Demo.DemoData;
 using Dranono.Mobile.Services.Valuations.Models.Response;
 using Dranono.Mobile.Services.Valuations.Enums;
-using Dranono.Mobile.Services.Common.Utils.Constants;
 
 namespace Dranono.Mobile.Services.BookVal.Services.Demo.DemoData
 {

@@ -7,6 +7,7 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Data.Enums
   {
     Unknown = 0,
     V1,
-    V2
+    V2,
+    V3
   }
 }

@@ -4,7 +4,6 @@ using System;
 using Dranono.Mobile.Services.Common;
 using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.InversionOfControl;
-using Dranono.Mobile.Services.Settings;
 
 namespace Dranono.Mobile.Services.Offers.Models.Domain.OfferNegotiation.Lettings
 {
