@@ -275,19 +275,21 @@ namespace MvvmCross.ViewModels
             _locator = locator;
         }
 
-        private IMvxViewModel Create(MvxViewModelRequest request)
-            => (request as MvxViewModelInstanceRequest)?.ViewModelInstance ?? _locator.Load(request.ViewModelType);
-
+        /// <summary>
+        /// A request that carries its view model gives that one back as it is.
+        /// </summary>
         public IMvxViewModel LoadViewModel(MvxViewModelRequest request, IMvxBundle savedState, object navigationArgs)
         {
-            var viewModel = Create(request);
+            if (request is MvxViewModelInstanceRequest instanceRequest)
+                return instanceRequest.ViewModelInstance;
+            var viewModel = _locator.Load(request.ViewModelType);
             ReloadViewModel(viewModel);
             return viewModel;
         }
 
         public IMvxViewModel LoadViewModel<TParameter>(MvxViewModelRequest request, TParameter param, IMvxBundle savedState, object navigationArgs)
         {
-            var viewModel = Create(request);
+            var viewModel = _locator.Load(request.ViewModelType);
             if (viewModel is IMvxViewModel<TParameter> withParameter)
                 ReloadViewModel(withParameter, param);
             else

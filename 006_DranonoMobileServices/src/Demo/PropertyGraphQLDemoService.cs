@@ -36,7 +36,7 @@ namespace Dranono.Mobile.Services.Demo
         /// </summary>
         private ApiResponse<GraphQLResponse<MyPropertyDetailsResponse.Data>> GetLivePropertyDetailsResponse(HttpStatusCode statusCode)
         {
-            var response = new HttpResponseMessage(statusCode);
+            var response = new HttpResponseMessage(statusCode) { RequestMessage = new HttpRequestMessage() };
             var graphQLResponse = new GraphQLResponse<MyPropertyDetailsResponse.Data>
             {
                 Data = new MyPropertyDetailsResponse.Data
@@ -74,7 +74,7 @@ namespace Dranono.Mobile.Services.Demo
 
         private ApiResponse<GraphQLResponse<MyPropertiesResponse.Data>> GetPropertiesListResponse(HttpStatusCode statusCode)
         {
-            var response = new HttpResponseMessage(statusCode);
+            var response = new HttpResponseMessage(statusCode) { RequestMessage = new HttpRequestMessage() };
 
             var graphQLResponse = new GraphQLResponse<MyPropertiesResponse.Data>
             {

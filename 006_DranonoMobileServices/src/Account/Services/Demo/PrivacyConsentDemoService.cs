@@ -20,7 +20,7 @@ namespace Dranono.Mobile.Services.Account.Services.Demo
         public async Task<ApiResponse<bool>> HasUserSetMarkingConsents(string options)
         {
             return await Task.FromResult(
-                new ApiResponse<bool>(new HttpResponseMessage(HttpStatusCode.OK), true, null));
+                new ApiResponse<bool>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, true, null));
         }
 
         public async Task<ApiResponse<MarketingConsentResponseModel>>
@@ -44,7 +44,7 @@ namespace Dranono.Mobile.Services.Account.Services.Demo
                 }
             };
             return await Task.FromResult(new ApiResponse<MarketingConsentResponseModel>(
-                new HttpResponseMessage(HttpStatusCode.OK), responseModel, null));
+                new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, responseModel, null));
         }
 
         /// <summary>
@@ -73,14 +73,14 @@ namespace Dranono.Mobile.Services.Account.Services.Demo
             };
             return await Task.FromResult(
                 new ApiResponse<IEnumerable<ThirdPartyConsentResponseModel>>(
-                    new HttpResponseMessage(HttpStatusCode.OK), responseModel, null));
+                    new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, responseModel, null));
         }
 
         public async Task<ApiResponse<PrivacyConsentResponseModel>> GetOtherConsents(string options)
         {
             return await Task.FromResult(
                 new ApiResponse<PrivacyConsentResponseModel>(
-                    new HttpResponseMessage(HttpStatusCode.OK), new PrivacyConsentResponseModel(),
+                    new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, new PrivacyConsentResponseModel(),
                     null));
         }
 
@@ -101,7 +101,7 @@ namespace Dranono.Mobile.Services.Account.Services.Demo
             IList<MarketingOptionsItemResponseModel> request, string updateSource)
         {
             return await Task.FromResult(new ApiResponse<string>(
-                new HttpResponseMessage(HttpStatusCode.OK), string.Empty, null));
+                new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, string.Empty, null));
         }
 
         public async Task<ApiResponse<IEnumerable<ThirdPartyConsentResponseModel>>>
@@ -112,7 +112,7 @@ namespace Dranono.Mobile.Services.Account.Services.Demo
             var responseModel = new List<ThirdPartyConsentResponseModel>();
             return await Task.FromResult(
                 new ApiResponse<IEnumerable<ThirdPartyConsentResponseModel>>(
-                    new HttpResponseMessage(HttpStatusCode.OK), responseModel, null));
+                    new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, responseModel, null));
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace Dranono.Mobile.Services.Account.Services.Demo
             UpdatePrivacyConsentRequestModel request)
         {
             return await Task.FromResult(new ApiResponse<string>(
-                new HttpResponseMessage(HttpStatusCode.OK), string.Empty, null));
+                new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, string.Empty, null));
         }
     }
 }

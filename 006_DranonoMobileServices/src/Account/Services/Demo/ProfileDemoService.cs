@@ -20,7 +20,7 @@ namespace Dranono.Mobile.Services.Account.Services.Demo
         {
             // Returns the shared DemoData.CustomerProfile instance.
             var profile = DemoData.CustomerProfile;
-            return await Task.FromResult(new ApiResponse<CustomerProfileResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), profile, null));
+            return await Task.FromResult(new ApiResponse<CustomerProfileResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, profile, null));
         }
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace Dranono.Mobile.Services.Account.Services.Demo
         /// </summary>
         public async Task<ApiResponse<string>> UpdateCustomerProfile(UpdateCustomerProfileRequestModel request)
         {
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.OK), string.Empty, null));
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, string.Empty, null));
         }
 
         /// <summary>

@@ -206,7 +206,7 @@ namespace Dranono.Mobile.Services.Appointments.Services.Demo
 
             // Every demo reply is built from an HttpResponseMessage with status 200, the content
             // object, and null settings, so callers always take their success path.
-            return new ApiResponse<Common.GraphQL.GraphQLResponse<AppointmentsDetailResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK), response, null);
+            return new ApiResponse<Common.GraphQL.GraphQLResponse<AppointmentsDetailResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK) { RequestMessage = new System.Net.Http.HttpRequestMessage() }, response, null);
         }
 
         /// <summary>
@@ -440,7 +440,7 @@ namespace Dranono.Mobile.Services.Appointments.Services.Demo
                 }
             };
             // The reply is a successful 200 result, like the other methods.
-            return new ApiResponse<Common.GraphQL.GraphQLResponse<AppointmentsListResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK), response, null);
+            return new ApiResponse<Common.GraphQL.GraphQLResponse<AppointmentsListResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK) { RequestMessage = new System.Net.Http.HttpRequestMessage() }, response, null);
         }
 
         /// <summary>
@@ -513,7 +513,7 @@ namespace Dranono.Mobile.Services.Appointments.Services.Demo
                 }
             };
             // The reply is a successful 200 result, like the other methods.
-            return new ApiResponse<Common.GraphQL.GraphQLResponse<AppointmentsListResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK), response, null);
+            return new ApiResponse<Common.GraphQL.GraphQLResponse<AppointmentsListResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK) { RequestMessage = new System.Net.Http.HttpRequestMessage() }, response, null);
         }
 
         /// <summary>
@@ -626,7 +626,7 @@ namespace Dranono.Mobile.Services.Appointments.Services.Demo
             };
 
             // The reply is a successful 200 result, like the other methods.
-            return new ApiResponse<Common.GraphQL.GraphQLResponse<AppointmentsListResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK), response, null);
+            return new ApiResponse<Common.GraphQL.GraphQLResponse<AppointmentsListResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK) { RequestMessage = new System.Net.Http.HttpRequestMessage() }, response, null);
         }
     }
 }

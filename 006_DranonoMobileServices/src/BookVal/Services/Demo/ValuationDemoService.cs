@@ -26,7 +26,7 @@ namespace Dranono.Mobile.Services.BookVal.Services.Demo
                 Rules = Enumerable.Empty<DiaryResponseModel.DiaryRule>()
             };
 
-            return await Task.FromResult(new ApiResponse<DiaryResponseModel>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK), diaryResponse, null));
+            return await Task.FromResult(new ApiResponse<DiaryResponseModel>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK) { RequestMessage = new System.Net.Http.HttpRequestMessage() }, diaryResponse, null));
         }
 
         public Task<ApiResponse<ExpertAndLocationGroupIdResponse>> GetExpertAndLocationGroupId([Header("PbRequestOptionsHeader")] string options, string postcode, bool toLet, double? latitude = null, double? longitude = null)
@@ -58,7 +58,7 @@ namespace Dranono.Mobile.Services.BookVal.Services.Demo
         {
             // An id with no matching sample report still returns 200 OK, with null content.
             var valuationReport = ValuationDemoData.ValuationReportList.FirstOrDefault(x => x.Id == valuationId);
-            return await Task.FromResult(new ApiResponse<ValuationReportResponseModel>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK), valuationReport, null));
+            return await Task.FromResult(new ApiResponse<ValuationReportResponseModel>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK) { RequestMessage = new System.Net.Http.HttpRequestMessage() }, valuationReport, null));
         }
 
         public Task<ApiResponse<ValuationCalendarDatesResponseModel>> GetValuationAvailability([Header("PbRequestOptionsHeader")] string options, int locationGroupId)

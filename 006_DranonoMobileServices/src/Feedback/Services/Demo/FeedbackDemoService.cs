@@ -35,7 +35,7 @@ namespace Dranono.Mobile.Services.Feedback.Services.Demo
             };
 
             // The third argument of ApiResponse is null, so no error is attached to the response.
-            return Task.FromResult(new ApiResponse<FeedbackResultsResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), response, null));
+            return Task.FromResult(new ApiResponse<FeedbackResultsResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, response, null));
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace Dranono.Mobile.Services.Feedback.Services.Demo
                 PagingMetaData = GeneratePagingData(items)
             };
 
-            return Task.FromResult(new ApiResponse<FeedbackResultsResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), response, null));
+            return Task.FromResult(new ApiResponse<FeedbackResultsResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, response, null));
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace Dranono.Mobile.Services.Feedback.Services.Demo
                 FeedbackSummary = null,
                 PagingMetaData = GeneratePagingData(items)
             };
-            return Task.FromResult(new ApiResponse<FeedbackResultsResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), response, null));
+            return Task.FromResult(new ApiResponse<FeedbackResultsResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, response, null));
         }
 
         public Task<ApiResponse<string>> MarkAsRead(int feedbackId)
@@ -124,7 +124,7 @@ namespace Dranono.Mobile.Services.Feedback.Services.Demo
         /// This property builds a fresh completed task each time it is read. The body is an empty
         /// string with status 200.
         /// </summary>
-        private Task<ApiResponse<string>> OkApiResponse => Task.FromResult(new ApiResponse<string>(new HttpResponseMessage { StatusCode = HttpStatusCode.OK },
+        private Task<ApiResponse<string>> OkApiResponse => Task.FromResult(new ApiResponse<string>(new HttpResponseMessage { RequestMessage = new HttpRequestMessage(), StatusCode = HttpStatusCode.OK },
             string.Empty));
         
     }

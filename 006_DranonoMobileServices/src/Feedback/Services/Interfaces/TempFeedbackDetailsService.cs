@@ -20,7 +20,7 @@ namespace Dranono.Mobile.Services.Feedback.Services.Interfaces
             // star count. Only 5 adds the price-reduction advice here. A new score key needs an
             // entry in all four dictionaries, or a lookup for that score in the missing one will
             // throw KeyNotFoundException.
-            return Task.FromResult(new ApiResponse<FeedbackDetailsResponse>(new HttpResponseMessage(HttpStatusCode.OK),
+            return Task.FromResult(new ApiResponse<FeedbackDetailsResponse>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() },
                 new FeedbackDetailsResponse
                 {
                     ScoreTitles = new Dictionary<int, string>

@@ -74,7 +74,7 @@ namespace Dranono.Mobile.Services.Messaging.Services.Demo
             };
 
             // Wrapped as an HTTP 200 with no error so callers take their success path.
-            return Task.FromResult(new ApiResponse<GraphQLResponse<Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK), graphQLResponse, null));
+            return Task.FromResult(new ApiResponse<GraphQLResponse<Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK) { RequestMessage = new System.Net.Http.HttpRequestMessage() }, graphQLResponse, null));
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace Dranono.Mobile.Services.Messaging.Services.Demo
                 }
             };
 
-            return Task.FromResult(new ApiResponse<GraphQLResponse<ThreadListResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK), graphQLResponse, null));
+            return Task.FromResult(new ApiResponse<GraphQLResponse<ThreadListResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK) { RequestMessage = new System.Net.Http.HttpRequestMessage() }, graphQLResponse, null));
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace Dranono.Mobile.Services.Messaging.Services.Demo
 
             nextMessageId++;
 
-            return Task.FromResult(new ApiResponse<GraphQLResponse<SendMessageResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK), graphQLResponse, null));
+            return Task.FromResult(new ApiResponse<GraphQLResponse<SendMessageResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK) { RequestMessage = new System.Net.Http.HttpRequestMessage() }, graphQLResponse, null));
         }
 
         public Task<ApiResponse<GraphQLResponse<UpdateMessageResponse.Data>>> UpdateMessage(UpdateMessageInput input)
@@ -143,7 +143,7 @@ namespace Dranono.Mobile.Services.Messaging.Services.Demo
             // An update also advances the counter, so the next send skips an id.
             nextMessageId++;
 
-            return Task.FromResult(new ApiResponse<GraphQLResponse<UpdateMessageResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK), graphQLResponse, null));
+            return Task.FromResult(new ApiResponse<GraphQLResponse<UpdateMessageResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK) { RequestMessage = new System.Net.Http.HttpRequestMessage() }, graphQLResponse, null));
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Dranono.Mobile.Services.Notifications.Services.Demo
         {
             // NoContent with an empty string body mirrors a successful write; the ids are not
             // used, so nothing is really marked read.
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent), string.Empty, null));
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent) { RequestMessage = new HttpRequestMessage() }, string.Empty, null));
         }
 
         public async Task<ApiResponse<NotificationsCoreResponseModel>> GetNotifications(string options, 
@@ -33,7 +33,7 @@ namespace Dranono.Mobile.Services.Notifications.Services.Demo
             // Filters and paging are ignored: any fromUtc, pageIndex or pageSize yields the same
             // shared NotificationDemoData.Notifications instance, so a caller that edits it
             // changes what later calls return.
-            return await Task.FromResult(new ApiResponse<NotificationsCoreResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), NotificationDemoData.Notifications, null));
+            return await Task.FromResult(new ApiResponse<NotificationsCoreResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, NotificationDemoData.Notifications, null));
         }
 
         /// <summary>
@@ -42,17 +42,17 @@ namespace Dranono.Mobile.Services.Notifications.Services.Demo
         /// </summary>
         public async Task<ApiResponse<string>> DeleteNotification(string options, string notificationId)
         {
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent), string.Empty, null));
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent) { RequestMessage = new HttpRequestMessage() }, string.Empty, null));
         }
 
         public async Task<ApiResponse<string>> MarkNotificationAsRead(string options, string notificationId)
         {
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent), string.Empty, null));
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent) { RequestMessage = new HttpRequestMessage() }, string.Empty, null));
         }
 
         public async Task<ApiResponse<string>> MarkNotificationAsUnRead(string options, string notificationId)
         {
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent), string.Empty, null));
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent) { RequestMessage = new HttpRequestMessage() }, string.Empty, null));
         }
     }
 }

@@ -116,7 +116,7 @@ namespace Dranono.Mobile.Services.Offers.Services.Demo
             // Task.FromResult already holds the result, so awaiting it only wraps the value in
             // this async method and never yields.
             return await Task.FromResult(new ApiResponse<BuyerNegotiationResponseModel>(
-                new HttpResponseMessage { StatusCode = HttpStatusCode.OK }, model, null));
+                new HttpResponseMessage { RequestMessage = new HttpRequestMessage(), StatusCode = HttpStatusCode.OK }, model, null));
         }
 
         /// <summary>
@@ -141,6 +141,6 @@ namespace Dranono.Mobile.Services.Offers.Services.Demo
         /// string body and a 200 status.
         /// </summary>
         private Task<ApiResponse<string>> OkApiResponse => Task.FromResult(new ApiResponse<string>(
-            new HttpResponseMessage { StatusCode = HttpStatusCode.OK }, string.Empty, null));
+            new HttpResponseMessage { RequestMessage = new HttpRequestMessage(), StatusCode = HttpStatusCode.OK }, string.Empty, null));
     }
 }

@@ -37,6 +37,7 @@ namespace Dranono.Mobile.Services.Offers.Services.Demo
 
             return await Task.FromResult(new ApiResponse<OffersResponseModel>(new HttpResponseMessage
             {
+                RequestMessage = new HttpRequestMessage(),
                 StatusCode = HttpStatusCode.OK
             }, demoModel, null));
         }
@@ -57,6 +58,7 @@ namespace Dranono.Mobile.Services.Offers.Services.Demo
 
             return await Task.FromResult(new ApiResponse<OffersResponseModel>(new HttpResponseMessage
             {
+                RequestMessage = new HttpRequestMessage(),
                 StatusCode = HttpStatusCode.OK
             }, demoModel, null));
         }
@@ -71,6 +73,7 @@ namespace Dranono.Mobile.Services.Offers.Services.Demo
             SellerNegotiationDemoData.Init(OfferStatus.Accepted, 1);
             return await Task.FromResult(new ApiResponse<OfferPagingResponseModel>(new HttpResponseMessage
             {
+                RequestMessage = new HttpRequestMessage(),
                 StatusCode = HttpStatusCode.OK
             }, OfferDemoData.OffersAcceptedResponseModel, null));
         }
@@ -84,6 +87,7 @@ namespace Dranono.Mobile.Services.Offers.Services.Demo
             SellerNegotiationDemoData.Init(OfferStatus.OfferMade, 2);
             return await Task.FromResult(new ApiResponse<OfferPagingResponseModel>(new HttpResponseMessage
             {
+                RequestMessage = new HttpRequestMessage(),
                 StatusCode = HttpStatusCode.OK
             }, OfferDemoData.OffersAwaitingActionResponseModel, null));
         }
@@ -97,6 +101,7 @@ namespace Dranono.Mobile.Services.Offers.Services.Demo
             SellerNegotiationDemoData.Init(OfferStatus.OfferMade, 1);
             return await Task.FromResult(new ApiResponse<OfferPagingResponseModel>(new HttpResponseMessage
             {
+                RequestMessage = new HttpRequestMessage(),
                 StatusCode = HttpStatusCode.OK
             }, OfferDemoData.OffersAwaitingResponseModel, null));
         }
@@ -110,6 +115,7 @@ namespace Dranono.Mobile.Services.Offers.Services.Demo
             SellerNegotiationDemoData.Init(OfferStatus.Declined, 1);
             return await Task.FromResult(new ApiResponse<OfferPagingResponseModel>(new HttpResponseMessage
             {
+                RequestMessage = new HttpRequestMessage(),
                 StatusCode = HttpStatusCode.OK
             }, OfferDemoData.OffersDeclinedResponseModel, null));
         }

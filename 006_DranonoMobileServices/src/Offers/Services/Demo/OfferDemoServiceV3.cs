@@ -114,7 +114,7 @@ namespace Dranono.Mobile.Services.Offers.Services.Demo
                 PagingMetaData = new PagingMetadataResponseModel { PageCount = 1, PageNumber = 1, PageSize = 20, TotalItemCount = model.Count }
             };
 
-            return await Task.FromResult(new ApiResponse<PropertyOfferResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), response, null));
+            return await Task.FromResult(new ApiResponse<PropertyOfferResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, response, null));
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace Dranono.Mobile.Services.Offers.Services.Demo
             };
 
             // The result is already complete, so awaiting it does not yield.
-            return await Task.FromResult(new ApiResponse<PropertyOfferResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), response, null));
+            return await Task.FromResult(new ApiResponse<PropertyOfferResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, response, null));
         }
     }
 }

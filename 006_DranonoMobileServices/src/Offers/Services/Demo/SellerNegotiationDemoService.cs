@@ -15,7 +15,7 @@ namespace Dranono.Mobile.Services.Offers.Services.Demo
             // Rebuilds the shared demo negotiation for this offer id on every call, so any state
             // set by ExpertNegotiate or NegotiatePersonally is read back through this call.
             SellerNegotiationDemoData.Init(Enums.OfferStatus.OfferMade, offerId);
-            return await Task.FromResult(new ApiResponse<SellerNegotiationResponseModel>(new HttpResponseMessage { StatusCode = HttpStatusCode.OK }, SellerNegotiationDemoData.SellerNegotiationModel, default));
+            return await Task.FromResult(new ApiResponse<SellerNegotiationResponseModel>(new HttpResponseMessage { RequestMessage = new HttpRequestMessage(), StatusCode = HttpStatusCode.OK }, SellerNegotiationDemoData.SellerNegotiationModel, default));
         }
 
         public async Task<ApiResponse<string>> AcceptOffer(Models.Request.AcceptOfferRequestModel model) => await OkApiResponse;
@@ -56,13 +56,13 @@ namespace Dranono.Mobile.Services.Offers.Services.Demo
             ApiException exception = await ApiException.Create(new HttpRequestMessage(), HttpMethod.Post, new HttpResponseMessage { StatusCode = HttpStatusCode.BadRequest, ReasonPhrase = "This feature is not supported in demo mode." });
             // The error is returned inside the response, not thrown, with an empty string as
             // content.
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage { StatusCode = HttpStatusCode.BadRequest }, string.Empty, exception));
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage { RequestMessage = new HttpRequestMessage(), StatusCode = HttpStatusCode.BadRequest }, string.Empty, exception));
         }
 
         /// <summary>
         /// Each read creates a new completed Task with a fresh 200 response and empty content, so
         /// no response object is shared between calls.
         /// </summary>
-        private Task<ApiResponse<string>> OkApiResponse => Task.FromResult(new ApiResponse<string>(new HttpResponseMessage { StatusCode = HttpStatusCode.OK }, string.Empty));
+        private Task<ApiResponse<string>> OkApiResponse => Task.FromResult(new ApiResponse<string>(new HttpResponseMessage { RequestMessage = new HttpRequestMessage(), StatusCode = HttpStatusCode.OK }, string.Empty));
     }
 }

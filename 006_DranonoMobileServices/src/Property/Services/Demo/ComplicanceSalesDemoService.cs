@@ -11,17 +11,17 @@ namespace Dranono.Mobile.Services.Property.Services.Demo
 
         public async Task<ApiResponse<bool>> GetCustomerDetailsConfirmationRequired(string options, int propertyId)
         {
-            return await Task.FromResult(new ApiResponse<bool>(new HttpResponseMessage(HttpStatusCode.OK), false, null));
+            return await Task.FromResult(new ApiResponse<bool>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, false, null));
         }
 
         public async Task<ApiResponse<bool>> GetPropertyComplianceRecordExists(string options, int propertyId)
         {
-            return await Task.FromResult(new ApiResponse<bool>(new HttpResponseMessage(HttpStatusCode.OK), false, null));
+            return await Task.FromResult(new ApiResponse<bool>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, false, null));
         }
 
         public async Task<ApiResponse<bool>> GetPropertyRegionCheckResult(string options, int propertyId)
         {
-            return await Task.FromResult(new ApiResponse<bool>(new HttpResponseMessage(HttpStatusCode.OK), false, null));
+            return await Task.FromResult(new ApiResponse<bool>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, false, null));
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Dranono.Mobile.Services.Property.Services.Demo
                 Properties = new List<DashboardPropertyResponseModel>(PropertyDemoData.DashboardProperties)
             };
 
-            return await Task.FromResult(new ApiResponse<DashboardResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), dashboard, null));
+            return await Task.FromResult(new ApiResponse<DashboardResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, dashboard, null));
         }
 
         public async Task<ApiResponse<PropertyResponseModel>> GetProperty([Header("PbRequestOptionsHeader")]string options, int propertyId)
@@ -33,7 +33,7 @@ namespace Dranono.Mobile.Services.Property.Services.Demo
             // Returns the same shared details object for every property id, so any change made by
             // a caller is seen by later calls.
             PropertyResponseModel property = PropertyDemoData.PropertyDetails;
-            return await Task.FromResult(new ApiResponse<PropertyResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), property, null));
+            return await Task.FromResult(new ApiResponse<PropertyResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, property, null));
         }
 
         public async Task<ApiResponse<PropertyPreactiveResponseModel>> GetPreactivePropertyDetails([Header("PbRequestOptionsHeader")]string option, int propertyId)
@@ -41,7 +41,7 @@ namespace Dranono.Mobile.Services.Property.Services.Demo
             // List.Find returns null when no demo entry has this id. The response is still 200 OK,
             // so callers must handle a null Content.
             PropertyPreactiveResponseModel preactive = PropertyDemoData.PreactivePropertyDetails.Find(p => p.Id == propertyId);
-            return await Task.FromResult(new ApiResponse<PropertyPreactiveResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), preactive, null));
+            return await Task.FromResult(new ApiResponse<PropertyPreactiveResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, preactive, null));
         }
 
         public async Task<ApiResponse<ActivePropertyResponseModel>> GetActivePropertyDetails([Header("PbRequestOptionsHeader")]string options, int propertyId)
@@ -49,19 +49,19 @@ namespace Dranono.Mobile.Services.Property.Services.Demo
             // Returns null content with 200 OK when no demo entry has the id, the same as the
             // preactive lookup.
             ActivePropertyResponseModel active = PropertyDemoData.ActivePropertyDetails.Find(p => p.Id == propertyId);
-            return await Task.FromResult(new ApiResponse<ActivePropertyResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), active, null));
+            return await Task.FromResult(new ApiResponse<ActivePropertyResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, active, null));
         }
 
         public async Task<ApiResponse<SoldPropertyResponseModel>> GetSoldProperty(int propertyId)
         {
             SoldPropertyResponseModel sold = PropertyDemoData.GetSoldProperty(propertyId);
-            return await Task.FromResult(new ApiResponse<SoldPropertyResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), sold, null));
+            return await Task.FromResult(new ApiResponse<SoldPropertyResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, sold, null));
         }
 
         public async Task<ApiResponse<string>> CanEditExtras(int propertyId)
         {
             // The empty string stands for an allowed result. No property id is ever refused.
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.OK), string.Empty, null));
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, string.Empty, null));
         }
 
         public async Task<ApiResponse<CanEditPriceModel>> CanEditPrice(int propertyId)
@@ -70,21 +70,21 @@ namespace Dranono.Mobile.Services.Property.Services.Demo
             // or one beyond the list length, throws ArgumentOutOfRangeException instead of giving
             // an error response.
             var canEditPrice = PropertyDemoData.CanEditPriceModels[propertyId - 1];
-            return await Task.FromResult(new ApiResponse<CanEditPriceModel>(new HttpResponseMessage(HttpStatusCode.OK), canEditPrice, null));
+            return await Task.FromResult(new ApiResponse<CanEditPriceModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, canEditPrice, null));
         }
 
         public async Task<ApiResponse<string>> UpdateMrketingPrice(ChangeMarketingPriceRequestModel request)
         {
             // Answers 204 NoContent without storing anything, so later reads still show the old
             // demo price.
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent), string.Empty, null));
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent) { RequestMessage = new HttpRequestMessage() }, string.Empty, null));
         }
 
         public async Task<ApiResponse<string>> UpdateRentalPrice(ChangeRentalPriceRequestModel request)
         {
             // Answers 204 NoContent without storing anything, the same as the marketing price
             // change.
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent), string.Empty, null));
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent) { RequestMessage = new HttpRequestMessage() }, string.Empty, null));
         }
     }
 }

@@ -46,7 +46,7 @@ namespace Dranono.Mobile.Services.Property.Services.Demo
                 }
             };
 
-            return Task.FromResult(new ApiResponse<PropertiesResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), result, null));
+            return Task.FromResult(new ApiResponse<PropertiesResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, result, null));
         }
 
     }

@@ -17,7 +17,7 @@ namespace Dranono.Mobile.Services.Property.Services.Demo
             await Task.Delay(100);
             // Null when no sample property has this id; the response is still OK with a null body.
             var propertyDetail = PropertyDetailDemoData.GetPropertyDetail(propertyId);
-            return await Task.FromResult(new ApiResponse<SearchPropertyDetailResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), propertyDetail, null));
+            return await Task.FromResult(new ApiResponse<SearchPropertyDetailResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, propertyDetail, null));
         }
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace Dranono.Mobile.Services.Property.Services.Demo
         public async Task<ApiResponse<DescriptionViewModel>> GetPropertyAttributes(int propertyId)
         {
             var propertyAttributes = PropertyDetailDemoData.PropertyDescription;
-            return await Task.FromResult(new ApiResponse<DescriptionViewModel>(new HttpResponseMessage(HttpStatusCode.OK), propertyAttributes, null));
+            return await Task.FromResult(new ApiResponse<DescriptionViewModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, propertyAttributes, null));
         }
     }
 }

@@ -28,12 +28,12 @@ namespace Dranono.Mobile.Services.Property.Services.Demo
         /// </summary>
         public async Task<ApiResponse<bool>> HasNoteOfInterest(int propertyId)
         {
-            return await Task.FromResult(new ApiResponse<bool>(new HttpResponseMessage(HttpStatusCode.OK), false, null));
+            return await Task.FromResult(new ApiResponse<bool>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, false, null));
         }
 
         public async Task<ApiResponse<bool>> IsPropertyTracked(int propertyId)
         {
-            return await Task.FromResult(new ApiResponse<bool>(new HttpResponseMessage(HttpStatusCode.OK), false, null));
+            return await Task.FromResult(new ApiResponse<bool>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, false, null));
         }
 
         /// <summary>
@@ -42,22 +42,22 @@ namespace Dranono.Mobile.Services.Property.Services.Demo
         /// </summary>
         public async Task<ApiResponse<string>> RegisterNoteOfInterest(int propertyId)
         {
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.OK), string.Empty, null));
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, string.Empty, null));
         }
 
         public async Task<ApiResponse<string>> RemoveTrack(int propertyId)
         {
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.OK), string.Empty, null));
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, string.Empty, null));
         }
 
         public async Task<ApiResponse<string>> Track(int propertyId)
         {
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.OK), string.Empty, null));
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, string.Empty, null));
         }
 
         public async Task<ApiResponse<string>> WithdrawInterest(int propertyId)
         {
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.OK), string.Empty, null));
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, string.Empty, null));
         }
     }
 }

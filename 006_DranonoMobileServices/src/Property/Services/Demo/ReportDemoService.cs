@@ -19,7 +19,7 @@ namespace Dranono.Mobile.Services.Property.Services.Demo
         /// </summary>
         public async Task<ApiResponse<PerformanceReportResponseModel>> GetPerformanceReport([Header("PbRequestOptionsHeader")]string options, int propertyId)
         {
-            return await Task.FromResult(new ApiResponse<PerformanceReportResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), ReportDemoData.PerformanceReport, null));
+            return await Task.FromResult(new ApiResponse<PerformanceReportResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, ReportDemoData.PerformanceReport, null));
         }
         
         /// <summary>
@@ -51,7 +51,7 @@ namespace Dranono.Mobile.Services.Property.Services.Demo
                                       LaterDataAvailable = to < maxDate
                                   };
 
-            return Task.FromResult(new ApiResponse<AdvertPerformanceResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), viewingData, null));
+            return Task.FromResult(new ApiResponse<AdvertPerformanceResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, viewingData, null));
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace Dranono.Mobile.Services.Viewings.Services.Demo
             var data = DemoData.ViewingDetails[viewingId];
             // The response is built around a bare 200 HttpResponseMessage with a null error, so
             // callers see it as a successful call.
-            return await Task.FromResult(new ApiResponse<ViewingDetailResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), data, null)).ConfigureAwait(false);
+            return await Task.FromResult(new ApiResponse<ViewingDetailResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, data, null)).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace Dranono.Mobile.Services.Viewings.Services.Demo
                     break;
             }
             
-            return await Task.FromResult(new ApiResponse<ViewingsResponseModel>(new HttpResponseMessage(HttpStatusCode.OK), data, null)).ConfigureAwait(false);
+            return await Task.FromResult(new ApiResponse<ViewingsResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, data, null)).ConfigureAwait(false);
         }
 
         public Task<ApiResponse<BookViewingGetDetailsResponseModel>> GetViewingPropertyDetails(int propertyId)
@@ -84,7 +84,7 @@ namespace Dranono.Mobile.Services.Viewings.Services.Demo
         {
             // Accept, reschedule and attendance report 204 No Content with no body and change no
             // demo data, so later reads still show the original state.
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent), null, null)).ConfigureAwait(false);
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent) { RequestMessage = new HttpRequestMessage() }, null, null)).ConfigureAwait(false);
         }
 
         public Task<ApiResponse<string>> CancelViewing(CancelEventRequestModel data)
@@ -94,12 +94,12 @@ namespace Dranono.Mobile.Services.Viewings.Services.Demo
 
         public async Task<ApiResponse<string>> RescheduleViewing([Header("PbRequestOptionsHeader")] string options, RescheduleViewingRequestModel data)
         {
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent), null, null)).ConfigureAwait(false);
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent) { RequestMessage = new HttpRequestMessage() }, null, null)).ConfigureAwait(false);
         }
 
         public async Task<ApiResponse<string>> MarkViewingAttendance(MarkAttendedRequestModel data)
         {
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent), null, null)).ConfigureAwait(false);
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.NoContent) { RequestMessage = new HttpRequestMessage() }, null, null)).ConfigureAwait(false);
         }
 
         public Task<ApiResponse<ViewingAvailabilityResponseModel>> GetBookViewingDateTimes([Header("PbRequestOptionsHeader")] string options, int propertyId)
