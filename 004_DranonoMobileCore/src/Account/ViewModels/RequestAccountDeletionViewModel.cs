@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Acr.UserDialogs;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using Dranono.Mobile.Core.Common.Controls.EntryValidations;

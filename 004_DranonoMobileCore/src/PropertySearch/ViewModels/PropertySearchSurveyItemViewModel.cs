@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Acr.UserDialogs;
 using MvvmCross.Commands;
 using Dranono.Mobile.Core.Common.Base;
 using Dranono.Mobile.Core.Common.Infrastructure.Navigation;

@@ -3,7 +3,6 @@ namespace Dranono.Mobile.Core.Registration.ViewModels
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Acr.UserDialogs;
 using Base;
 using Common.Controls.EntryValidations;
 using Common.Utils;

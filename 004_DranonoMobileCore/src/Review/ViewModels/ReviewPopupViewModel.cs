@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using Acr.UserDialogs;
 using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;
 
