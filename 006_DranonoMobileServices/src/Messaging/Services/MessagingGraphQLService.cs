@@ -5,6 +5,9 @@ using Dranono.Mobile.Services.Messaging.Services.Interfaces;
 using Dranono.Mobile.Services.Messaging.Services.Queries;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using ThreadListResponse = Dranono.Mobile.Services.Messaging.Services.Queries.ThreadListResponse;
+using SendMessageResponse = Dranono.Mobile.Services.Messaging.Services.Queries.SendMessageResponse;
+using UpdateMessageResponse = Dranono.Mobile.Services.Messaging.Services.Queries.UpdateMessageResponse;
 
 namespace Dranono.Mobile.Services.Messaging.Services
 {

@@ -5,7 +5,8 @@ using Dranono.Mobile.Services.Property.Services.Interfaces;
 using Dranono.Mobile.Services.Property.Services.Queries;
 using Refit;
 using System.Threading.Tasks;
-using static Dranono.Mobile.Services.Property.Services.Queries.TrackedPropertiesResponseModel;
+using Dranono.Mobile.Services.Property.Services.Queries.TrackedPropertiesResponseModel;
+using TrackedPropertiesResponseModel = Dranono.Mobile.Services.Property.Services.Queries.TrackedPropertiesResponseModel;
 
 #nullable enable
 

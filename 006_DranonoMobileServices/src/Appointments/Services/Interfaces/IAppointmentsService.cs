@@ -4,6 +4,7 @@ using Dranono.Mobile.Services.Appointments.Services.Queries;
 using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.GraphQL;
 using Refit;
+using AppointmentsListResponse = Dranono.Mobile.Services.Appointments.Services.Queries.AppointmentsListResponse;
 
 namespace Dranono.Mobile.Services.Appointments.Services.Interfaces
 {

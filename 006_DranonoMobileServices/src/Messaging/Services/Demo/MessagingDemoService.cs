@@ -56,11 +56,11 @@ namespace Dranono.Mobile.Services.Messaging.Services.Demo
                         Thread = new Thread()
                         {
                             Id = threadId,
-                            Property = new Property()
+                            Property = new MessagesResponse.Property()
                             {
                                 Id = 8
                             },
-                            Messages = new Messages()
+                            Messages = new MessagesResponse.Messages()
                             {
                                 PageInfo = new PageInfo()
                                 {

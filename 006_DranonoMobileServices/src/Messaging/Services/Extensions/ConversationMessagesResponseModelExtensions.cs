@@ -32,7 +32,7 @@ namespace Dranono.Mobile.Services.Messaging.Services.Extensions
         /// <summary>
         /// Decides which side is the other party by comparing the sender with the logged-in user.
         /// </summary>
-        static ConversationMessageModel MapMessageResponseToDomainMessage(Edge messageResponse, Property propertyResponse, Thread threadResponse)
+        static ConversationMessageModel MapMessageResponseToDomainMessage(Edge messageResponse, MessagesResponse.Property propertyResponse, Thread threadResponse)
         {
             string otherPartyName;
             int otherPartyId;

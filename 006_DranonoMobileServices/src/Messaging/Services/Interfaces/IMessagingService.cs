@@ -2,6 +2,9 @@ using System.Threading.Tasks;
 using Dranono.Mobile.Services.Common.GraphQL;
 using Dranono.Mobile.Services.Messaging.Services.Queries;
 using Refit;
+using ThreadListResponse = Dranono.Mobile.Services.Messaging.Services.Queries.ThreadListResponse;
+using SendMessageResponse = Dranono.Mobile.Services.Messaging.Services.Queries.SendMessageResponse;
+using UpdateMessageResponse = Dranono.Mobile.Services.Messaging.Services.Queries.UpdateMessageResponse;
 
 namespace Dranono.Mobile.Services.Messaging.Services.Interfaces
 {

@@ -1,5 +1,6 @@
 using System;
 using Dranono.Mobile.Services.Property.Services.Queries;
+using TrackedPropertiesResponseModel = Dranono.Mobile.Services.Property.Services.Queries.TrackedPropertiesResponseModel;
 
 namespace Dranono.Mobile.Services.Property.Models.Domain
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Dranono.Mobile.Services.Property.Models.Domain;
 using Dranono.Mobile.Services.Property.Services.Queries;
+using TrackedPropertiesResponseModel = Dranono.Mobile.Services.Property.Services.Queries.TrackedPropertiesResponseModel;
 
 namespace Dranono.Mobile.Services.Property.Services.Extensions
 {

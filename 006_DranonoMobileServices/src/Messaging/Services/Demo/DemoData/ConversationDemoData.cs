@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Dranono.Mobile.Services.Messaging.Services.Queries;
+using ThreadListResponse = Dranono.Mobile.Services.Messaging.Services.Queries.ThreadListResponse;
 
 namespace Dranono.Mobile.Services.Messaging.Services.Demo.DemoData
 {
