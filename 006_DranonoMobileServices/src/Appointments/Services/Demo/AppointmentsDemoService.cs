@@ -5,10 +5,12 @@ using MvvmCross;
 using Dranono.Mobile.Services.Appointments.Services.Interfaces;
 using Dranono.Mobile.Services.Appointments.Services.Queries;
 using Dranono.Mobile.Services.Common.Enums;
+using Dranono.Mobile.Services.Common.Exceptions;
 using Dranono.Mobile.Services.Common.Utils;
 using Dranono.Mobile.Services.Common.Utils.Managers.Interfaces;
 using Refit;
 using Dranono.Mobile.Services.Account.Extensions;
+using AppointmentsListResponse = Dranono.Mobile.Services.Appointments.Services.Queries.AppointmentsListResponse;
 
 namespace Dranono.Mobile.Services.Appointments.Services.Demo
 {
@@ -629,6 +631,24 @@ namespace Dranono.Mobile.Services.Appointments.Services.Demo
 
             // The reply is a successful 200 result, like the other methods.
             return new ApiResponse<Common.GraphQL.GraphQLResponse<AppointmentsListResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK), response, null);
+        }
+
+        /// <summary>
+        /// Confirming, cancelling and rescheduling need the live service, so demo mode throws.
+        /// </summary>
+        public Task<ApiResponse<Common.GraphQL.GraphQLResponse<ConfirmAppointmentResponse.Data>>> ConfirmAppointment(int id)
+        {
+            throw new DemoModeNotSupportedException();
+        }
+
+        public Task<ApiResponse<Common.GraphQL.GraphQLResponse<CancelAppointmentResponse.Data>>> CancelAppointment(int id, AppointmentCancellationReasonType reason, string comments)
+        {
+            throw new DemoModeNotSupportedException();
+        }
+
+        public Task<ApiResponse<Common.GraphQL.GraphQLResponse<RescheduleAppointmentResponse.Data>>> RescheduleAppointment(int id, DateTime newDate)
+        {
+            throw new DemoModeNotSupportedException();
         }
     }
 }
