@@ -7,6 +7,13 @@ namespace Dranono.Mobile.Services.Property.Services.Queries.TrackedPropertiesRes
     {
         All,
         Tracked,
-        NoteOfInterest
+        NoteOfInterest,
+
+        /// <summary>
+        /// Other names for the same values, used by the saved-properties view models.
+        /// </summary>
+        PropertyTracked = Tracked,
+        Watching = Tracked,
+        NOINotified = NoteOfInterest
     }
 }
