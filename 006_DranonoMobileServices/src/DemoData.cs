@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Models.Domain;
+using Dranono.Mobile.Services.Common.Utils.Constants;
 using Dranono.Mobile.Services.Account.Models.Response;
 using Dranono.Mobile.Services.Property.Models.Domain;
 using Dranono.Mobile.Services.Property.Models.Domain.Interface;

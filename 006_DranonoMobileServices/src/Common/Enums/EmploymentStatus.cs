@@ -5,6 +5,7 @@ namespace Dranono.Mobile.Services.Common.Enums
     /// </summary>
     public enum EmploymentStatus
     {
+        None = 0,
         Employed = 1,
         SelfEmployed,
         Retired,

@@ -62,7 +62,7 @@ namespace Dranono.Mobile.Services.Common.Models
 
             // The profile zone is used only for a real user (Id above zero) with a known zone;
             // otherwise the device zone applies.
-            if (user != null && user.Id > 0 && user.ProfileTimeZone != IanaTimeZone.Unknown)
+            if (user != null && user.Id > 0 && user.ProfileTimeZone != IanaTimeZone.NotSet)
             {
                 return user.ProfileTimeZone.ToFriendlyString();
             }

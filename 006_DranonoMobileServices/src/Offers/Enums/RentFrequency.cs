@@ -6,6 +6,11 @@ namespace Dranono.Mobile.Services.Offers.Enums
     /// </summary>
     public enum RentFrequency
     {
+        /// <summary>
+        /// No period given, as when the rent is on request.
+        /// </summary>
+        Unset = 0,
+        OnRequest = Unset,
         Yearly = 1,
         Quarterly = 4,
         Monthly = 12,

@@ -9,6 +9,7 @@ using Dranono.Mobile.Services.Common.Exceptions;
 using Dranono.Mobile.Services.Common.Utils;
 using Refit;
 using AppointmentsListResponse = Dranono.Mobile.Services.Appointments.Services.Queries.AppointmentsListResponse;
+using Constants = Dranono.Mobile.Services.Common.Utils.Constants;
 
 namespace Dranono.Mobile.Services.Appointments.Services.Demo
 {

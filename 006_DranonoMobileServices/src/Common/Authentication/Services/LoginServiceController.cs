@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Threading.Tasks;
+using Refit;
 using NLog;
 using Dranono.Mobile.Services.Common.Authentication.Models.Domain;
 using Dranono.Mobile.Services.Common.Authentication.Models.Request;
@@ -241,15 +242,15 @@ namespace Dranono.Mobile.Services.Common.Authentication.Services
             {
                 throw new LoginException("An error occurred whilst connecting to the server, please check your connection and try again.", loginException);
             }
-            else if (loginResult.Error?.Content != null && loginResult.Error.Content.Contains("Your email address must be validated before you can login."))
+            else if ((loginResult.Error as ApiException)?.Content?.Contains("Your email address must be validated before you can login.") == true)
             {
                 throw new EmailNotValidatedException();
             }
-            else if (loginResult.Error?.Content != null && loginResult.Error.Content.Contains("Captcha required"))
+            else if ((loginResult.Error as ApiException)?.Content?.Contains("Captcha required") == true)
             {
                 throw new CaptchaRequiredException();
             }
-            else if (loginResult.Error?.Content != null && loginResult.Error.Content.Contains("ValidationError"))
+            else if ((loginResult.Error as ApiException)?.Content?.Contains("ValidationError") == true)
             {
                 throw new LoginValidationException();
             }

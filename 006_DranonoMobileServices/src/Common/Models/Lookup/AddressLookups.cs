@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Dranono.Mobile.Services.Common.Utils;
-using static Dranono.Mobile.Services.Common.Utils.Constants;
+using Dranono.Mobile.Services.Common.Utils.Constants;
 
 namespace Dranono.Mobile.Services.Common.Models.Lookup
 {

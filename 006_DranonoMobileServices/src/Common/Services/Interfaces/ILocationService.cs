@@ -21,6 +21,6 @@ namespace Dranono.Mobile.Services.Common.Services.Interfaces
         /// Newer suggestions endpoint; the options argument goes in a header rather than the query.
         /// </summary>
         [Get("/api/v1/suggestions?searchText={prompt}&pageSize={pageSize}")]
-        Task<ApiResponse<LocationSuggestionResponseModel>> GetSuggestions([Header("PbRequestOptionsHeader")] string options, string prompt, int pageSize);
+        Task<ApiResponse<LocationSuggestionResponseModel>> GetSuggestions([Header("PbRequestOptionsHeader")] string options, string prompt, int pageSize = 20);
     }
 }

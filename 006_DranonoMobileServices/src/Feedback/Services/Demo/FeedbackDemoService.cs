@@ -125,7 +125,7 @@ namespace Dranono.Mobile.Services.Feedback.Services.Demo
         /// string with status 200.
         /// </summary>
         private Task<ApiResponse<string>> OkApiResponse => Task.FromResult(new ApiResponse<string>(new HttpResponseMessage { RequestMessage = new HttpRequestMessage(), StatusCode = HttpStatusCode.OK },
-            string.Empty));
+            string.Empty, null));
         
     }
 }

@@ -107,7 +107,7 @@ namespace Dranono.Mobile.Services.Feedback.Services.Interfaces
                             " websites and will generate more competition."
                         },
                     }
-                }));
+                }, null));
         }
 
     }

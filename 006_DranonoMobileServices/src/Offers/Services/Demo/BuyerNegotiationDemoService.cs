@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Dranono.Mobile.Services.Common.Enums;
+using Dranono.Mobile.Services.Common.Utils.Constants;
 using Dranono.Mobile.Services.Offers.Enums;
 using Dranono.Mobile.Services.Offers.Models.Domain.OfferNegotiation;
 using Dranono.Mobile.Services.Offers.Models.Request;

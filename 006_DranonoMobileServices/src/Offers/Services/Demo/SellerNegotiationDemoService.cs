@@ -53,16 +53,16 @@ namespace Dranono.Mobile.Services.Offers.Services.Demo
         {
             // The failure is built as a Refit ApiException carrying a 400 status and the reason
             // phrase, so callers handle it through the same error path as a real API rejection.
-            ApiException exception = await ApiException.Create(new HttpRequestMessage(), HttpMethod.Post, new HttpResponseMessage { StatusCode = HttpStatusCode.BadRequest, ReasonPhrase = "This feature is not supported in demo mode." });
+            ApiException exception = await ApiException.Create(new HttpRequestMessage(), HttpMethod.Post, new HttpResponseMessage { StatusCode = HttpStatusCode.BadRequest, ReasonPhrase = "This feature is not supported in demo mode." }, new RefitSettings());
             // The error is returned inside the response, not thrown, with an empty string as
             // content.
-            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage { RequestMessage = new HttpRequestMessage(), StatusCode = HttpStatusCode.BadRequest }, string.Empty, exception));
+            return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage { RequestMessage = new HttpRequestMessage(), StatusCode = HttpStatusCode.BadRequest }, string.Empty, null, exception));
         }
 
         /// <summary>
         /// Each read creates a new completed Task with a fresh 200 response and empty content, so
         /// no response object is shared between calls.
         /// </summary>
-        private Task<ApiResponse<string>> OkApiResponse => Task.FromResult(new ApiResponse<string>(new HttpResponseMessage { RequestMessage = new HttpRequestMessage(), StatusCode = HttpStatusCode.OK }, string.Empty));
+        private Task<ApiResponse<string>> OkApiResponse => Task.FromResult(new ApiResponse<string>(new HttpResponseMessage { RequestMessage = new HttpRequestMessage(), StatusCode = HttpStatusCode.OK }, string.Empty, null));
     }
 }

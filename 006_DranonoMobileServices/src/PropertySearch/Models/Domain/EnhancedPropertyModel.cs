@@ -129,7 +129,7 @@ namespace Dranono.Mobile.Services.PropertySearch.Models.Domain
             get
             {
                 return IoC.Container
-                    .Get<IAddressFormatter>().From(StreetNumber, StreetName);
+                    .Get<IAddressFormatter>().From(StreetNumber, StreetName, null, null);
             }
         }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Dranono.Mobile.Services.Property.Services.Demo.DemoData;
 using Dranono.Mobile.Services.Valuations.Models.Response;
 using Dranono.Mobile.Services.Valuations.Enums;
+using Dranono.Mobile.Services.Common.Utils.Constants;
 
 namespace Dranono.Mobile.Services.BookVal.Services.Demo.DemoData
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Dranono.Mobile.Services.Common.Models.Response;
+using Dranono.Mobile.Services.Common.Utils.Constants;
 using Dranono.Mobile.Services.Offers.Models.Response;
 using Dranono.Mobile.Services.Property.Services.Demo.DemoData;
 

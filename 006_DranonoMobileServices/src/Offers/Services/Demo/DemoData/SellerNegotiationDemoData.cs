@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 using Dranono.Mobile.Services.Common.Enums;
+using Dranono.Mobile.Services.Common.Utils.Constants;
 using Dranono.Mobile.Services.Offers.Enums;
 using Dranono.Mobile.Services.Offers.Models.Response;
 using Dranono.Mobile.Services.Property.Services.Demo.DemoData;
