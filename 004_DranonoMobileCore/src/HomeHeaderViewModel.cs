@@ -19,7 +19,6 @@ using Dranono.Mobile.Services.Common.GraphQL;
 using Dranono.Mobile.Services.Common.Services.Interfaces;
 using Dranono.Mobile.Services.Common.Services.Queries.HomeHeaderResponse;
 using Dranono.Mobile.Services.Common.Services.Storage.Cache;
-using Dranono.Mobile.Services.Diary.Contract;
 using Dranono.Mobile.Services.Diary.Models.Response;
 using Dranono.Mobile.Services.Diary.Services;
 using Dranono.Mobile.Services.Diary.Services.Interfaces;
@@ -27,11 +26,10 @@ using Dranono.Mobile.Services.InversionOfControl;
 using Dranono.Mobile.Services.Property.Enums;
 using Dranono.Mobile.Services.Property.Services.Interfaces;
 using Dranono.Mobile.Services.SiteConfig;
-using Dranono.Mobile.Shared;
-using Dranono.Mobile.Shared.Common.Extensions;
-using Dranono.Mobile.Shared.Common.Helpers;
 using Refit;
+using Dranono.Mobile.Shared;
 
+using Dranono.Mobile.Shared.Common.Helpers;
 namespace Dranono.Mobile.Core
 {
     /// <summary>

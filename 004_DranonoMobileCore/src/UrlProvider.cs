@@ -1,7 +1,6 @@
 using System;
 using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
 using Dranono.Mobile.Core.Common.Utils;
-using Dranono.Mobile.Services.Enums;
 using Dranono.Mobile.Services.InversionOfControl;
 using Dranono.Mobile.Services.Property.Enums;
 using Dranono.Mobile.Services.Property.Models.Domain;

@@ -3,20 +3,10 @@ using MvvmCross.Logging;
 using Dranono.Mobile.Core.Common.Infrastructure;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
-using Dranono.Mobile.Core.Home.ViewModels;
-using Dranono.Mobile.Core.Login.ViewModels;
-using Dranono.Mobile.Core.Login.ViewModels.Models;
 using Dranono.Mobile.Services.Account.Models.Request;
 using Dranono.Mobile.Services.Account.Models.Response;
 using Dranono.Mobile.Services.Account.Services.Interfaces;
-using Dranono.Mobile.Services.Awareness;
 using Dranono.Mobile.Services.Common.Enums;
-using Dranono.Mobile.Services.ExternalTask;
-using Dranono.Mobile.Services.PushNotifications.Models;
-using Dranono.Mobile.Services.PushNotifications.Services.Interfaces;
-using Dranono.Mobile.Services.PushNotifications.Services.Messages;
-using Dranono.Mobile.Shared.Common.Attributes;
-using Dranono.Mobile.Shared.Common.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -25,6 +15,7 @@ using Xamarin.Forms;
 
 namespace Dranono.Mobile.Core.Account.ViewModels
 {
+using Dranono.Mobile.Shared.Common.Attributes;
     [LoginRequired]
     public class AccountHomeViewModel : NativeBaseViewModel
     {

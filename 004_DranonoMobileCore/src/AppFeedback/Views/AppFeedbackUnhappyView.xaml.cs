@@ -1,7 +1,6 @@
 using System;
-using Dranono.Mobile.Core.Common.Utilities;
-using Dranono.Mobile.Shared;
 using Xamarin.Forms.Xaml;
+using Dranono.Mobile.Shared;
 
 namespace Dranono.Mobile.Core.AppFeedback.Views
 {

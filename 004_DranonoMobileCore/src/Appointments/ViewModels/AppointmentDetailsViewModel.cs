@@ -620,7 +620,7 @@ namespace Dranono.Mobile.Core.Appointments.ViewModels
         /// Builds a static map image URL centred on the property, with a marker pin at the same
         /// point.
         /// </summary>
-        private string GeneratePropertyImageUrl(Property property)
+        private string GeneratePropertyImageUrl(AppointmentsDetailResponse.Property property)
         {
             var screenWidth = _deviceService.ScreenWidth;
             // The image is half as tall as it is wide. For example, a width of 375 gives 375x188,

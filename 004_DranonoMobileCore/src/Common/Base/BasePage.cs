@@ -7,7 +7,6 @@ using Dranono.Mobile.Services.Common.Extensions;
 using Dranono.Mobile.Services.Common.Services.Interfaces;
 using Dranono.Mobile.Services.InversionOfControl;
 using Dranono.Mobile.Shared;
-using Dranono.Mobile.Shared.Common.Converter;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 

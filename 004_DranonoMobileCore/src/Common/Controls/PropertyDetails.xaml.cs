@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Dranono.Mobile.Core.Common.Controls
 {
-    [XamlFilePath("Common\\Controls\\PropertyDetails.xaml")]
     public partial class PropertyDetails : ContentView
     {
         public static readonly BindableProperty AddressProperty = BindableProperty.Create(nameof(Address), typeof(string), typeof(PropertyDetails), string.Empty, BindingMode.OneWay);

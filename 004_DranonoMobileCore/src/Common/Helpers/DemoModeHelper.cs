@@ -2,24 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using MvvmCross;
-using Dranono.Mobile.Core.Common.Data.Messenger;
 using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
 using Dranono.Mobile.Services.Common.Authentication.Helpers;
 using Dranono.Mobile.Services.Common.Authentication.Services.Interfaces;
 using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Services.Interfaces;
 using Dranono.Mobile.Services.Common.Utils.Interfaces;
-using Dranono.Mobile.Services.DemoMode;
 using Dranono.Mobile.Services.Feedback.Services.Demo.DemoData;
 using Dranono.Mobile.Services.InversionOfControl;
-using Dranono.Mobile.Services.Messaging.Controllers;
 using Dranono.Mobile.Services.Messaging.Services.Demo.DemoData;
 using Dranono.Mobile.Services.Notifications.Services.Demo.DemoData;
 using Dranono.Mobile.Services.Offers.Enums;
 using Dranono.Mobile.Services.Offers.Services.Demo.DemoData;
 using Dranono.Mobile.Services.Property.Services.Demo.DemoData;
 using Dranono.Mobile.Shared;
-using Dranono.Mobile.Shared.Common.Enums;
 using Dranono.Mobile.Services.BookVal.Services.Demo.DemoData;
 
 namespace Dranono.Mobile.Core.Common.Helpers

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Dranono.Mobile.Core.Features.Navigation;
 using Dranono.Mobile.Services.Common.Extensions;
-using Dranono.Mobile.Services.Common.Utils.Navigation.Interfaces;
 using Dranono.Mobile.Services.InversionOfControl;
 
 namespace Dranono.Mobile.Core.Common.Helpers

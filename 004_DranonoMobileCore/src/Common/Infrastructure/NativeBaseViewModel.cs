@@ -2,8 +2,6 @@ using Dranono.Mobile.Core.Common.Helpers;
 using Dranono.Mobile.Core.Common.Infrastructure;
 using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
 using Dranono.Mobile.Core.Common.Infrastructure.Navigation;
-using Dranono.Mobile.Core.Common.Infrastructure.Pages;
-using Dranono.Mobile.Core.Common.ViewModels.Base.Extensions;
 using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Extensions;
 using Dranono.Mobile.Services.Common.Http;
@@ -24,10 +22,10 @@ using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Logging;
 using MvvmCross.ViewModels;
-using Dranono.Mobile.Shared.Common.Helpers;
 using Xamarin.Essentials;
 
-namespace Dranono.Mobile.Core.Common.Infrastructure
+using Dranono.Mobile.Shared.Common.Helpers;
+namespace Dranono.Mobile.Core.Common.ViewModels.Base
 {
     /// <summary>
     /// Base for MvvmCross view models: receives navigation data as a dictionary, tracks

@@ -1,5 +1,6 @@
 using MvvmCross.Commands;
 using Dranono.Mobile.Core.Common.Infrastructure.Navigation;
+using Dranono.Mobile.Core.Common.ViewModels.Base;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

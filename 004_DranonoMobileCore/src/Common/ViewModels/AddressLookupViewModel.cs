@@ -3,18 +3,14 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using MvvmCross.Commands;
-using Dranono.Mobile.Core.Common.Managers.Interfaces;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
 using Dranono.Mobile.Core.Common.Views;
 using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Exceptions;
 using Dranono.Mobile.Services.Common.Http.Extensions;
-using Dranono.Mobile.Services.Location.MapAndStreetView.Services.Interfaces;
 using Dranono.Mobile.Services.PropertySearch.Services.Interfaces;
-using Dranono.Mobile.Shared;
-using Dranono.Mobile.Shared.Common.Extensions;
 using Xamarin.Forms.Internals;
-using ManageSale = Dranono.Mobile.Core.Common.Base.ManageSale;
+using Dranono.Mobile.Shared;
 
 namespace Dranono.Mobile.Core.Common.ViewModels
 {

@@ -5,13 +5,12 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
 using Dranono.Mobile.Services;
-using Dranono.Mobile.Services.ApiMonitoring;
 using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Extensions;
 using Dranono.Mobile.Services.Common.Helpers;
 using Dranono.Mobile.Services.Common.Services.Interfaces;
-using Dranono.Mobile.Shared.Common.Helpers;
 using Dranono.Mobile.Shared.Common.Managers.Interfaces;
+using Dranono.Mobile.Shared.Common.Helpers;
 using Dranono.Mobile.Shared.Common.ViewModels.Interfaces;
 
 namespace Dranono.Mobile.Core.Common.ViewModels

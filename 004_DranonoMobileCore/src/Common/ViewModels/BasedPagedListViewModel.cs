@@ -1,21 +1,18 @@
 using System;
 using System.Linq;
 using MvvmCross.Commands;
-using Dranono.Mobile.Core.Common.Managers.Interfaces;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
 using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Exceptions;
 using Dranono.Mobile.Services.Common.Helpers;
-using Dranono.Mobile.Services.Connectivity;
 using Dranono.Mobile.Services.InversionOfControl;
-using Dranono.Mobile.Services.Logout.Managers;
-using Dranono.Mobile.Shared.Common.Helpers;
-using Dranono.Mobile.Shared.Common.Managers.Interfaces;
-using Dranono.Mobile.Shared.Common.ViewModels.Interfaces;
 
 namespace Dranono.Mobile.Core.Common.ViewModels
 {
+using Dranono.Mobile.Shared.Common.Helpers;
     /// <summary>
+using Dranono.Mobile.Shared.Common.Managers.Interfaces;
+using Dranono.Mobile.Shared.Common.ViewModels.Interfaces;
     /// Tracks page state from connectivity and errors and refreshes the list; derived classes
     /// provide RefreshData and fill ListItems.
     /// </summary>

@@ -2,10 +2,8 @@ using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using Dranono.Mobile.Core.Appointments.ViewModels;
 using Dranono.Mobile.Core.Common.Base;
-using Dranono.Mobile.Core.Common.Constants;
 using Dranono.Mobile.Core.Common.Helpers;
 using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
-using Dranono.Mobile.Core.Common.Messengers;
 using Dranono.Mobile.Core.Common.Utils;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
 using Dranono.Mobile.Core.DeepLinking.Interfaces;
@@ -17,9 +15,9 @@ using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Services.DeepLinking.Models;
 using Dranono.Mobile.Services.Common.Services.Storage.Cache;
 using Dranono.Mobile.Services.Common.Utils.Interfaces;
-using Dranono.Mobile.Shared.Common.Helpers;
 using System;
 using System.Collections.Generic;
+using Dranono.Mobile.Shared.Common.Helpers;
 using System.Linq;
 
 namespace Dranono.Mobile.Core.Common.ViewModels

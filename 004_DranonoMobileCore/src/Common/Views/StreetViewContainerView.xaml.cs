@@ -7,7 +7,6 @@ using Dranono.Mobile.Services.Common.Utils.Interfaces;
 using Dranono.Mobile.Services.InversionOfControl;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ManageSale = Dranono.Mobile.Core.Common.Base.ManageSale;
 
 namespace Dranono.Mobile.Core.Common.Views
 {

@@ -7,7 +7,6 @@ using Dranono.Mobile.Core.Common.Infrastructure.Environment.Interfaces;
 using Dranono.Mobile.Core.Common.Infrastructure.FirebasePlatform.Interfaces;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
 using Dranono.Mobile.Services.Common.Helpers;
-using Dranono.Mobile.Shared.Services.Environment.Interfaces;
 
 namespace Dranono.Mobile.Core.Developer.ViewModels
 {

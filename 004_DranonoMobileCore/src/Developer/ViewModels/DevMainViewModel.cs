@@ -7,7 +7,6 @@ using Dranono.Mobile.Core.Common.Infrastructure.Environment;
 using Dranono.Mobile.Core.Common.Infrastructure.Environment.Interfaces;
 using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
-using Dranono.Mobile.Core.Network;
 using Dranono.Mobile.Services;
 using Dranono.Mobile.Services.Common.Authentication.Helpers;
 using Dranono.Mobile.Services.Common.Enums;
@@ -18,7 +17,6 @@ using Dranono.Mobile.Services.Common.Services.Interfaces;
 using Dranono.Mobile.Services.Common.Services.PushNotifications;
 using Dranono.Mobile.Services.Common.Utils.Interfaces;
 using Dranono.Mobile.Services.InversionOfControl;
-using Dranono.Mobile.Services.PushNotifications;
 using Dranono.Mobile.Shared;
 
 namespace Dranono.Mobile.Core.Developer.ViewModels

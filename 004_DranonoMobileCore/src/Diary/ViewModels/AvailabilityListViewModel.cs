@@ -21,9 +21,8 @@ using Dranono.Mobile.Services.Diary.Models.Response;
 using Dranono.Mobile.Services.Diary.Services;
 using Dranono.Mobile.Services.Diary.Services.Interfaces;
 using Dranono.Mobile.Services.Property.Services.Interfaces;
-using Dranono.Mobile.Services.Property.Services.Queries.MyPropertiesResponse;
+using MyPropertiesResponse = Dranono.Mobile.Services.Property.Services.Queries.MyPropertiesResponse;
 using Dranono.Mobile.Shared;
-using Dranono.Mobile.Shared.Common.Extensions;
 using Refit;
 
 namespace Dranono.Mobile.Core.Diary.ViewModels
@@ -145,8 +144,8 @@ namespace Dranono.Mobile.Core.Diary.ViewModels
             set => this.RaiseAndUpdate(ref _diaryProperties, value, nameof(DiaryProperties));
         }
         
-        private List<Property> _usersProperties;
-        public List<Property> UsersProperties
+        private List<MyPropertiesResponse.Property> _usersProperties;
+        public List<MyPropertiesResponse.Property> UsersProperties
         {
             get => _usersProperties;
             set => this.RaiseAndUpdate(ref _usersProperties, value, nameof(UsersProperties));

@@ -1,4 +1,3 @@
-using Dranono.Mobile.Core.Common.Infrastructure.Extensions;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Formatters;

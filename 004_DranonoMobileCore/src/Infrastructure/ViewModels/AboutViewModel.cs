@@ -3,7 +3,7 @@ using Dranono.Mobile.Core.Common.Infrastructure.Environment.Interfaces;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
 using Dranono.Mobile.Core.Developer.ViewModels;
-using Dranono.Mobile.Core.Common.Utils.Urls;
+using static Dranono.Mobile.Core.Common.Utils.Urls;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

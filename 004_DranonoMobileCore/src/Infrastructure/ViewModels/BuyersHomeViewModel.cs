@@ -7,7 +7,6 @@ using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
 using Dranono.Mobile.Core.Account.ViewModels;
 using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
-using Dranono.Mobile.Core.Common.Mediation.Messages;
 using Dranono.Mobile.Core.Common.Utils;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Core.Infrastructure.ViewModels.Stories;
@@ -24,8 +23,6 @@ using Dranono.Mobile.Services.PropertySearch.Models.Query;
 using Dranono.Mobile.Services.PropertySearch.Models.Response;
 using Dranono.Mobile.Services.PropertySearch.Services;
 using Dranono.Mobile.Services.PropertySearch.Services.Interfaces;
-using Dranono.Mobile.Shared.Common.Extensions;
-using Dranono.Mobile.Shared.Common.Interfaces;
 using DranonoIntegerValuePair = Dranono.Mobile.Services.Common.Models.IntegerValuePair;
 
 namespace Dranono.Mobile.Core.Infrastructure.ViewModels

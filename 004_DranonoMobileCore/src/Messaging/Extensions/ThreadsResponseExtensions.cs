@@ -6,7 +6,6 @@ using Dranono.Mobile.Core.Messaging.Models;
 using Dranono.Mobile.Services.Common.Authentication.Helpers;
 using Dranono.Mobile.Services.Messaging.Models.Domain;
 using Dranono.Mobile.Services.Messaging.Services.Queries.ThreadListResponse;
-using Dranono.Mobile.Shared.Common.Extensions;
 
 namespace Dranono.Mobile.Core.Messaging.Extensions
 {
@@ -60,7 +59,7 @@ namespace Dranono.Mobile.Core.Messaging.Extensions
 		/// <summary>
 		/// A null property gives an empty string; a property with a null Address would throw here.
 		/// </summary>
-		public static string GetPropertyAddress(this Property property)
+		public static string GetPropertyAddress(this ThreadListResponse.Property property)
 		{
 			if (property==null)
 			{

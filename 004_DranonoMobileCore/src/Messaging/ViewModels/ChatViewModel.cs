@@ -11,7 +11,6 @@ using Newtonsoft.Json.Linq;
 using Dranono.Mobile.Core.Common.Infrastructure;
 using Dranono.Mobile.Core.Common.Infrastructure.Notifications.Interfaces;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
-using Dranono.Mobile.Core.Common.ViewModels.Interface;
 using Dranono.Mobile.Core.Common.Utils;
 using Dranono.Mobile.Services.Common.Authentication.Helpers;
 using Dranono.Mobile.Services.Common.Enums;
@@ -25,9 +24,9 @@ using Dranono.Mobile.Services.Messaging.Services.Interfaces;
 using Dranono.Mobile.Services.Messaging.Services.Queries;
 using Dranono.Mobile.Services.Property.Models.Response;
 using Dranono.Mobile.Services.Property.Services.Interfaces;
+using Xamarin.Forms;
 using Dranono.Mobile.Shared;
 using Dranono.Mobile.Shared.Common.Helpers;
-using Xamarin.Forms;
 using GraphQLResponse = Dranono.Mobile.Services.Common.GraphQL.GraphQLResponse<Dranono.Mobile.Services.Messaging.Services.Queries.MessagesResponse.Data>;
 using Xamarin.Essentials;
 

@@ -16,7 +16,6 @@ using Dranono.Mobile.Services.Offers.Models.Domain;
 using Dranono.Mobile.Services.Offers.Models.Response;
 using Dranono.Mobile.Services.Offers.Services.Interfaces;
 using Dranono.Mobile.Shared;
-using Dranono.Mobile.Shared.Logging.Enums;
 using Refit;
 
 namespace Dranono.Mobile.Core.Offers.ViewModels

@@ -7,8 +7,6 @@ using MvvmCross.Logging;
 using MvvmCross.ViewModels;
 using Dranono.Mobile.Core.Appointments.ViewModels;
 using Dranono.Mobile.Core.Common.Infrastructure.AppMessages;
-using Dranono.Mobile.Core.Common.Services;
-using Dranono.Mobile.Core.Common.Services.Interfaces;
 using Dranono.Mobile.Core.Common.Utils;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Core.Feedback.ViewModels;
@@ -28,10 +26,10 @@ using Dranono.Mobile.Services.Property.Models.Domain.Interface;
 using Dranono.Mobile.Services.Property.Models.Extensions;
 using Dranono.Mobile.Services.Property.Models.Response;
 using Dranono.Mobile.Services.Property.Services.Interfaces;
-using Dranono.Mobile.Shared;
-using Dranono.Mobile.Shared.Common.Helpers;
 using Refit;
 
+using Dranono.Mobile.Shared;
+using Dranono.Mobile.Shared.Common.Helpers;
 namespace Dranono.Mobile.Core.Property.ViewModels
 {
     public class PerformanceReportViewModel : BaseHomePageViewModel

@@ -4,11 +4,10 @@ using System.Text;
 using System.Text.RegularExpressions;
 
 using Dranono.Mobile.Core.Common.ViewModels.Base;
-using Dranono.Mobile.Core.Property.Constants;
 using Dranono.Mobile.Services.Property.Models.Response;
+using static Dranono.Mobile.Services.Property.Models.Response.DescriptionViewModel;
 using Dranono.Mobile.Shared;
 using Dranono.Mobile.Shared.Common.Helpers;
-using static Dranono.Mobile.Services.Property.Models.Response.DescriptionViewModel;
 
 namespace Dranono.Mobile.Core.Property.ViewModels
 {

@@ -15,7 +15,6 @@ using Dranono.Mobile.Services.Property.Services.Extensions;
 using Dranono.Mobile.Services.Property.Services.Interfaces;
 using Dranono.Mobile.Services.Property.Services.Queries;
 using Dranono.Mobile.Shared;
-using Dranono.Mobile.Shared.Common.Messaging.Map;
 
 namespace Dranono.Mobile.Core.Property.ViewModels
 {

@@ -4,11 +4,9 @@ namespace Dranono.Mobile.Core.Property.ViewModels
     using System.Globalization;
     using System.Threading.Tasks;
     using System.Windows.Input;
-    using Logger.Interfaces;
     using MvvmCross;
     using Dranono.Mobile.Core.Appointments.ViewModels;
     using Dranono.Mobile.Core.Common.Helpers;
-    using Dranono.Mobile.Core.Common.Infrastructure.Analytics.Interfaces;
     using Dranono.Mobile.Core.Common.Infrastructure.Navigation;
     using Dranono.Mobile.Core.Common.Utils;
     using Dranono.Mobile.Core.Common.ViewModels.Base;
@@ -24,10 +22,10 @@ namespace Dranono.Mobile.Core.Property.ViewModels
     using Dranono.Mobile.Services.Property.Models.Extensions;
     using Dranono.Mobile.Services.Property.Services;
     using Dranono.Mobile.Services.Property.Services.Interfaces;
-    using Dranono.Mobile.Shared;
-    using Dranono.Mobile.Shared.Common.Helpers;
     using Xamarin.Forms;
 
+    using Dranono.Mobile.Shared;
+    using Dranono.Mobile.Shared.Common.Helpers;
     public class UnpublishedPropertyViewModel : BaseViewModel
     {
         private readonly IPropertyService _propertyService;

@@ -1,9 +1,9 @@
 using Dranono.Mobile.Core.Common.Base;
 using Dranono.Mobile.Core.Common.Extensions;
 using Dranono.Mobile.Services.Property;
-using Dranono.Mobile.Shared.Common.Converters;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Dranono.Mobile.Shared.Common.Converters;
 
 namespace Dranono.Mobile.Core.Property.Views
 {

@@ -9,7 +9,6 @@ using MvvmCross.Logging;
 using Newtonsoft.Json;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
-using Dranono.Mobile.Core.Views;
 using Dranono.Mobile.Services.Common.Authentication.Helpers;
 using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Formatters;
@@ -23,16 +22,14 @@ using Dranono.Mobile.Services.Property.Enums;
 using Dranono.Mobile.Services.Property.Extensions;
 using Dranono.Mobile.Services.Property.Models.Response;
 using Dranono.Mobile.Services.Property.Services.Interfaces;
-using Dranono.Mobile.Services.PropertySearch.Extensions;
 using Dranono.Mobile.Services.PropertySearch.Models.Domain;
 using Dranono.Mobile.Services.PropertySearch.Services.Interfaces;
 using Dranono.Mobile.Services.SiteConfig;
 using Dranono.Mobile.Shared;
 using Dranono.Mobile.Shared.Common.Attributes;
-using Dranono.Mobile.Shared.Common.Helpers;
 using Dranono.Mobile.Shared.Common.Infrastructure;
-using Dranono.Mobile.Shared.Features;
 
+using Dranono.Mobile.Shared.Common.Helpers;
 namespace Dranono.Mobile.Core.PropertySearch.ViewModels
 {
     /// <summary>
@@ -851,7 +848,7 @@ namespace Dranono.Mobile.Core.PropertySearch.ViewModels
         /// Called without a time zone, so offers are mapped with IanaTimeZone.Default. A failed
         /// call or null content returns null, which the caller treats as no offer.
         /// </summary>
-        private static async Task<BaseOfferModel> GetOffer(int propertyId, IanaTimeZone propertyTimeZone = IanaTimeZone.Default)
+        private static async Task<BaseOfferModel> GetOffer(int propertyId, IanaTimeZone propertyTimeZone = IanaTimeZone.EuropeLondon)
         {
             var offersResponse =
                 await IoC.Container.Get<IOfferService>().GetOffers(propertyId);

@@ -1,13 +1,9 @@
 using Dranono.Mobile.Core.Common.ViewModels;
-using Dranono.Mobile.Core.Common.ViewModels.Coordinators;
 using Dranono.Mobile.Core.PropertySearch.ViewModels.Interfaces;
 using Dranono.Mobile.Services.Common.Models;
-using Dranono.Mobile.Services.Location.Single;
-using Dranono.Mobile.Services.Location.Single.Helpers;
 using Dranono.Mobile.Services.PropertySearch.Enums;
 using Dranono.Mobile.Services.PropertySearch.Models.Query;
 using Dranono.Mobile.Services.PropertySearch.Services.Interfaces;
-using Dranono.Mobile.Shared.Logging.Enums;
 
 namespace Dranono.Mobile.Core.PropertySearch.ViewModels
 {

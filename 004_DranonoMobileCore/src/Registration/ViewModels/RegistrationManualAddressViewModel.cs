@@ -7,18 +7,14 @@ using MvvmCross.Commands;
 using Dranono.Mobile.Core.Common.Controls.EntryValidations;
 using Dranono.Mobile.Core.Registration.ViewModels.Base;
 using Dranono.Mobile.Services.Common.Http.Extensions;
-using Dranono.Mobile.Services.Common.Http.Models;
 using Dranono.Mobile.Services.Common.Models;
 using Dranono.Mobile.Services.Common.Models.Lookup;
 using Dranono.Mobile.Services.Common.Models.Request;
 using Dranono.Mobile.Services.Common.Services.Interfaces;
 using Dranono.Mobile.Services.Common.Utils;
 using Dranono.Mobile.Shared;
-using Dranono.Mobile.Shared.Common.Constants;
 using Dranono.Mobile.Shared.Common.DataValidation.Interfaces;
-using Dranono.Mobile.Shared.Common.Extensions;
 using Dranono.Mobile.Shared.Common.Helpers;
-using Dranono.Mobile.Shared.Common.Models;
 using Refit;
 
 namespace Dranono.Mobile.Core.Registration.ViewModels

@@ -3,17 +3,9 @@ using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;
 
 using Dranono.Mobile.Core.Common.ViewModels.Base;
-using Dranono.Mobile.Core.HomePage.ViewModels;
-using Dranono.Mobile.Core.Listings.PropertyDetails.ViewModels;
-using Dranono.Mobile.Core.PropertyHistory.ViewModels;
-using Dranono.Mobile.Core.Rightmove;
 using Dranono.Mobile.Core.Review.Views;
-using Dranono.Mobile.Services.Common.Http.Models;
 using Dranono.Mobile.Services.Common.Services.Interfaces;
-using Dranono.Mobile.Services.Events.Services.Command;
 using Dranono.Mobile.Services.InversionOfControl;
-using Dranono.Mobile.Shared.Common.Constants;
-using Dranono.Mobile.Shared.Common.Models;
 
 namespace Dranono.Mobile.Core.Review.ViewModels
 {

@@ -1,5 +1,3 @@
-using Dranono.Mobile.Services.Common.Services.Application.Interfaces;
-using Dranono.Mobile.Services.Common.Services.Telemetry.Interfaces;
 
 namespace Dranono.Mobile.Core.Review.Views
 {

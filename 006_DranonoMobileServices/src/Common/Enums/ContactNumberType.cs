@@ -7,6 +7,12 @@ namespace Dranono.Mobile.Services.Common.Enums
     {
         Home = 1,
         Mobile = 2,
-        Other = 3
+        Other = 3,
+        /// <summary>
+        /// A number for the property itself, such as a landlord's or agent's line.
+        /// </summary>
+        DranonoProperty = 4,
+        Landline = Home,
+        Work = Other
     }
 }

@@ -7,6 +7,9 @@ namespace Dranono.Mobile.Services.Common.Formatters
     {
         Normal,
         Simple,
-        SimplePlusTimeZone
+        SimplePlusTimeZone,
+        Uppercase,
+        SpokenDateWithTimeZone,
+        Default = Normal
     }
 }

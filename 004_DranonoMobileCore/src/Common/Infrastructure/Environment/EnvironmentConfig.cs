@@ -5,7 +5,6 @@ using Dranono.Mobile.Core.Common.Infrastructure.Environment.Interfaces;
 using Dranono.Mobile.Core.Common.Utils;
 using Dranono.Mobile.Services;
 using Dranono.Mobile.Services.Common.Interfaces;
-using Dranono.Mobile.Services.UserPropertyInformation.Dtos.Response;
 
 namespace Dranono.Mobile.Core.Common.Infrastructure.Environment
 {

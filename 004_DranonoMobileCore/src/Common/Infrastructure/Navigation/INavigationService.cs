@@ -57,4 +57,14 @@ namespace Dranono.Mobile.Core.Common.Infrastructure.Navigation
         Task NavigateToHome(bool clearCurrentTab = false);
         Task NavigateToHomeWithoutCustomHomepage(bool clearCurrentTab = false);
     }
+
+    /// <summary>
+    /// Key names for presentation bundles; the presenter matches these strings, so renaming them
+    /// changes behaviour.
+    /// </summary>
+    public static class NavigationPresentationValues
+    {
+        public const string NavigationMode = "NavigationMode";
+        public const string NoAddToBackStack = "NoAddToBackStack";
+    }
 }

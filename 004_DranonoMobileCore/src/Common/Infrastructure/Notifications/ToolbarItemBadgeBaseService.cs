@@ -1,4 +1,3 @@
-using Dranono.Mobile.Core.Common.Exceptions;
 using Dranono.Mobile.Core.Common.Infrastructure.Notifications.Interfaces;
 using Dranono.Mobile.Core.Common.Infrastructure.Notifications.Interfaces;
 using System;

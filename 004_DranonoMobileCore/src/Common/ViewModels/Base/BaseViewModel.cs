@@ -17,12 +17,11 @@ using Dranono.Mobile.Services;
 using Dranono.Mobile.Services.SiteConfig;
 using Dranono.Mobile.Core.Common.Base;
 using Dranono.Mobile.Core.Common.Infrastructure;
-using Dranono.Mobile.Core.Common.ViewModels.Base.Extensions;
+using Xamarin.Forms;
 using Dranono.Mobile.Shared.Common.Helpers;
+using Dranono.Mobile.Services.Common.Extensions;
 using Dranono.Mobile.Shared.Common.ViewModels.Interfaces;
 using Dranono.Mobile.Shared.Common.Attributes;
-using Xamarin.Forms;
-using Dranono.Mobile.Services.Common.Extensions;
 
 namespace Dranono.Mobile.Core.Common.ViewModels.Base
 {

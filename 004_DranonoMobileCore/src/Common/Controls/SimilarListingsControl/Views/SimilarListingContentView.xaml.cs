@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Dranono.Mobile.Core.Common.Controls.SimilarListingsControl.Views
 {
-    [XamlFilePath("Common\\Controls\\SimilarListingsControl\\Views\\SimilarListingContentView.xaml")]
     public partial class SimilarListingContentView : ContentView 
     {
         /// <summary>
