@@ -137,6 +137,19 @@ namespace Dranono.Mobile.Core
             NavigationService.Navigate<TViewModel>(data).Wait();
         }
 
+        /// <summary>
+        /// These two take the data as an object whose properties are the entries, e.g.
+        /// new { PropertyId = 5 }.
+        /// </summary>
+        public static void NavigateToNative<TViewModel>(object data) where TViewModel : NativeBaseViewModel
+            => NavigateToNative<TViewModel>(ToDictionary(data));
+
+        public static Task NavigateToNativeAsync<TViewModel>(object data) where TViewModel : NativeBaseViewModel
+            => NavigateToNativeAsync<TViewModel>(ToDictionary(data));
+
+        private static Dictionary<string, object> ToDictionary(object data)
+            => data.GetType().GetProperties().ToDictionary(p => p.Name, p => p.GetValue(data));
+
         public static void Navigate<TViewModel>() where TViewModel : ViewModel
         {
             Navigate<TViewModel>(null);

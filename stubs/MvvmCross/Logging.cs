@@ -1,5 +1,5 @@
 // Stand-in for MvvmCross logging (not served here): log levels, the log and its provider, and the
-// extension calls the code makes, written to NLog.
+// level calls the code makes, written to NLog.
 using System;
 
 namespace MvvmCross.Logging
@@ -14,10 +14,21 @@ namespace MvvmCross.Logging
         Fatal
     }
 
+    /// <summary>
+    /// The level calls are members of the log itself, so callers need no using for them.
+    /// </summary>
     public interface IMvxLog
     {
         bool Log(MvxLogLevel logLevel, Func<string> messageFunc, Exception exception = null, params object[] formatParameters);
         bool IsLogLevelEnabled(MvxLogLevel logLevel);
+
+        void Trace(string message, params object[] args) => Log(MvxLogLevel.Trace, () => message, null, args);
+        void Debug(string message, params object[] args) => Log(MvxLogLevel.Debug, () => message, null, args);
+        void Info(string message, params object[] args) => Log(MvxLogLevel.Info, () => message, null, args);
+        void Warn(string message, params object[] args) => Log(MvxLogLevel.Warn, () => message, null, args);
+        void Error(string message, params object[] args) => Log(MvxLogLevel.Error, () => message, null, args);
+        void Error(Exception exception, string message, params object[] args) => Log(MvxLogLevel.Error, () => message, exception, args);
+        void ErrorException(string message, Exception exception, params object[] args) => Log(MvxLogLevel.Error, () => message, exception, args);
     }
 
     public interface IMvxLogProvider
@@ -57,16 +68,5 @@ namespace MvvmCross.Logging
             _logger.Log(Map(logLevel), exception, message);
             return true;
         }
-    }
-
-    public static class MvxLogExtensions
-    {
-        public static void Trace(this IMvxLog log, string message, params object[] args) => log.Log(MvxLogLevel.Trace, () => message, null, args);
-        public static void Debug(this IMvxLog log, string message, params object[] args) => log.Log(MvxLogLevel.Debug, () => message, null, args);
-        public static void Info(this IMvxLog log, string message, params object[] args) => log.Log(MvxLogLevel.Info, () => message, null, args);
-        public static void Warn(this IMvxLog log, string message, params object[] args) => log.Log(MvxLogLevel.Warn, () => message, null, args);
-        public static void Error(this IMvxLog log, string message, params object[] args) => log.Log(MvxLogLevel.Error, () => message, null, args);
-        public static void Error(this IMvxLog log, Exception exception, string message, params object[] args) => log.Log(MvxLogLevel.Error, () => message, exception, args);
-        public static void ErrorException(this IMvxLog log, string message, Exception exception, params object[] args) => log.Log(MvxLogLevel.Error, () => message, exception, args);
     }
 }

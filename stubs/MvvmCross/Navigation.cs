@@ -63,7 +63,7 @@ namespace MvvmCross.Navigation
     {
         Task Navigate(IMvxViewModel viewModel, IMvxBundle presentationBundle = null, CancellationToken cancellationToken = default);
         Task Navigate(Type viewModelType, IMvxBundle presentationBundle = null, CancellationToken cancellationToken = default);
-        Task Navigate(string path, IMvxBundle presentationBundle = null, CancellationToken cancellationToken = default);
+        Task Navigate(string path, IMvxBundle presentationBundle = null);
         Task Navigate<TParameter>(string path, TParameter param, IMvxBundle presentationBundle = null, CancellationToken cancellationToken = default);
         Task Navigate<TViewModel>(IMvxBundle presentationBundle = null, CancellationToken cancellationToken = default) where TViewModel : IMvxViewModel;
         Task Navigate<TViewModel, TParameter>(TParameter param, IMvxBundle presentationBundle = null, CancellationToken cancellationToken = default) where TViewModel : IMvxViewModel<TParameter>;
@@ -117,8 +117,8 @@ namespace MvvmCross.Navigation
             return Show(viewModel, presentationBundle);
         }
 
-        public Task Navigate(string path, IMvxBundle presentationBundle = null, CancellationToken cancellationToken = default)
-            => Navigate(FindRoute(path), presentationBundle, cancellationToken);
+        public Task Navigate(string path, IMvxBundle presentationBundle = null)
+            => Navigate(FindRoute(path), presentationBundle);
 
         public Task Navigate<TParameter>(string path, TParameter param, IMvxBundle presentationBundle = null, CancellationToken cancellationToken = default)
         {

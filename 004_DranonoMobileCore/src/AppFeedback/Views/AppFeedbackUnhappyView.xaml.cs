@@ -8,9 +8,9 @@ namespace Dranono.Mobile.Core.AppFeedback.Views
     public partial class AppFeedbackUnhappyView 
     {
         /// <summary>
-        /// Analytics are enabled for this page through the base page.
+        /// The base page shows its alert toolbar item, as on the happy page.
         /// </summary>
-        public AppFeedbackUnhappyView() : base(analyticsEnabled: true)
+        public AppFeedbackUnhappyView() : base(showAlertToolbarItem: true)
         {
             InitializeComponent();
         }

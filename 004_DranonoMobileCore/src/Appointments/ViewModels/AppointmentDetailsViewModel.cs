@@ -638,7 +638,7 @@ namespace Dranono.Mobile.Core.Appointments.ViewModels
                     15,
                     imageSize,
                     SiteConfig.GoogleAPIKey,
-                    markerPin: AppResources.MapMarkerPinUrl);
+                    markerUrl: AppResources.MapMarkerPinUrl);
 
             return imageUrl;
         }
@@ -821,7 +821,7 @@ namespace Dranono.Mobile.Core.Appointments.ViewModels
                 // Failure is only tracked. The screen stays usable because marking notifications
                 // is secondary to showing the appointment.
                 _eventTrackerService.TrackException(e, EventAreaTypes.Appointments,
-                    eventDescription: nameof(AppointmentDetailsViewModel) + "." + nameof(MarkNotificationsAsRead));
+                    subArea: nameof(AppointmentDetailsViewModel) + "." + nameof(MarkNotificationsAsRead));
             }
         }
 
@@ -1216,7 +1216,7 @@ namespace Dranono.Mobile.Core.Appointments.ViewModels
                 {
                     _eventTrackerService.TrackException(e,
                         EventAreaTypes.Appointments,
-                        eventDescription: nameof(IsAppointmentInSalesforceTrial));
+                        subArea: nameof(IsAppointmentInSalesforceTrial));
                     
                     return false;
                 }

@@ -3,10 +3,9 @@ using System.Threading.Tasks;
 using Dranono.Mobile.Core.Common.Infrastructure.Navigation;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Core.Property.ViewModels;
-using Dranono.Mobile.Core.Appointments.ViewModels.Helpers;
 using Dranono.Mobile.Core.WebViews;
 
-namespace Dranono.Mobile.Core.Appointments.ViewModels
+namespace Dranono.Mobile.Core.Appointments.ViewModels.Helpers
 {
     public class ValuationNavigator : IValuationNavigator
     {

@@ -9,6 +9,8 @@ using Dranono.Mobile.Services.InversionOfControl;
 using Dranono.Mobile.Shared;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using iOS = Xamarin.Forms.PlatformConfiguration.iOS;
+using NavigationPage = Xamarin.Forms.NavigationPage;
 
 namespace Dranono.Mobile.Core.Common.Base
 {

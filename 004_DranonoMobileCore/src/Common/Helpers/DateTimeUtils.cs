@@ -130,7 +130,7 @@ namespace Dranono.Mobile.Core.Common.Helpers
         /// A null slot cannot be booked. Premium slots are bookable only when IsAvailable; a
         /// Standard slot returns true whatever IsAvailable holds, as does any other type.
         /// </summary>
-        public static bool IsBookingAvailable(TimeViewModel timeModel)
+        public static bool IsBookingAvailable(this TimeViewModel timeModel)
         {
             if (timeModel == null)
             {

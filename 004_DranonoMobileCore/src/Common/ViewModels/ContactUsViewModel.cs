@@ -64,14 +64,14 @@ namespace Dranono.Mobile.Core.Common.ViewModels
 
         private void InstantiateEntryValidations()
         {
-            NameEntry = new StringEntryValidation(isEnabled: true, "", "", "", "", true)
+            NameEntry = new StringEntryValidation(isRequired: true, "", "", "", "", true)
             {
                 ValidationMethod = ValidateFullName,
                 ValidationUpdate = SetFormValid
             };
 
             NumberEntry = new PhoneNumberEntryValidation(
-                isEnabled: true, "", "", "", "", true,
+                isRequired: true, "", "", "", "", true,
                 ContactNumberType.DranonoProperty)
             {
                 ValidationMethodAsync = ValidatePhoneNumber,

@@ -45,7 +45,7 @@ namespace Dranono.Mobile.Core.Developer.ViewModels
             var settings = new JsonSerializerSettings { ContractResolver = new CamelCasePropertyNamesContractResolver() };
             var jsonConfig = JsonConvert.SerializeObject(_currentModel, settings);
             // If there was no current config, the model is null and this serialises a null value.
-            var success = _siteConfigUpdater.UpdateConfig(jsonConfig, overrideConfig:true);
+            var success = _siteConfigUpdater.UpdateConfig(jsonConfig, isQAConfig:true);
             if (!success)
             {
                 _messageDialog.ShowToast("Failed to update configuration", TimeSpan.FromSeconds(3));

@@ -498,7 +498,7 @@ namespace Dranono.Mobile.Core.Diary.ViewModels
         
         private void SetupEditedAvailability()
         {
-            SetSelectAvailabilityType(GetAvailabilityType().ToFriendly());
+            SetSelectAvailabilityType(EnumHelper.ToFriendly(GetAvailabilityType()));
 
             var timeFromText = "";
             var timeToText = "";
@@ -594,7 +594,7 @@ namespace Dranono.Mobile.Core.Diary.ViewModels
                 {
                     // When editing, the toggle matching the stored rule type is preselected. This
                     // relies on ToFriendly returning the same text as the constants above.
-                    item.IsSelected = item.Text == GetAvailabilityType().ToFriendly();
+                    item.IsSelected = item.Text == EnumHelper.ToFriendly(GetAvailabilityType());
                     return item;
                 }).ToList();
             }
@@ -999,10 +999,10 @@ namespace Dranono.Mobile.Core.Diary.ViewModels
                         _eventTrackerService.TrackException(response.Error.InnerException, new Dictionary<string, string>());
                     }
 
-                    if (response.Error?.StatusCode == System.Net.HttpStatusCode.BadRequest)
+                    if ((response.Error as ApiException)?.StatusCode == System.Net.HttpStatusCode.BadRequest)
                     {
                         var contentAsAsync =
-                            await response.Error.GetContentAsAsync<Services.Common.Models.Response.ValidationErrorResponseModel>();
+                            await ((ApiException)response.Error).GetContentAsAsync<Services.Common.Models.Response.ValidationErrorResponseModel>();
 
                         if (contentAsAsync != null && contentAsAsync.HasValidationError)
                         {

@@ -130,7 +130,7 @@ namespace Dranono.Mobile.Core.Diary.ViewModels
             }
             catch (Exception ex)
             {
-                _eventTrackerService.TrackException(ex);
+                _eventTrackerService.TrackException(ex, null);
                 _messageDialog.ShowToast("Something went wrong");
             }
             finally

@@ -213,7 +213,7 @@ namespace Dranono.Mobile.Core.Feedback.ViewModels
                     return null;
                 }
 
-                var offers = response.Content.MapToOfferGroups();
+                var offers = response.Content.MapToOfferGroups(IanaTimeZone.EuropeLondon);
 
                 BaseOfferModel offer = null;
                 if (offers.Count > 0)

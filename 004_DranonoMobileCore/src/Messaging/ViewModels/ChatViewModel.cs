@@ -653,7 +653,7 @@ namespace Dranono.Mobile.Core.Messaging.ViewModels
             try 
             {
                 // The loading dialog is always hidden in finally, even when the lookup throws.
-                _messageDialog.ShowLoadingDialog(loading: "Loading...");
+                _messageDialog.ShowLoadingDialog(message: "Loading...");
                 var reponse = await _propertyDetailService.GetPropertyDetail(propertyId);
                 if (reponse is not null && reponse.Content is not null && reponse.IsSuccessStatusCode)
                 {

@@ -236,7 +236,7 @@ namespace Dranono.Mobile.Core.Property.ViewModels
                 }
                 else
                 {
-                    SelectedProperty = PropertyResponseModelExtensions.MapPropertyResponseToPropertyModel(_workFlowStepTypeRulesService, response.Content);
+                    SelectedProperty = (PropertyModel)PropertyResponseModelExtensions.MapPropertyResponseToPropertyModel(_workFlowStepTypeRulesService, response.Content);
                 }
                 
             }

@@ -115,7 +115,7 @@ namespace Dranono.Mobile.Core.Property.ViewModels
             // registered before any card is built with a model.
             var svc = IoC.Container.Get<IWorkFlowStepTypeRulesService>();
             PrimaryPropertyStatusPill = Property.GetPrimaryPropertyStatusPill(svc);
-            SecondaryPropertyStatusPill = Property.GetSecondaryPropertyStatusPill(svc, showDayOnMarketPill: true);
+            SecondaryPropertyStatusPill = Property.GetSecondaryPropertyStatusPill(svc, isSavedProperty: true);
 
             // The secondary pill is shown only when its text is non-empty. This assumes the
             // extension always returns a pill object and never null.

@@ -30,6 +30,7 @@ using Dranono.Mobile.Shared.Common.Attributes;
 using Dranono.Mobile.Shared.Common.Infrastructure;
 
 using Dranono.Mobile.Shared.Common.Helpers;
+using Dranono.Mobile.Shared.Features;
 namespace Dranono.Mobile.Core.PropertySearch.ViewModels
 {
     /// <summary>

@@ -63,45 +63,45 @@ namespace Dranono.Mobile.Core.Registration.ViewModels
         /// </summary>
         private void SetupInputControls(IPostcodeValidatorService postcodeValidatorService)
         {
-            this.PostcodeEntry = new StringEntryValidation(required: true,
+            this.PostcodeEntry = new StringEntryValidation(isRequired: true,
                                                          entryValue: string.Empty,
-                                                         requiredText: string.Empty,
-                                                         invalidText: string.Empty,
-                                                         successText: string.Empty,
-                                                         autoValidate: true)
+                                                         passedImage: string.Empty,
+                                                         failedImage: string.Empty,
+                                                         emptyImage: string.Empty,
+                                                         errorAfterValue: true)
                                 {
                                     ValidationMethod = postcodeValidatorService.ValidatePostCode,
                                     ValidationUpdate = this.ValidationUpdate
                                 };
 
-            this.NameNumberEntry = new StringEntryValidation(required: true,
+            this.NameNumberEntry = new StringEntryValidation(isRequired: true,
                                                          entryValue: string.Empty,
-                                                         requiredText: string.Empty,
-                                                         invalidText: string.Empty,
-                                                         successText: string.Empty,
-                                                         autoValidate: true)
+                                                         passedImage: string.Empty,
+                                                         failedImage: string.Empty,
+                                                         emptyImage: string.Empty,
+                                                         errorAfterValue: true)
                                   {
                                       ValidationMethod = FormValidationHelper.ValidateAddressItemWithNumbers,
                                       ValidationUpdate = this.ValidationUpdate
                                   };
 
-            this.StreetEntry = new StringEntryValidation(required: true,
+            this.StreetEntry = new StringEntryValidation(isRequired: true,
                                                          entryValue: string.Empty,
-                                                         requiredText: string.Empty,
-                                                         invalidText: string.Empty,
-                                                         successText: string.Empty,
-                                                         autoValidate: true)
+                                                         passedImage: string.Empty,
+                                                         failedImage: string.Empty,
+                                                         emptyImage: string.Empty,
+                                                         errorAfterValue: true)
                                {
                                    ValidationMethod = (value) => !string.IsNullOrWhiteSpace(value),
                                    ValidationUpdate = this.ValidationUpdate
                                };
 
-            this.CityEntry = new StringEntryValidation(required: true,
+            this.CityEntry = new StringEntryValidation(isRequired: true,
                                                        entryValue: string.Empty,
-                                                       requiredText: string.Empty,
-                                                       invalidText: string.Empty,
-                                                       successText: string.Empty,
-                                                       autoValidate: true)
+                                                       passedImage: string.Empty,
+                                                       failedImage: string.Empty,
+                                                       emptyImage: string.Empty,
+                                                       errorAfterValue: true)
                              {
                                  ValidationMethod = FormValidationHelper.ValidateAddressItem,
                                  ValidationUpdate = this.ValidationUpdate
@@ -113,12 +113,12 @@ namespace Dranono.Mobile.Core.Registration.ViewModels
             countiesList.Insert(0,
                                 new StringKeyValuePair(key: "selectPrompt", value: CountyErrorText));
 
-            this.CountyPicker = new PickerStringKeyValuePairValidation(required: true,
-                                                                       itemsSource: null,
-                                                                       requiredText: string.Empty,
-                                                                       invalidText: string.Empty,
-                                                                       successText: string.Empty,
-                                                                       autoValidate: true)
+            this.CountyPicker = new PickerStringKeyValuePairValidation(isRequired: true,
+                                                                       entryValue: null,
+                                                                       passedImage: string.Empty,
+                                                                       failedImage: string.Empty,
+                                                                       emptyImage: string.Empty,
+                                                                       errorAfterValue: true)
                                 {
                                     ItemsSource = countiesList,
                                     ValidationUpdate = this.ValidationUpdate,

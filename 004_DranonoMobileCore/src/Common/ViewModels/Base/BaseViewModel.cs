@@ -413,7 +413,7 @@ namespace Dranono.Mobile.Core.Common.ViewModels.Base
 
         protected static bool CheckForIncompatibleEndpoint<T>(ApiResponse<T> response)
         {
-            return CheckForIncompatibleEndpoint(response.StatusCode);
+            return CheckForIncompatibleEndpoint(response.StatusCode ?? default);
         }
 
         protected Guid? CurrentPageId { get; set; }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using MvvmCross;
 using MvvmCross.ViewModels;
+using Dranono.Mobile.Core.Common.Infrastructure.Navigation;
 
 namespace Dranono.Mobile.Core.Common.ViewModels.Base
 {
@@ -22,6 +24,19 @@ namespace Dranono.Mobile.Core.Common.ViewModels.Base
                         watcher.Action();
                 }
             };
+        }
+
+        /// <summary>
+        /// Fills the properties named in the navigation data, as NativeBaseViewModel does.
+        /// </summary>
+        public override void Prepare()
+        {
+            var data = Mvx.IoCProvider.Resolve<INavigationService>().NavigationData;
+            if (data != null)
+            {
+                PbXfPresenterHelpers.PopulateViewModel(this, data);
+            }
+            base.Prepare();
         }
 
         /// <summary>

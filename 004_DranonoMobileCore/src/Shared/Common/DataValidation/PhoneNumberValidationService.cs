@@ -24,8 +24,13 @@ namespace Dranono.Mobile.Shared.Common.DataValidation
 
         public Task<bool> ValidatePhoneNumber(string number) => Task.FromResult(IsValid(Digits(number)));
 
-        public string GetNumberType(string number)
-            => (IsMobile(Digits(number)) ? ContactNumberType.Mobile : ContactNumberType.Home).ToString();
+        /// <summary>
+        /// The rules need no data, so there is nothing to load.
+        /// </summary>
+        public Task EnsureInitialisedAsync() => Task.CompletedTask;
+
+        public ContactNumberType GetNumberType(string number)
+            => IsMobile(Digits(number)) ? ContactNumberType.Mobile : ContactNumberType.Home;
 
         public bool ValidatePhoneNumberType(string number, ContactNumberType type)
         {

@@ -40,6 +40,8 @@ namespace Dranono.Mobile.Services.Common.Models.Domain
         public List<int> PropertyIdList { get; } = new List<int>();
         public bool HasSinglePropertyLive { get; set; }
         public bool HasAtLeastOnePropertyLive { get; set; }
+        public int? UpcomingAppointments { get; set; }
+        public int? RequestedAppointments { get; set; }
 
         public bool IsLoggedIn => Id > 0;
         public bool HasProperties => PropertyCount > 0;

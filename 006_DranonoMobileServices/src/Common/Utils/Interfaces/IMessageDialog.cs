@@ -32,7 +32,7 @@ namespace Dranono.Mobile.Services.Common.Utils.Interfaces
         /// <summary>
         /// Stays on screen until HideLoadingDialog is called.
         /// </summary>
-        void ShowLoadingDialog(string message, MessageDialogMaskType dialogMaskType);
+        void ShowLoadingDialog(string message = "", MessageDialogMaskType dialogMaskType = MessageDialogMaskType.Black);
         void HideLoadingDialog();
         /// <summary>
         /// Resolves to null when the user cancels.

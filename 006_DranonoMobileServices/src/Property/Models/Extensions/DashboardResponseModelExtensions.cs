@@ -130,7 +130,7 @@ namespace Dranono.Mobile.Services.Property.Models.Extensions
         /// </summary>
         /// <param name="model">Response json model</param>
         /// <returns>IPropertyModel</returns>
-        public static IPropertyModel MapPropertyResponseToPropertyModel(DashboardPropertyResponseModel model)
+        public static IPropertyModel MapPropertyResponseToPropertyModel(this DashboardPropertyResponseModel model)
         {
             // Both the formatter and the workflow rules service are resolved from the container on
             // every call, once per property in a list.

@@ -5,12 +5,17 @@ namespace Dranono.Mobile.Shared.Common.DataValidation.Interfaces
 {
     public interface IPhoneNumberValidationService
     {
+        /// <summary>
+        /// Gets the validator ready before its first use.
+        /// </summary>
+        Task EnsureInitialisedAsync();
+
         Task<bool> ValidatePhoneNumber(string number);
 
         /// <summary>
-        /// The contact type of a number, as the profile stores it ("Mobile" or "Home").
+        /// Mobile for a mobile number, otherwise Home.
         /// </summary>
-        string GetNumberType(string number);
+        ContactNumberType GetNumberType(string number);
     }
 
     /// <summary>
