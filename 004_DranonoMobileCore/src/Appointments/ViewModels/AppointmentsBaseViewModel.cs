@@ -12,6 +12,7 @@ using Dranono.Mobile.Services.Common.Authentication.Helpers;
 using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.GraphQL;
 using Refit;
+using static Dranono.Mobile.Shared.AppGlobals;
 using MvvmCross.Plugin.Messenger;
 
 namespace Dranono.Mobile.Core.Appointments.ViewModels

@@ -6,6 +6,7 @@ namespace Dranono.Mobile.Core.Feedback.ViewModels
 {
     using Services.Common.Enums;
     using Services.Feedback.Services.Interfaces;
+    using Shared;
     using Services.Feedback.Models.Response;
 
     /// <summary>
