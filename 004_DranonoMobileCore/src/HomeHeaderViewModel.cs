@@ -28,6 +28,7 @@ using Dranono.Mobile.Services.Property.Services.Interfaces;
 using Dranono.Mobile.Services.SiteConfig;
 using Refit;
 using Dranono.Mobile.Shared;
+using Dranono.Mobile.Shared.Common.Extensions;
 
 using Dranono.Mobile.Shared.Common.Helpers;
 namespace Dranono.Mobile.Core

@@ -16,6 +16,7 @@ using Xamarin.Forms;
 namespace Dranono.Mobile.Core.Account.ViewModels
 {
 using Dranono.Mobile.Shared.Common.Attributes;
+using Dranono.Mobile.Shared.Common.Extensions;
     [LoginRequired]
     public class AccountHomeViewModel : NativeBaseViewModel
     {

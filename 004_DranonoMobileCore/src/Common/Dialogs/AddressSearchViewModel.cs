@@ -10,6 +10,7 @@ using Dranono.Mobile.Services.Common.Exceptions;
 using Dranono.Mobile.Services.Common.Http.Extensions;
 using Dranono.Mobile.Services.PropertySearch.Services.Interfaces;
 using Dranono.Mobile.Shared;
+using Dranono.Mobile.Shared.Common.Extensions;
 
 namespace Dranono.Mobile.Core.Common.Dialogs
 {

@@ -1,5 +1,6 @@
 using Dranono.Mobile.Services.Common.Formatters;
 using Dranono.Mobile.Services.Offers.Enums;
+using Dranono.Mobile.Shared.Common.Extensions;
 using System;
 
 namespace Dranono.Mobile.Core.Common.Formatters

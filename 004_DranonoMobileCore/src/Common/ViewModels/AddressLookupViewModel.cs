@@ -11,6 +11,7 @@ using Dranono.Mobile.Services.Common.Http.Extensions;
 using Dranono.Mobile.Services.PropertySearch.Services.Interfaces;
 using Xamarin.Forms.Internals;
 using Dranono.Mobile.Shared;
+using Dranono.Mobile.Shared.Common.Extensions;
 
 namespace Dranono.Mobile.Core.Common.ViewModels
 {

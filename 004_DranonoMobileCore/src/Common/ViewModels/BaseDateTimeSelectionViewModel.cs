@@ -7,6 +7,7 @@ using Dranono.Mobile.Core.Common.Views;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
 using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Shared;
+using Dranono.Mobile.Shared.Common.Extensions;
 
 namespace Dranono.Mobile.Core.Common.ViewModels
 {

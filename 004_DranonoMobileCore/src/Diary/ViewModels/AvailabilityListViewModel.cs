@@ -23,6 +23,7 @@ using Dranono.Mobile.Services.Diary.Services.Interfaces;
 using Dranono.Mobile.Services.Property.Services.Interfaces;
 using MyPropertiesResponse = Dranono.Mobile.Services.Property.Services.Queries.MyPropertiesResponse;
 using Dranono.Mobile.Shared;
+using Dranono.Mobile.Shared.Common.Extensions;
 using Refit;
 
 namespace Dranono.Mobile.Core.Diary.ViewModels

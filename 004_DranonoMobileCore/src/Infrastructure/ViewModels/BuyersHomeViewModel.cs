@@ -23,6 +23,7 @@ using Dranono.Mobile.Services.PropertySearch.Models.Query;
 using Dranono.Mobile.Services.PropertySearch.Models.Response;
 using Dranono.Mobile.Services.PropertySearch.Services;
 using Dranono.Mobile.Services.PropertySearch.Services.Interfaces;
+using Dranono.Mobile.Shared.Common.Extensions;
 using DranonoIntegerValuePair = Dranono.Mobile.Services.Common.Models.IntegerValuePair;
 
 namespace Dranono.Mobile.Core.Infrastructure.ViewModels

@@ -6,6 +6,7 @@ using Dranono.Mobile.Core.Messaging.Models;
 using Dranono.Mobile.Services.Common.Authentication.Helpers;
 using Dranono.Mobile.Services.Messaging.Models.Domain;
 using Dranono.Mobile.Services.Messaging.Services.Queries.ThreadListResponse;
+using Dranono.Mobile.Shared.Common.Extensions;
 
 namespace Dranono.Mobile.Core.Messaging.Extensions
 {

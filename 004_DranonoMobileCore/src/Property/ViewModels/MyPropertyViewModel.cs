@@ -16,6 +16,7 @@ using Dranono.Mobile.Services.Property.Models.Domain;
 using Dranono.Mobile.Services.Property.Models.Extensions;
 using Dranono.Mobile.Services.Property.Services.Interfaces;
 using Dranono.Mobile.Shared;
+using Dranono.Mobile.Shared.Common.Extensions;
 using MvvmCross.Commands;
 
 namespace Dranono.Mobile.Core.Property.ViewModels

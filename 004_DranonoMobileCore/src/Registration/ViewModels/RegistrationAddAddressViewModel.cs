@@ -7,6 +7,7 @@ namespace Dranono.Mobile.Core.Registration.ViewModels
 
     using Dranono.Mobile.Core.Common.ViewModels;
     using Dranono.Mobile.Core.Registration.ViewModels.Base;
+    using Dranono.Mobile.Shared.Common.Extensions;
 
     /// <summary>
     /// First address step of sign-up. The user either looks up a postcode or goes straight to

@@ -14,6 +14,7 @@ using Dranono.Mobile.Services.Common.Services.Interfaces;
 using Dranono.Mobile.Services.Common.Utils;
 using Dranono.Mobile.Shared;
 using Dranono.Mobile.Shared.Common.DataValidation.Interfaces;
+using Dranono.Mobile.Shared.Common.Extensions;
 using Dranono.Mobile.Shared.Common.Helpers;
 using Refit;
 

@@ -1,5 +1,6 @@
 using System.Linq;
 using Dranono.Mobile.Services.Appointments.Services.Queries.AppointmentsDetailResponse;
+using Dranono.Mobile.Shared.Common.Extensions;
 
 namespace Dranono.Mobile.Core.Appointments.ViewModels.Helpers
 {
