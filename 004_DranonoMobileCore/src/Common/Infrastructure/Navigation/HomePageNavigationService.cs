@@ -4,6 +4,7 @@ using Dranono.Mobile.Core.Common.Infrastructure.HomePages;
 using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
 using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Services.Storage.Cache;
+using Dranono.Mobile.Shared.Constants;
 
 namespace Dranono.Mobile.Core.Common.Infrastructure.Navigation
 {

@@ -13,6 +13,7 @@ using Dranono.Mobile.Services.InversionOfControl;
 using Dranono.Mobile.Services.Notifications.Models.Domain.Request;
 using Dranono.Mobile.Services.Notifications.Services;
 using Dranono.Mobile.Services.Notifications.Services.Interfaces;
+using Dranono.Mobile.Shared.Constants;
 using Xamarin.Essentials;
 
 namespace Dranono.Mobile.Core.Common.Infrastructure.Notifications
