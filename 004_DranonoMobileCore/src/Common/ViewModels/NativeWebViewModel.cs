@@ -2,6 +2,7 @@ using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using Dranono.Mobile.Core.Appointments.ViewModels;
 using Dranono.Mobile.Core.Common.Base;
+using Dranono.Mobile.Core.Common.Constants;
 using Dranono.Mobile.Core.Common.Helpers;
 using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
 using Dranono.Mobile.Core.Common.Utils;

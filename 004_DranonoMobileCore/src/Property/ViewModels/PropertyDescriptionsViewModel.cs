@@ -4,6 +4,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 
 using Dranono.Mobile.Core.Common.ViewModels.Base;
+using Dranono.Mobile.Core.Property.Constants;
 using Dranono.Mobile.Services.Property.Models.Response;
 using static Dranono.Mobile.Services.Property.Models.Response.DescriptionViewModel;
 using Dranono.Mobile.Shared;

@@ -2,6 +2,7 @@ using FFImageLoading;
 using MvvmCross;
 using Newtonsoft.Json;
 using Dranono.Mobile.Core.Appointments.ViewModels;
+using Dranono.Mobile.Core.Common.Constants;
 using Dranono.Mobile.Core.Common.Extensions;
 using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
 using Dranono.Mobile.Core.Common.Infrastructure.Navigation;
