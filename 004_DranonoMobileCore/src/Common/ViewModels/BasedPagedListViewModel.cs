@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using MvvmCross.Commands;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
+using Dranono.Mobile.Services;
 using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Exceptions;
 using Dranono.Mobile.Services.Common.Helpers;
