@@ -12,11 +12,11 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Dranono.Mobile.Shared.Common.Attributes;
+using Dranono.Mobile.Shared.Common.Extensions;
 
 namespace Dranono.Mobile.Core.Account.ViewModels
 {
-using Dranono.Mobile.Shared.Common.Attributes;
-using Dranono.Mobile.Shared.Common.Extensions;
     [LoginRequired]
     public class AccountHomeViewModel : NativeBaseViewModel
     {

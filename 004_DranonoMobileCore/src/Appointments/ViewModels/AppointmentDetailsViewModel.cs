@@ -435,9 +435,9 @@ namespace Dranono.Mobile.Core.Appointments.ViewModels
                     {
                         _eventTrackerService.TrackException(response.Error,
                             EventAreaTypes.Appointments,
-                            eventDescription: nameof(AppointmentDetailsViewModel) + "." + nameof(LoadData),
-                            eventType: "Response", 
-                            properties: AppGlobals.ToDictionary(debugOnly: true));
+                            subArea: nameof(AppointmentDetailsViewModel) + "." + nameof(LoadData),
+                            errorDetails: "Response", 
+                            additionalData: AppGlobals.ToDictionary(debugOnly: true));
                     }
                     
                     _messageDialog.ErrorAlert(AppointmentsErrorMessage);
@@ -503,9 +503,9 @@ namespace Dranono.Mobile.Core.Appointments.ViewModels
             {
                 _eventTrackerService.TrackException(e,
                     EventAreaTypes.Appointments, 
-                    eventDescription: nameof(AppointmentDetailsViewModel) + "." + nameof(LoadData),
-                    eventType: "Response", 
-                    properties: AppGlobals.ToDictionary(debugOnly: true));
+                    subArea: nameof(AppointmentDetailsViewModel) + "." + nameof(LoadData),
+                    errorDetails: "Response", 
+                    additionalData: AppGlobals.ToDictionary(debugOnly: true));
 
                 _messageDialog.ErrorAlert(AppointmentsErrorMessage);
             }
@@ -553,9 +553,9 @@ namespace Dranono.Mobile.Core.Appointments.ViewModels
             {
                 _eventTrackerService.TrackException(e,
                     EventAreaTypes.Appointments, 
-                    eventDescription: nameof(AppointmentDetailsViewModel) + "." + nameof(LoadData),
-                    eventType: "Response", 
-                    properties: AppGlobals.ToDictionary(debugOnly: true));
+                    subArea: nameof(AppointmentDetailsViewModel) + "." + nameof(LoadData),
+                    errorDetails: "Response", 
+                    additionalData: AppGlobals.ToDictionary(debugOnly: true));
 
                 _messageDialog.ErrorAlert(AppointmentsErrorMessage);
             }
@@ -604,9 +604,9 @@ namespace Dranono.Mobile.Core.Appointments.ViewModels
             {
                 _eventTrackerService.TrackException(e,
                     EventAreaTypes.Appointments, 
-                    eventDescription: nameof(AppointmentDetailsViewModel) + "." + nameof(LoadData),
-                    eventType: "Response", 
-                    properties: AppGlobals.ToDictionary(debugOnly: true));
+                    subArea: nameof(AppointmentDetailsViewModel) + "." + nameof(LoadData),
+                    errorDetails: "Response", 
+                    additionalData: AppGlobals.ToDictionary(debugOnly: true));
 
                 _messageDialog.ErrorAlert(AppointmentsErrorMessage);
             }
@@ -1079,9 +1079,9 @@ namespace Dranono.Mobile.Core.Appointments.ViewModels
             {
                 _eventTrackerService.TrackException(ex, 
                     EventAreaTypes.Appointments,
-                    eventDescription: nameof(AppointmentDetailsViewModel) + "." + nameof(MakeOffer),
-                    eventType: "Response",
-                    properties: AppGlobals.ToDictionary(debugOnly: true));
+                    subArea: nameof(AppointmentDetailsViewModel) + "." + nameof(MakeOffer),
+                    errorDetails: "Response",
+                    additionalData: AppGlobals.ToDictionary(debugOnly: true));
                 
                 _messageDialog.ErrorAlert(MakeOfferErrorMessage);
             }
@@ -1111,9 +1111,9 @@ namespace Dranono.Mobile.Core.Appointments.ViewModels
             {
                 _eventTrackerService.TrackException(ex,
                     EventAreaTypes.Appointments,
-                    eventDescription: nameof(AppointmentDetailsViewModel) + "." + nameof(ArrangeNewValuation),
-                    eventType: "Response",
-                    properties: AppGlobals.ToDictionary(debugOnly: true));
+                    subArea: nameof(AppointmentDetailsViewModel) + "." + nameof(ArrangeNewValuation),
+                    errorDetails: "Response",
+                    additionalData: AppGlobals.ToDictionary(debugOnly: true));
 
                 _messageDialog.ErrorAlert(ArrangeNewAppointmentErrorMessage);
             }
@@ -1131,9 +1131,9 @@ namespace Dranono.Mobile.Core.Appointments.ViewModels
             {
                 _eventTrackerService.TrackException(ex,
                     EventAreaTypes.Appointments,
-                    eventDescription: nameof(AppointmentDetailsViewModel) + "." + nameof(ArrangeNewViewing),
-                    eventType: "Response",
-                    properties: AppGlobals.ToDictionary(debugOnly: true));
+                    subArea: nameof(AppointmentDetailsViewModel) + "." + nameof(ArrangeNewViewing),
+                    errorDetails: "Response",
+                    additionalData: AppGlobals.ToDictionary(debugOnly: true));
 
                 _messageDialog.ErrorAlert(ArrangeNewAppointmentErrorMessage);
             }

@@ -7,13 +7,13 @@ using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Exceptions;
 using Dranono.Mobile.Services.Common.Helpers;
 using Dranono.Mobile.Services.InversionOfControl;
+using Dranono.Mobile.Shared.Common.Helpers;
+using Dranono.Mobile.Shared.Common.Managers.Interfaces;
+using Dranono.Mobile.Shared.Common.ViewModels.Interfaces;
 
 namespace Dranono.Mobile.Core.Common.ViewModels
 {
-using Dranono.Mobile.Shared.Common.Helpers;
     /// <summary>
-using Dranono.Mobile.Shared.Common.Managers.Interfaces;
-using Dranono.Mobile.Shared.Common.ViewModels.Interfaces;
     /// Tracks page state from connectivity and errors and refreshes the list; derived classes
     /// provide RefreshData and fill ListItems.
     /// </summary>
