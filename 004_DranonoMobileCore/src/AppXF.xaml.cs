@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Dranono.Mobile.Core
 {
-    [XamlFilePath("App.xaml")]
     public partial class AppXF : Application
     {
         /// <summary>

@@ -2,7 +2,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Dranono.Mobile.Core
 {
-    [XamlFilePath("PBResourceDictionary.xaml")]
     public partial class PBResourceDictionary : Xamarin.Forms.ResourceDictionary
     {
         static private PBResourceDictionary _Instance;
