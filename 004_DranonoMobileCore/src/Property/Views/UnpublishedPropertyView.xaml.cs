@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Dranono.Mobile.Core.Property.Views
 {
-	[XamlFilePath(@"Property\Views\UnpublishedPropertyView.xaml")]
 	public partial class UnpublishedPropertyView : BaseScrollViewPage
 	{
 		public UnpublishedPropertyView()
