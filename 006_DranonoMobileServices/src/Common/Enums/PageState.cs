@@ -50,5 +50,31 @@ namespace Dranono.Mobile.Services.Common.Enums
         /// Authorization required
         /// </summary>
         AwaitingLogin = 8,
+
+        /// <summary>
+        /// State of a tab that is not known; it is not the loading state
+        /// </summary>
+        Initial = 9,
+
+        /// <summary>
+        /// A paged list that timed out or failed, online or offline, is retried once connectivity
+        /// matches again
+        /// </summary>
+        TimeoutOnline = 10,
+        TimeoutOffline = 11,
+        ErrorOnline = 12,
+        ErrorOffline = 13,
+
+        /// <summary>
+        /// Names the list pages and view models use for the states above
+        /// </summary>
+        Result = Loaded,
+        Results = Loaded,
+        Online = Loaded,
+        OnlineEmpty = NoResults,
+        Offline = IsOffline,
+        OfflinePopulated = LoadedOffline,
+        WorkingOffline = LoadedOffline,
+        Error = HasError,
     }
 }

@@ -6,6 +6,8 @@ namespace Dranono.Mobile.Services.Property.Enums
     public enum TrackedPropertyCategory
     {
         Tracked,
-        InterestNoted
+        InterestNoted,
+        TrackedProperites = Tracked,
+        InterestNotedProperites = InterestNoted
     }
 }
