@@ -9,5 +9,21 @@ namespace Dranono.Mobile.Services.Common.Enums
         RepeatedDay,
         OneOff,
         OpenDay,
+
+        /// <summary>
+        /// Item types of a diary rule's list item; their names are the item template names.
+        /// </summary>
+        SinlgeDayOnly,
+        SingleDayPeriod,
+        Period,
+
+        Repeated = RepeatedDay,
+        WeeklyRepeat = RepeatedDay,
+        RecurringSchedule = RepeatedDay,
+        One_Off = OneOff,
+        OneOffPeriod = OneOff,
+        TimeBlock = OneOff,
+        Open_Days = OpenDay,
+        OneOffDate = OpenDay,
     }
 }

@@ -11,6 +11,14 @@ namespace Dranono.Mobile.Services.Common.Enums
         Valuation = 1,
         Viewing = 2,
         OpenDay = 3,
-        Busy = 4
+        Busy = 4,
+
+        /// <summary>
+        /// Diary rules: a viewing availability, single or repeated, is a Viewing event.
+        /// </summary>
+        Availability = Viewing,
+        SingleAvailability = Viewing,
+        SingleOpenDay = OpenDay,
+        SinlgeDayOnly = OpenDay
     }
 }
