@@ -10,6 +10,19 @@ namespace Dranono.Mobile.Services.Property.Enums
 		Removed = 2,
 		UnderOfferNotMarketed = 3,
 		LetAgreed = 4,
-		SaleAgreed = 5
+		SaleAgreed = 5,
+
+		/// <summary>
+		/// Names the view models give the statuses that WorkFlowStepTypeRulesService.Status returns.
+		/// </summary>
+		TooNew = PreActive,
+		NotYetInstructed = PreActive,
+		Draft = Active,
+		Withdrawn = Removed,
+		Invisible = Removed,
+		Committed = UnderOfferNotMarketed,
+		Let = LetAgreed,
+		RentAccepted = LetAgreed,
+		Sold = SaleAgreed
 	}
 }

@@ -7,6 +7,10 @@ namespace Dranono.Mobile.Services.Property.Enums
     /// </summary>
     public enum WorkflowStepType
     {
+        /// <summary>
+        /// No step completed yet.
+        /// </summary>
+        None = 0,
         Create = 1,
         BookValuation,
         Valuation,
@@ -56,6 +60,50 @@ namespace Dranono.Mobile.Services.Property.Enums
         ForceAcceptableOfferNotMarketed,
         ForceContractsExchangedCoolingOffPeriod,
         InstantValuation,
-        FakeValuation
+        FakeValuation,
+        /// <summary>
+        /// Further steps, by the names the server sends; each is its own step.
+        /// </summary>
+        Created,
+        FeeAccepted,
+        ReverseFeeAccepted,
+        FinalTermsAccepted,
+        AdvertPaid,
+        ReverseAdvertPaid,
+        ListingServicePaid,
+        ReverseListingServicePaid,
+        SwitchedToMSS,
+        VendorAdvertLinkIssued,
+        SwitchedToListingService,
+        BookExpert,
+        ValuationCompleted,
+        InstructCompleted,
+        AdvertAmended,
+        AnomaliesAccepted,
+        ReverseRegulatoryIssued,
+        ReverseRegulatoryCertificateSatisfied,
+        Withdrawn,
+        OfferAccepted,
+        ExchangeDateAgreed,
+        ValuationIssued,
+        BbRqeBookExpertCompleted,
+        ReverseExpertCompleted,
+        ValuationFalse,
+        ValuationBooked,
+        ValuationRearranged,
+        AssignOrChangeExpert,
+        AdvertCreated,
+        ExpertCreateBrochure,
+        ClientAmendedAdvert,
+        ScheduleAdvert,
+        ValuationSentToCompliance,
+        OrderedRegulatoryCertificate,
+        ExpertCheckAdvert,
+        ExpertReviewedAmendments,
+        ReadyToPublish,
+        BrandNewOfferReceived,
+        ApplicationAccepted,
+        ToLetSubjectToContract,
+        BrandNewApplicationReceived
     }
 }
