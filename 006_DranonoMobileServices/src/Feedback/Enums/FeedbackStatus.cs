@@ -5,6 +5,20 @@ namespace Dranono.Mobile.Services.Feedback.Enums
     /// </summary>
     public enum FeedbackStatus
     {
-        New, Awaiting, Provided, NotProvided
+        New, Awaiting, Provided, NotProvided,
+
+        /// <summary>
+        /// Names the feedback view models give the statuses FeedbackResponseModel works out.
+        /// </summary>
+        Unread = New,
+        RequestNotStarted = New,
+        AwaitingResponse = New,
+        RequestEnded = Awaiting,
+        PendingUserFeedback = Awaiting,
+        FeedbackRecieved = Provided,
+        UserFeedbackSent = Provided,
+        Accepted = Provided,
+        Rejected = NotProvided,
+        Expired = NotProvided
     }
 }

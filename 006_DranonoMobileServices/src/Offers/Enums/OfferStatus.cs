@@ -21,6 +21,35 @@ namespace Dranono.Mobile.Services.Offers.Enums
         RenegotiationOfferMade = 15,
         RenegotiationCounterOfferMade = 16,
         RenegotiationOfferWithdrawn = 17,
-        RenegotiationCounterOfferWithdrawn = 18
+        RenegotiationCounterOfferWithdrawn = 18,
+        Draft = 19,
+        Withdrawn = 20,
+        InstructedByBuyer = 21,
+        Active = 22,
+        Lapsed = 23,
+        ListingSuspended = 24,
+        ListingWithdrawn = 25,
+        BackToMarket = 26,
+        Denied = 27,
+        Blacklisted = 28,
+
+        /// <summary>
+        /// The buyer's (made offers) and the seller's (my property) names for the statuses above.
+        /// </summary>
+        AwaitingProvisionalAcceptance = OfferMade,
+        New = OfferMade,
+        MyPropertyOpen = OfferMade,
+        ProvisionalAccept = Acceptable,
+        ProvisionallyAccepted = Acceptable,
+        SellerDeclined = Declined,
+        Rejected = Declined,
+        SellerUpdated = CounterOfferMade,
+        CounterOffer = CounterOfferMade,
+        BuyerWithdrawn = WithdrawOffer,
+        SellerModified = OfferUpdated,
+        Amended = OfferUpdated,
+        SellerWithdrawnProvisionalAcceptance = WithdrawAcceptance,
+        Retracted = WithdrawAcceptance,
+        AgreedWithVendor = Accepted
     }
 }
