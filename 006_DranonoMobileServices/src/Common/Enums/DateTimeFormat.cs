@@ -124,6 +124,36 @@ namespace Dranono.Mobile.Services.Common.Enums
         /// <summary>
         /// eg. X hour(s) ago
         /// </summary>
-        TimeAgo
+        TimeAgo,
+
+        /// <summary>
+        /// Names the view models use for the formats above. Humanised, HumanisedMinimal, TimeStamp
+        /// and TimeAgo are worked out by the date formatter itself.
+        /// </summary>
+        HumaniseDateTime = Humanised,
+        HumaniseDateForMessageCentre = HumanisedMinimal,
+        ConversationsListTimeFormat = TimeStamp,
+        DifferenceBetweenTwoToNowUnless5Mins = TimeAgo,
+        Long_Date = LongDate,
+        FormalDate = LongDate,
+        DisplayDayMonthYear = ShortDate,
+        LastUpdatedDateSearchAndViewsDate = ShortDate,
+        Short_Time = Time,
+        LastUpdatedTime = Time,
+        AM_PM = TimeSingle,
+        TwelveHourTime = TimeSingle,
+        DisplayShortDateTime = ShortDateShortNameTime,
+        ShortTimeStampInNativePhoneTimeZone = ShortDateShortNameTime,
+        DateMarker = LongDateAbbreviatedMonthNoYear,
+        ShortDayMonthName = LongDateAbbreviatedMonthNoYear,
+        ShortDayMonthLongDayName = LongDateAbbreviatedMonthNoYear,
+        ddd_Do_MMM_YYYY_HHmm = LongDateShortNameShortDigitsTime,
+        PropertyPageLongDateTime = LongDateLongNameTime,
+        WeekDayLongDate_Date_Month_Year_Time = LongDateLongNameTime,
+        LongDateWithoutOrdinal = LongDateLongName,
+        DayNameDayNumberMonthLong = LongDateShortNameNoYear,
+        GridDateFormat = DateAndMonth,
+        EventDateMonthandTime = DateAtTime,
+        FullDayMonthTime = DateAtTimeLong
     }
 }
