@@ -9,6 +9,8 @@ namespace Dranono.Mobile.Services.Notifications.Enums
         Offer,
         Message,
         Feedback,
-        Valuation
+        Valuation,
+        Mortgage,
+        ValuationReportReady = Valuation
     }
 }

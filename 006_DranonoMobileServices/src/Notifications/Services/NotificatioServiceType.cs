@@ -6,6 +6,8 @@ namespace Dranono.Mobile.Services.Notifications.Services
     public enum NotificatioServiceType
     {
         Registration,
-        Core
+        Core,
+        RestService = Registration,
+        NotificationCore = Core
     }
 }

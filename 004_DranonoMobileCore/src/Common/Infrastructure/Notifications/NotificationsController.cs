@@ -302,7 +302,7 @@ namespace Dranono.Mobile.Core.Common.Infrastructure.Notifications
                         var offerData = JsonConvert.DeserializeObject<OfferNotificationData>(notification.MessageJSONData);
                         // Stays Undefined when the stored zone text does not parse. The offer is
                         // still opened with that zone.
-                        var timeZone = IanaTimeZone.Undefined;
+                        var timeZone = IanaTimeZone.NotSet;
                         IanaTimeZoneExtensions.TryParse(notification.PropertyTimeZone, out timeZone);
                         await NavigateToOffer(offerData, timeZone);
                         isRedirected = true;

@@ -10,6 +10,16 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Data.Enums
     OfferAccepted,
     OfferDeclined,
     OfferUpdated,
-    OfferAcceptanceWithdrawn
+    OfferAcceptanceWithdrawn,
+
+    /// <summary>
+    /// Names the app's notification inbox uses for the subtypes above.
+    /// </summary>
+    Placed = OfferMade,
+    Withdrawn = OfferWithdrawn,
+    Accepted = OfferAccepted,
+    Declined = OfferDeclined,
+    Updated = OfferUpdated,
+    OfferAcceptanceWithdrawnForBuyer = OfferAcceptanceWithdrawn
   }
 }

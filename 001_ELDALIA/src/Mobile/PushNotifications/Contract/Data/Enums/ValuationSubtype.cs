@@ -5,6 +5,7 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Data.Enums
   /// </summary>
   public enum ValuationSubtype
   {
-    ValuationReportCreated
+    ValuationReportCreated,
+    SellerValuationSent = ValuationReportCreated
   }
 }

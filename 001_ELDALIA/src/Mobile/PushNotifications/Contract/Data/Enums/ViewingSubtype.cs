@@ -10,6 +10,21 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Data.Enums
     ViewingConfirmed,
     ViewingCancelled,
     ViewingOutcomeRequired,
-    ViewingRearranged
+    ViewingRearranged,
+    SellerRequestToCancel,
+    BuyerRequestToCancel,
+    SellerConfirmCancel,
+    BuyerConfirmCancel,
+    SellerUpdatedViewingDateTime,
+    NewFeedback,
+    Declined,
+
+    /// <summary>
+    /// Names the app's notification inbox uses for the subtypes above.
+    /// </summary>
+    Request = ViewingToBeConfirmed,
+    Cancelled = ViewingCancelled,
+    FollowUpEvaluateBuyerForSeller = ViewingOutcomeRequired,
+    BuyerUpdatedViewingDateTime = ViewingRearranged
   }
 }
