@@ -11,6 +11,7 @@ namespace Dranono.Mobile.Core.Common.Infrastructure
         AppConfigLoadError,
         AppBelowMinimumVersion,
         AppBelowRecommendedVersion,
-        AppBlocked
+        AppBlocked,
+        Success = MethodEnd
     }
 }

@@ -12,6 +12,21 @@ namespace Dranono.Mobile.Services.Common.Enums
         Buyer = 4,
         Landlord = 5,
         Tenant = 6,
-        NewUser = 7
+        NewUser = 7,
+        AppStart = 8,
+        Vendor = 9,
+        Agent = 10,
+
+        /// <summary>
+        /// Names the home page choice uses for the user types above.
+        /// </summary>
+        Anonymous = LoggedOut,
+        NotRegistered = LoggedOut,
+        Single = SinglePropertySeller,
+        Seller = SinglePropertySeller,
+        Multiple = MultiplePropertySeller,
+        NoProperty = Buyer,
+        Onboarding = NewUser,
+        Hop = NewUser
     }
 }
