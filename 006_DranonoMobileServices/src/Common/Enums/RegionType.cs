@@ -29,6 +29,10 @@ namespace Dranono.Mobile.Services.Common.Enums
     /// </summary>
     public enum RegionType
     {
+        /// <summary>
+        /// No region bit set.
+        /// </summary>
+        NotInRegion = 0,
         England = 1 << 0,
         Scotland = 1 << 1,
         Wales = 1 << 2,

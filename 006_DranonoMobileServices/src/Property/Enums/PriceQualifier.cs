@@ -17,6 +17,8 @@ namespace Dranono.Mobile.Services.Property.Enums
 		SharedOwnership = 9,
 		OffersOver = 10,
 		PartBuyPartRent = 11,
-		SharedEquity = 12
+		SharedEquity = 12,
+		ExactPrice = FixedPrice,
+		Guide = GuidePrice
 	}
 }

@@ -8,5 +8,6 @@ namespace Dranono.Mobile.Services.Property.Enums
         Epc = 1,
         Hmo = 2,
         HomeReport = 3,
+        Rd1 = HomeReport,
     }
 }

@@ -8,6 +8,12 @@ namespace Dranono.Mobile.Services.PropertySearch.Enums
         Distance = 1,
         HighestPrice = 2,
         LowestPrice = 3,
-        MostRecent = 4
+        MostRecent = 4,
+        Proximity = Distance,
+        PriceDescending = HighestPrice,
+        PriceAscending = LowestPrice,
+        DateAdded = MostRecent,
+        RecentlyAdded = MostRecent,
+        DateUpdated = MostRecent
     }
 }

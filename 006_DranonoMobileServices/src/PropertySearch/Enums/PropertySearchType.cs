@@ -3,6 +3,8 @@ namespace Dranono.Mobile.Services.PropertySearch.Enums
     public enum PropertySearchType
     {
         ForSale,
-        ForRent
+        ForRent,
+        Buy = ForSale,
+        AllProperties = ForSale
     }
 }

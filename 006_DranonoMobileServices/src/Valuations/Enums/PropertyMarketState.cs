@@ -7,6 +7,8 @@ namespace Dranono.Mobile.Services.Valuations.Enums
         Let,
         ToLet,
         Pending,
-        Active
+        Active,
+        SoldSTC = Sold,
+        LetAgreed = Let
     }
 }

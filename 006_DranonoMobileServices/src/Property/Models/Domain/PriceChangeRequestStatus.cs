@@ -8,6 +8,7 @@ namespace Dranono.Mobile.Services.Property.Models.Domain
         Pending,
         Approved,
         Rejected,
-        Cancelled
+        Cancelled,
+        SubmittedToNegotiator = Pending
     }
 }
