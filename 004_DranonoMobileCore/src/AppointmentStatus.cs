@@ -25,6 +25,7 @@ namespace Dranono.Mobile.Core
         //8
         Attended,
         //9
-        Unattended
+        Unattended,
+        Pending = PendingConfirmation
     }
 }

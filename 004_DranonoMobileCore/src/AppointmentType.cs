@@ -7,6 +7,10 @@ namespace Dranono.Mobile.Core
     {
         Valuation,
         OpenDay,
-        Viewing
+        Viewing,
+        /// <summary>
+        /// A valuation is held in person and is booked only at instant times.
+        /// </summary>
+        InPerson = Valuation
     }
 }

@@ -10,6 +10,14 @@ namespace Dranono.Mobile.Services.Viewings.Enums
         Confirmed = 3,
         AwaitingConfirmationOfAttendance = 4,
         Attended = 5,
-        NotAttended = 6
+        NotAttended = 6,
+
+        /// <summary>
+        /// The appointment names that GetLegacyViewingStatus folds into the statuses above.
+        /// </summary>
+        Requested = AwaitingConfirmationFromOwner,
+        PendingConfirmation = AwaitingConfirmationFromViewer,
+        ConfirmAttendance = AwaitingConfirmationOfAttendance,
+        Unattended = NotAttended
     }
 }
