@@ -28,6 +28,8 @@ namespace Dranono.Mobile.Core.Offers.ViewModels
         {
             MyProperty = 0,
             OffersMade = 1,
+            Selling = MyProperty,
+            Buying = OffersMade,
         }
     }
 }

@@ -27,6 +27,7 @@ namespace Dranono.Mobile.Services.Common.Enums
 		Speech,
 		StorageRead,
 		StorageWrite,
-		Vibrate
+		Vibrate,
+		Location = LocationWhenInUse
     }
 }

@@ -5,6 +5,8 @@ namespace Dranono.Mobile.Services.Common.Enums
 	/// </summary>
 	public enum MessageDialogMaskType
 	{
-		Black, Clear, None, Gradient
+		Black, Clear, None, Gradient,
+		Strong = Black,
+		Full = Black
 	}
 }

@@ -6,6 +6,7 @@ namespace Dranono.Mobile.Services.Common.GraphQL
     public enum GraphQLSortDirection
     {
         Ascending,
-        Descending
+        Descending,
+        DESC = Descending
     }
 }
