@@ -1,6 +1,3 @@
-using Android.OS;
-using Java.IO;
-using Java.Lang;
 using NLog;
 using Dranono.Mobile.Shared;
 using System;

@@ -83,7 +83,7 @@ namespace Dranono.Mobile.Core.Offers.ViewModels
             }
             catch (Exception ex)
             {
-                _eventTrackerService.TrackException(ex, EventAreaTypes.UnhandledException, "OffersMadeViewModel.Initialize", metaData: AppGlobals.ToDictionary(true));
+                _eventTrackerService.TrackException(ex, EventAreaTypes.UnhandledException, "OffersMadeViewModel.Initialize", additionalData: AppGlobals.ToDictionary(true));
             }
             finally
             {

@@ -70,6 +70,7 @@ namespace Dranono.Mobile.Services.Common.Enums
 		ViewModelLoadingError,
 		Xamarin,
 		page,
-		Api = API
+		Api = API,
+		None = Unknown
 	}
 }

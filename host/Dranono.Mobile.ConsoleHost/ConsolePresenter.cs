@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using MvvmCross.Logging;
+using MvvmCross.Presenters;
+using MvvmCross.ViewModels;
+using Xamarin.Forms;
+using Dranono.Mobile.Core;
+using Dranono.Mobile.Core.Common.Infrastructure.Navigation;
+using Dranono.Mobile.Core.Common.ViewModels;
+using Dranono.Mobile.Core.Common.ViewModels.Base;
+
+namespace Dranono.Mobile.ConsoleHost
+{
+    /// <summary>
+    /// Does for the console what PbFormsDroidPagePresenter and MainView do on Android: MainViewModel
+    /// is the activity (showing it opens home and the side menu, as MainView.OnCreate does), the
+    /// side menu sits in its drawer, and every other screen, native or Xamarin.Forms, goes on one
+    /// back stack, with the view lifecycle run as screens come and go.
+    /// </summary>
+    public class ConsolePresenter : IMvxViewPresenter, INavigationStackSupport
+    {
+        private readonly IMvxLog _log;
+        private readonly ConsoleShell _shell;
+        private readonly List<IMvxViewModel> _stack = new List<IMvxViewModel>();
+        private readonly object _lock = new object();
+
+        public ConsolePresenter(IMvxLog log, ConsoleShell shell)
+        {
+            _log = log;
+            _shell = shell;
+        }
+
+        /// <summary>
+        /// The activity's view model, once MainViewModel has been shown.
+        /// </summary>
+        public MainViewModel Main { get; private set; }
+
+        /// <summary>
+        /// The side menu's view model, shown in the drawer.
+        /// </summary>
+        public MenuViewModel Menu { get; private set; }
+
+        public bool IsMenuOpen { get; set; }
+
+        /// <summary>
+        /// The screen in front: the open drawer's menu, else the top of the back stack.
+        /// </summary>
+        public IMvxViewModel Current
+        {
+            get
+            {
+                lock (_lock)
+                    return IsMenuOpen && Menu != null ? Menu : _stack.LastOrDefault() ?? (IMvxViewModel)Main;
+            }
+        }
+
+        public IReadOnlyList<IMvxViewModel> Stack
+        {
+            get
+            {
+                lock (_lock)
+                    return _stack.ToList();
+            }
+        }
+
+        public async Task<bool> Show(MvxViewModelRequest request)
+        {
+            _log.Debug("Request to show: " + request.ViewModelType.Name);
+            var viewModel = PbXfPresenterHelpers.LoadViewModel(request);
+            IsMenuOpen = false;
+
+            if (viewModel is MainViewModel main)
+            {
+                // The activity is single-top: showing it again keeps the one there.
+                if (Main != null)
+                    return true;
+                Main = main;
+                Pop(_stack.Count, keepFirst: false);
+                Appear(main);
+                await main.ShowHomeCommand.ExecuteAsync();
+                await main.ShowMenuViewModelCommand.ExecuteAsync();
+                return true;
+            }
+
+            if (viewModel is MenuViewModel menu)
+            {
+                Menu = menu;
+                Appear(menu);
+                return true;
+            }
+
+            if (!request.ViewModelType.IsSubclassOf(typeof(NativeBaseViewModel)) || request.ViewModelType.IsSubclassOf(typeof(BasePopupViewModel)))
+            {
+                var page = PbXfPresenterHelpers.CreatePage(request) as ContentPage;
+                if (page == null)
+                {
+                    _log.Warn("Could not resolve page for: " + request.ViewModelType.Name);
+                    return false;
+                }
+
+                if (Application.Current != null)
+                    Application.Current.MainPage = page;
+                page.BindingContext = viewModel;
+                Navigator.SetCurrentPage(page);
+            }
+
+            IMvxViewModel previous;
+            lock (_lock)
+            {
+                previous = _stack.LastOrDefault();
+                _stack.Add(viewModel);
+            }
+
+            if (previous != null)
+            {
+                previous.ViewDisappearing();
+                previous.ViewDisappeared();
+            }
+            Appear(viewModel);
+            return true;
+        }
+
+        public Task<bool> ChangePresentation(MvxPresentationHint hint)
+        {
+            switch (hint)
+            {
+                case ViewBackHint back:
+                    return Task.FromResult(Pop(back.NumberOfViews) > 0);
+                case XFPageBackHint _:
+                case XFCloseDialogHint _:
+                    return Task.FromResult(Pop(1) > 0);
+                case PopViewsOnNavigationStackHint popTo:
+                    var index = IndexOfViewModelInStack(popTo.RemoveUntilType);
+                    if (index == -1 || index == DepthOfNavigationStack() - 1)
+                        return Task.FromResult(false);
+                    Pop(DepthOfNavigationStack() - 1 - index);
+                    Navigator.ClearCurrentRootViewModel();
+                    return Task.FromResult(true);
+                default:
+                    _log.Debug("No handler for presentation hint " + hint.GetType().Name);
+                    return Task.FromResult(false);
+            }
+        }
+
+        public Task<bool> Close(IMvxViewModel viewModel)
+        {
+            if (viewModel == Menu)
+            {
+                IsMenuOpen = false;
+                return Task.FromResult(true);
+            }
+
+            int index;
+            lock (_lock)
+                index = _stack.LastIndexOf(viewModel);
+            if (index == -1)
+                return Task.FromResult(false);
+            if (index == _stack.Count - 1)
+                return Task.FromResult(Pop(1, keepFirst: false) == 1);
+
+            lock (_lock)
+                _stack.RemoveAt(index);
+            Destroy(viewModel, visible: false);
+            return Task.FromResult(true);
+        }
+
+        /// <summary>
+        /// The Back key: closes the open drawer, else leaves the screen in front.
+        /// </summary>
+        public bool Back()
+        {
+            if (IsMenuOpen)
+            {
+                IsMenuOpen = false;
+                return true;
+            }
+            return Pop(1) == 1;
+        }
+
+        public int IndexOfViewModelInStack(Type viewModelType)
+        {
+            lock (_lock)
+                return _stack.FindLastIndex(v => v.GetType() == viewModelType);
+        }
+
+        public int DepthOfNavigationStack()
+        {
+            lock (_lock)
+                return _stack.Count;
+        }
+
+        /// <summary>
+        /// Pops up to count screens; the first screen in the activity stays unless keepFirst is
+        /// false. Returns how many went.
+        /// </summary>
+        private int Pop(int count, bool keepFirst = true)
+        {
+            var popped = new List<IMvxViewModel>();
+            IMvxViewModel top;
+            lock (_lock)
+            {
+                var limit = keepFirst && Main != null ? _stack.Count - 1 : _stack.Count;
+                for (var i = 0; i < Math.Min(count, limit); i++)
+                {
+                    popped.Add(_stack[_stack.Count - 1]);
+                    _stack.RemoveAt(_stack.Count - 1);
+                }
+                top = _stack.LastOrDefault();
+            }
+
+            for (var i = 0; i < popped.Count; i++)
+                Destroy(popped[i], visible: i == 0);
+            if (popped.Count > 0 && top != null)
+            {
+                top.ViewAppearing();
+                top.ViewAppeared();
+                _shell.Touch();
+            }
+            return popped.Count;
+        }
+
+        private void Appear(IMvxViewModel viewModel)
+        {
+            _shell.Print($"> {viewModel.GetType().Name}");
+            viewModel.ViewCreated();
+            viewModel.ViewAppearing();
+            viewModel.ViewAppeared();
+            _shell.Watch(viewModel);
+        }
+
+        private void Destroy(IMvxViewModel viewModel, bool visible)
+        {
+            if (visible)
+            {
+                viewModel.ViewDisappearing();
+                viewModel.ViewDisappeared();
+            }
+            viewModel.ViewDestroy(true);
+        }
+    }
+}

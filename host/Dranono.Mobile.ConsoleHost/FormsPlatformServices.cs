@@ -1,0 +1,78 @@
+// Stand-in for the Xamarin.Forms Android platform (Forms.Init): what Xamarin.Forms asks of a
+// platform to build pages and resources off a device. Nothing is drawn.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace Dranono.Mobile.ConsoleHost
+{
+    public class FormsPlatformServices : IPlatformServices, ISystemResourcesProvider
+    {
+        public bool IsInvokeRequired => false;
+
+        public OSAppTheme RequestedTheme => OSAppTheme.Light;
+
+        public string RuntimePlatform => Device.Android;
+
+        public void BeginInvokeOnMainThread(Action action) => action();
+
+        public Ticker CreateTicker() => new ConsoleTicker();
+
+        public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
+
+        public string GetHash(string input) => GetMD5Hash(input);
+
+        public string GetMD5Hash(string input) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(input)));
+
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
+            => size switch { NamedSize.Micro => 10, NamedSize.Small => 14, NamedSize.Large => 22, NamedSize.Title => 24, NamedSize.Header => 96, NamedSize.Subtitle => 16, NamedSize.Caption => 12, _ => 18 };
+
+        public Color GetNamedColor(string name) => Color.Default;
+
+        /// <summary>
+        /// Images are not drawn, so none is fetched.
+        /// </summary>
+        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => Task.FromResult(Stream.Null);
+
+        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("No isolated storage in the console host");
+
+        public void OpenUriAction(Uri uri)
+        {
+        }
+
+        public void StartTimer(TimeSpan interval, Func<bool> callback)
+        {
+            Timer timer = null;
+            timer = new Timer(_ =>
+            {
+                if (!callback())
+                    timer.Dispose();
+            }, null, interval, interval);
+        }
+
+        public void QuitApplication()
+        {
+        }
+
+        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(0, 0));
+
+        public IResourceDictionary GetSystemResources() => new ResourceDictionary();
+
+        private class ConsoleTicker : Ticker
+        {
+            protected override void EnableTimer()
+            {
+            }
+
+            protected override void DisableTimer()
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Threading.Tasks;
+
+namespace Dranono.Mobile.ConsoleHost
+{
+    /// <summary>
+    /// Starts the app as the Android splash screen and main activity do, then lets a person (or a
+    /// script on standard input) use its screens.
+    /// </summary>
+    public static class Program
+    {
+        public static async Task<int> Main(string[] args)
+        {
+            var settings = HostSettings.Load();
+            var shell = new ConsoleShell(Console.In, Console.Out, Console.IsInputRedirected);
+            await Setup.Start(settings, shell);
+            return await shell.Run();
+        }
+    }
+}

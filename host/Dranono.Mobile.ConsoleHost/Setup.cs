@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using MvvmCross;
+using MvvmCross.IoC;
+using MvvmCross.Logging;
+using MvvmCross.Navigation;
+using MvvmCross.Plugin.Messenger;
+using MvvmCross.Presenters;
+using MvvmCross.ViewModels;
+using NLog;
+using NLog.Config;
+using NLog.Targets;
+using Xamarin.Forms;
+using Dranono.Mobile.Core;
+using Dranono.Mobile.Core.Common.Infrastructure.Environment;
+using Dranono.Mobile.Core.Common.Infrastructure.Environment.Interfaces;
+using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
+using Dranono.Mobile.Core.Common.Infrastructure.Navigation;
+using Dranono.Mobile.Droid.Services;
+using Dranono.Mobile.Droid.Utils;
+using Dranono.Mobile.Services;
+using Dranono.Mobile.Services.Common.Enums;
+using Dranono.Mobile.Services.Common.Services.Interfaces;
+using Dranono.Mobile.Services.InversionOfControl;
+using Xamarin.Forms.Internals;
+
+namespace Dranono.Mobile.ConsoleHost
+{
+    /// <summary>
+    /// Does what the Android host does before the first screen: 005 Setup.CreateApp (the
+    /// registrations in its order, the environment and the event tracker), the presenter, the
+    /// Xamarin.Forms application as MainView makes it, then NativeApp and the app start.
+    /// </summary>
+    public static class Setup
+    {
+        public static async Task<ConsolePresenter> Start(HostSettings settings, ConsoleShell shell)
+        {
+            Directory.CreateDirectory(settings.DataFolder);
+            Xamarin.Essentials.FileSystem.AppDataDirectory = settings.DataFolder;
+            // InternalFileStorageUtil keeps its files in the Personal folder, the user's home here.
+            Environment.SetEnvironmentVariable("HOME", settings.DataFolder);
+            InitLog(settings.DataFolder);
+
+            MvxIoCContainer.Initialize();
+            Mvx.IoCProvider.RegisterSingleton(settings);
+            Mvx.IoCProvider.RegisterSingleton(shell);
+            var logProvider = new MvxNLogProvider();
+            Mvx.IoCProvider.RegisterSingleton<IMvxLogProvider>(logProvider);
+            Mvx.IoCProvider.RegisterSingleton(logProvider.GetLogFor("Dranono"));
+            Mvx.IoCProvider.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
+            Mvx.IoCProvider.RegisterType<IMvxViewModelLocator, MvxDefaultViewModelLocator>();
+            Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IMvxViewModelLoader, MvxViewModelLoader>();
+            Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IMvxNavigationService, MvxNavigationService>();
+
+            Droid.IoCModule.RegisterSingletons();
+            Droid.IoCModule.RegisterInstance();
+
+            Core.IoCModule.LazyRegisterSingletons();
+            Core.IoCModule.RegisterSingletons();
+            Core.IoCModule.RegisterInstance();
+
+            Dranono.Mobile.Services.IoCModule.LazyRegisterSingletons();
+            Dranono.Mobile.Services.IoCModule.RegisterSingletons();
+            Dranono.Mobile.Services.IoCModule.RegisterInstance();
+
+            Shared.IoCModule.LazyRegisterSingletons();
+            Shared.IoCModule.RegisterInstance();
+
+            InitEnvironment();
+            InitEventTrackingService();
+
+            var app = new NativeApp();
+            Mvx.IoCProvider.RegisterSingleton<IMvxApplication>(app);
+
+            var presenter = new ConsolePresenter(Mvx.IoCProvider.Resolve<IMvxLog>(), shell);
+            Mvx.IoCProvider.RegisterSingleton<IMvxViewPresenter>(presenter);
+            Mvx.IoCProvider.RegisterSingleton<INavigationStackSupport>(presenter);
+            shell.Presenter = presenter;
+
+            app.Initialize();
+
+            Device.PlatformServices = new FormsPlatformServices();
+            DependencyService.RegisterSingleton<ISystemResourcesProvider>((FormsPlatformServices)Device.PlatformServices);
+            Application.Current = new AppXF();
+
+            await Mvx.IoCProvider.Resolve<IMvxAppStart>().StartAsync();
+            return presenter;
+        }
+
+        /// <summary>
+        /// The log goes to dranono.log in the data folder, so the console shows only the screens.
+        /// </summary>
+        private static void InitLog(string dataFolder)
+        {
+            var config = new LoggingConfiguration();
+            config.AddRule(NLog.LogLevel.Debug, NLog.LogLevel.Fatal, new FileTarget("file") { FileName = Path.Combine(dataFolder, "dranono.log") });
+            LogManager.Configuration = config;
+        }
+
+        private static void InitEnvironment()
+        {
+            try
+            {
+                Mvx.IoCProvider.Resolve<IEnvironmentConfigProvider>().Initialize();
+            }
+            catch (Exception ex)
+            {
+                Mvx.IoCProvider.Resolve<IMvxLog>().Error("InitDeveloperMode Error: " + ex.Message);
+                IoC.Container.TryGet<IEventTrackerService>()?.TrackException(ex, EventAreaTypes.None, "InitDeveloperMode", "Error initialising developer mode");
+            }
+        }
+
+        private static void InitEventTrackingService()
+        {
+            var environmentConfig = EnvironmentConfigProvider.GetEnvironmentOverride(new InternalFileStorageUtil());
+            if (environmentConfig != null && environmentConfig.Environment == PbEnvironment.Dev)
+                EventTrackerService.Init(null, false);
+            else
+                EventTrackerService.Init(null, Mvx.IoCProvider.Resolve<IPreferencesProvider>().GetAnalyticsEnabled());
+        }
+    }
+}
