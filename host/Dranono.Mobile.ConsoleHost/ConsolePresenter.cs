@@ -65,7 +65,7 @@ namespace Dranono.Mobile.ConsoleHost
             }
         }
 
-        public async Task<bool> Show(MvxViewModelRequest request)
+        public Task<bool> Show(MvxViewModelRequest request)
         {
             _log.Debug("Request to show: " + request.ViewModelType.Name);
             var viewModel = PbXfPresenterHelpers.LoadViewModel(request);
@@ -75,20 +75,23 @@ namespace Dranono.Mobile.ConsoleHost
             {
                 // The activity is single-top: showing it again keeps the one there.
                 if (Main != null)
-                    return true;
+                    return Task.FromResult(true);
                 Main = main;
                 Pop(_stack.Count, keepFirst: false);
-                Appear(main);
-                await main.ShowHomeCommand.ExecuteAsync();
-                await main.ShowMenuViewModelCommand.ExecuteAsync();
-                return true;
+                _shell.Ui.Post(async () =>
+                {
+                    Appear(main);
+                    await main.ShowHomeCommand.ExecuteAsync();
+                    await main.ShowMenuViewModelCommand.ExecuteAsync();
+                });
+                return Task.FromResult(true);
             }
 
             if (viewModel is MenuViewModel menu)
             {
                 Menu = menu;
-                Appear(menu);
-                return true;
+                _shell.Ui.Post(() => Appear(menu));
+                return Task.FromResult(true);
             }
 
             if (!request.ViewModelType.IsSubclassOf(typeof(NativeBaseViewModel)) || request.ViewModelType.IsSubclassOf(typeof(BasePopupViewModel)))
@@ -97,7 +100,7 @@ namespace Dranono.Mobile.ConsoleHost
                 if (page == null)
                 {
                     _log.Warn("Could not resolve page for: " + request.ViewModelType.Name);
-                    return false;
+                    return Task.FromResult(false);
                 }
 
                 if (Application.Current != null)
@@ -113,13 +116,13 @@ namespace Dranono.Mobile.ConsoleHost
                 _stack.Add(viewModel);
             }
 
-            if (previous != null)
+            _shell.Ui.Post(() =>
             {
-                previous.ViewDisappearing();
-                previous.ViewDisappeared();
-            }
-            Appear(viewModel);
-            return true;
+                previous?.ViewDisappearing();
+                previous?.ViewDisappeared();
+                Appear(viewModel);
+            });
+            return Task.FromResult(true);
         }
 
         public Task<bool> ChangePresentation(MvxPresentationHint hint)
@@ -162,7 +165,7 @@ namespace Dranono.Mobile.ConsoleHost
 
             lock (_lock)
                 _stack.RemoveAt(index);
-            Destroy(viewModel, visible: false);
+            _shell.Ui.Post(() => Destroy(viewModel, visible: false));
             return Task.FromResult(true);
         }
 
@@ -210,13 +213,15 @@ namespace Dranono.Mobile.ConsoleHost
                 top = _stack.LastOrDefault();
             }
 
-            for (var i = 0; i < popped.Count; i++)
-                Destroy(popped[i], visible: i == 0);
-            if (popped.Count > 0 && top != null)
+            if (popped.Count > 0)
             {
-                top.ViewAppearing();
-                top.ViewAppeared();
-                _shell.Touch();
+                _shell.Ui.Post(() =>
+                {
+                    for (var i = 0; i < popped.Count; i++)
+                        Destroy(popped[i], visible: i == 0);
+                    top?.ViewAppearing();
+                    top?.ViewAppeared();
+                });
             }
             return popped.Count;
         }

@@ -43,6 +43,8 @@ namespace Dranono.Mobile.ConsoleHost
 
         public ConsolePresenter Presenter { get; set; }
 
+        public UiThread Ui { get; } = new UiThread();
+
         public void Print(string line)
         {
             lock (_printLock)
@@ -97,7 +99,7 @@ namespace Dranono.Mobile.ConsoleHost
                         Print("$ " + line);
                     if (line == "quit" || line == "exit")
                         return 0;
-                    running = Execute(line);
+                    running = Ui.Run(() => Execute(line));
                 }
 
                 if (await Settle(running))
@@ -154,7 +156,7 @@ namespace Dranono.Mobile.ConsoleHost
                     return false;
                 var current = Presenter?.Current;
                 var loading = current?.InitializeTask?.IsNotCompleted ?? false;
-                if (running.IsCompleted && !loading && DateTime.UtcNow.Ticks - Interlocked.Read(ref _lastActivity) > Quiet.Ticks)
+                if (running.IsCompleted && !loading && Ui.IsIdle && DateTime.UtcNow.Ticks - Interlocked.Read(ref _lastActivity) > Quiet.Ticks)
                     break;
                 await Task.Delay(50);
             }
@@ -190,7 +192,7 @@ namespace Dranono.Mobile.ConsoleHost
                     for (var i = 0; i < items.Count; i++)
                         text.AppendLine($"    [{i + 1}] {Describe(items[i])}");
                 }
-                else if (value != null && IsAppType(value.GetType()))
+                else if (value is INotifyPropertyChanged || (value != null && !property.PropertyType.IsInterface && IsAppType(value.GetType())))
                     text.AppendLine($"  {property.Name}: {Describe(value)}");
             }
             text.Append("  commands: " + string.Join(", ", commands));

@@ -13,7 +13,7 @@ namespace Dranono.Mobile.ConsoleHost
         {
             var settings = HostSettings.Load();
             var shell = new ConsoleShell(Console.In, Console.Out, Console.IsInputRedirected);
-            await Setup.Start(settings, shell);
+            await shell.Ui.Run(() => Setup.Start(settings, shell));
             return await shell.Run();
         }
     }

@@ -114,7 +114,7 @@ namespace Dranono.Mobile.Core.Common.ViewModels
             {                
                 // Spaces are removed before the demo check and the request, so "a b@x" is sent as
                 // "ab@x".
-                Username = RemoveWhiteSpacesRegex.Replace(Username, string.Empty);
+                Username = RemoveWhiteSpacesRegex.Replace(Username ?? string.Empty, string.Empty);
 
                 // Demo credentials skip the server entirely; the screen closes before demo mode is
                 // switched on.
@@ -230,8 +230,7 @@ namespace Dranono.Mobile.Core.Common.ViewModels
             }
             catch (Exception ex)
             {
-                // Any exception, including one thrown by the whitespace regex when Username is
-                // null, ends here.
+                // Any exception ends here.
                 ErrorHandler.HandleUnexpectedError(ex);
             }
             finally
