@@ -1,0 +1,156 @@
+// Stands in for the company's servers: the users of the data file and the sessions their log-ins open.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Configuration;
+
+namespace Dranono.Backend
+{
+    /// <summary>
+    /// Reads the data file once; sessions live in memory only, so a restart logs everyone out.
+    /// </summary>
+    public class BackendStore
+    {
+        private readonly JsonObject _data;
+        private readonly IConfiguration _settings;
+        private readonly ConcurrentDictionary<string, Session> _sessions = new ConcurrentDictionary<string, Session>();
+
+        private sealed class Session
+        {
+            public string Email { get; init; }
+            public DateTime ExpiresUtc { get; set; }
+        }
+
+        public BackendStore(IConfiguration settings)
+        {
+            _settings = settings;
+            // A relative path is taken from the program's folder, where the shipped file is.
+            var path = Path.Combine(AppContext.BaseDirectory, settings["DataFile"] ?? "backend-data.json");
+            var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
+            _data = JsonNode.Parse(File.ReadAllText(path), null, options).AsObject();
+        }
+
+        /// <summary>
+        /// How long the .PB cookie says it lasts; the session lasts SessionLifetimeMinutes, which
+        /// defaults to the same.
+        /// </summary>
+        private double CookieMinutes => _settings.GetValue("CookieLifetimeMinutes", 60.0);
+
+        private double SessionMinutes => _settings.GetValue("SessionLifetimeMinutes", CookieMinutes);
+
+        public bool CheckLoginToken => _settings.GetValue("CheckLoginToken", true);
+
+        /// <summary>
+        /// The config object of the data file with each ConfigOverrides key laid over it; a key
+        /// that holds a bool in the file stays a bool.
+        /// </summary>
+        public JsonObject AppConfig()
+        {
+            var config = _data["config"].DeepClone().AsObject();
+            foreach (var item in _settings.GetSection("ConfigOverrides").GetChildren())
+            {
+                var key = config.Select(p => p.Key).FirstOrDefault(k => string.Equals(k, item.Key, StringComparison.OrdinalIgnoreCase)) ?? item.Key;
+                var kind = config[key]?.GetValueKind();
+                config[key] = (kind == JsonValueKind.True || kind == JsonValueKind.False) && bool.TryParse(item.Value, out var flag)
+                    ? JsonValue.Create(flag)
+                    : JsonValue.Create(item.Value);
+            }
+
+            return config;
+        }
+
+        public JsonObject FindUser(string email)
+        {
+            return _data["users"].AsArray().Select(u => u.AsObject())
+                .FirstOrDefault(u => string.Equals((string)u["email"], email, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// The SHA-256 of the UTF-8 text as hyphen-joined upper-case hex pairs, as the app's
+        /// StringHelpers.ComputeHash gives it.
+        /// </summary>
+        public static string ComputeHash(string input)
+        {
+            return BitConverter.ToString(SHA256.HashData(Encoding.UTF8.GetBytes(input)));
+        }
+
+        public string OpenSession(JsonObject user)
+        {
+            var token = Convert.ToHexString(RandomNumberGenerator.GetBytes(32));
+            _sessions[token] = new Session { Email = (string)user["email"], ExpiresUtc = DateTime.UtcNow.AddMinutes(SessionMinutes) };
+            return token;
+        }
+
+        /// <summary>
+        /// The user of the first live session named by a .PB cookie of the request, or null.
+        /// </summary>
+        public JsonObject UserOf(HttpRequest request, out string token)
+        {
+            foreach (var candidate in SessionTokens(request))
+            {
+                if (_sessions.TryGetValue(candidate, out var session))
+                {
+                    if (session.ExpiresUtc > DateTime.UtcNow)
+                    {
+                        token = candidate;
+                        return FindUser(session.Email);
+                    }
+
+                    _sessions.TryRemove(candidate, out _);
+                }
+            }
+
+            token = null;
+            return null;
+        }
+
+        public void Renew(string token)
+        {
+            if (_sessions.TryGetValue(token, out var session))
+                session.ExpiresUtc = DateTime.UtcNow.AddMinutes(SessionMinutes);
+        }
+
+        public void Close(HttpRequest request)
+        {
+            foreach (var token in SessionTokens(request))
+                _sessions.TryRemove(token, out _);
+        }
+
+        /// <summary>
+        /// The app builds its own Cookie header ("{environment data}; .PB={value}"), so it is split
+        /// by hand rather than trusted to the framework's parser.
+        /// </summary>
+        private static IEnumerable<string> SessionTokens(HttpRequest request)
+        {
+            return request.Headers.Cookie
+                .SelectMany(h => (h ?? string.Empty).Split(';'))
+                .Select(p => p.Trim())
+                .Where(p => p.StartsWith(".PB=", StringComparison.Ordinal))
+                .Select(p => p.Substring(4))
+                .ToList();
+        }
+
+        /// <summary>
+        /// .PB and .HashPB end with ';' and carry an RFC 1123 expires date, as
+        /// UserSessionController.ExtractAuthCookie reads them; .SessionExpire holds the expiry
+        /// URL-encoded, for UpdateSessionExpiryFromHeaders.
+        /// </summary>
+        public void WriteSessionCookies(HttpResponse response, string token)
+        {
+            var expiresUtc = DateTime.UtcNow.AddMinutes(CookieMinutes);
+            var expires = expiresUtc.ToString("R", CultureInfo.InvariantCulture);
+            var sessionExpire = Uri.EscapeDataString(expiresUtc.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture));
+            response.Headers.Append("Set-Cookie", $".PB={token}; expires={expires}; path=/; HttpOnly");
+            response.Headers.Append("Set-Cookie", $".HashPB={Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(token)))}; expires={expires}; path=/; HttpOnly");
+            response.Headers.Append("Set-Cookie", $".SessionExpire={sessionExpire}; expires={expires}; path=/");
+        }
+    }
+}

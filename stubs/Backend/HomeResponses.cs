@@ -1,0 +1,194 @@
+// Stands in for the company's servers: the bodies of the home-page calls, built from one user's data.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace Dranono.Backend
+{
+    /// <summary>
+    /// Each body has the JSON names of the app's response type for that call.
+    /// </summary>
+    public static class HomeResponses
+    {
+        /// <summary>
+        /// Keys of a data-file property that only this server reads; the dashboard leaves them out.
+        /// </summary>
+        private static readonly string[] ServerOnlyPropertyKeys = { "report", "advertPerformance", "accompaniedViewing" };
+
+        private static JsonNode[] Items(JsonObject user, string key)
+        {
+            return (user[key] as JsonArray)?.Select(x => x).ToArray() ?? Array.Empty<JsonNode>();
+        }
+
+        private static JsonNode Copy(JsonNode node) => node?.DeepClone();
+
+        /// <summary>
+        /// LoggedInUserResponseModel of getuserdetails.
+        /// </summary>
+        public static JsonObject UserDetails(JsonObject user)
+        {
+            var details = user["details"].DeepClone().AsObject();
+            details["email"] = Copy(user["email"]);
+            return details;
+        }
+
+        /// <summary>
+        /// CustomerProfileResponseModel of api/Customer/GetProfile; the mobile number is the main one.
+        /// </summary>
+        public static JsonObject CustomerProfile(JsonObject user)
+        {
+            var details = user["details"];
+            return new JsonObject
+            {
+                ["userDetails"] = new JsonObject
+                {
+                    ["id"] = Copy(details["id"]),
+                    ["title"] = Copy(details["title"]),
+                    ["forename"] = Copy(details["forename"]),
+                    ["surname"] = Copy(details["surname"]),
+                    ["email"] = Copy(user["email"]),
+                    ["dateOfBirth"] = Copy(user["dateOfBirth"]),
+                    ["phoneMobile"] = Copy(details["phone"]),
+                    ["primaryContactNumber"] = "Mobile",
+                    ["timeZone"] = Copy(details["profileTimeZone"]) ?? "Europe/London",
+                    ["active"] = true
+                },
+                ["canUpdateCustomerDetails"] = true
+            };
+        }
+
+        /// <summary>
+        /// DashboardResponseModel of property-api v1/dashboard.
+        /// </summary>
+        public static JsonObject Dashboard(JsonObject user)
+        {
+            var properties = Items(user, "properties").Select(p =>
+            {
+                var copy = p.DeepClone().AsObject();
+                foreach (var key in ServerOnlyPropertyKeys)
+                    copy.Remove(key);
+                return (JsonNode)copy;
+            });
+            return new JsonObject { ["properties"] = new JsonArray(properties.ToArray()) };
+        }
+
+        public static JsonObject Property(JsonObject user, int propertyId)
+        {
+            return Items(user, "properties").Select(p => p.AsObject()).FirstOrDefault(p => (int?)p["id"] == propertyId);
+        }
+
+        /// <summary>
+        /// AdvertPerformanceResponseModel: the property's daily figures laid on the days from
+        /// "from", each date at midnight without a zone, as the graph matches them exactly.
+        /// </summary>
+        public static JsonObject AdvertPerformance(JsonObject property, string from)
+        {
+            if (!DateTime.TryParse(from, CultureInfo.InvariantCulture, DateTimeStyles.None, out var fromDate))
+                fromDate = DateTime.Today.AddDays(-7);
+
+            var days = (property["advertPerformance"] as JsonArray)?.ToArray() ?? Array.Empty<JsonNode>();
+            var dates = days.Select((day, index) => (JsonNode)new JsonObject
+            {
+                ["date"] = fromDate.Date.AddDays(index).ToString("yyyy-MM-dd'T'00:00:00", CultureInfo.InvariantCulture),
+                ["searches"] = Copy(day["searches"]),
+                ["views"] = Copy(day["views"]),
+                ["viewings"] = Copy(day["viewings"])
+            });
+            return new JsonObject
+            {
+                ["earlierDataAvailable"] = false,
+                ["laterDataAvailable"] = false,
+                ["dates"] = new JsonArray(dates.ToArray())
+            };
+        }
+
+        /// <summary>
+        /// DiaryResponseModel / DiaryInfoResponseModel of scheduling v2/diary, as the data file has it.
+        /// </summary>
+        public static JsonObject Diary(JsonObject user)
+        {
+            return user["diary"]?.DeepClone().AsObject() ?? new JsonObject
+            {
+                ["properties"] = new JsonArray(),
+                ["events"] = new JsonArray(),
+                ["rules"] = new JsonArray(),
+                ["isAvLpe"] = false
+            };
+        }
+
+        private static bool IsRequested(JsonNode appointment) => (bool?)appointment["requested"] == true;
+
+        /// <summary>
+        /// HomeStartupResponse.Data of HomeStartupData.graphql.
+        /// </summary>
+        public static JsonObject HomeStartupData(JsonObject user)
+        {
+            var appointments = Items(user, "appointments");
+            var nodes = Items(user, "properties").Select(p => (JsonNode)new JsonObject
+            {
+                ["id"] = Copy(p["id"]),
+                ["lastActionCompleted"] = Copy(p["lastActionCompleted"])
+            });
+            return new JsonObject
+            {
+                ["user"] = new JsonObject
+                {
+                    ["upcomingAppointments"] = new JsonObject { ["totalCount"] = appointments.Count(a => !IsRequested(a)) },
+                    ["requestedAppointments"] = new JsonObject { ["totalCount"] = appointments.Count(IsRequested) },
+                    ["properties"] = new JsonObject { ["nodes"] = new JsonArray(nodes.ToArray()) }
+                }
+            };
+        }
+
+        /// <summary>
+        /// HomeHeaderResponse.Data of HomeHeaderData.graphql.
+        /// </summary>
+        public static JsonObject HomeHeaderData(JsonObject user)
+        {
+            var details = user["details"];
+            var appointments = Items(user, "appointments");
+            var nodes = Items(user, "properties").Select(p => (JsonNode)new JsonObject
+            {
+                ["accompaniedViewing"] = (bool?)p["accompaniedViewing"] ?? false,
+                ["lastActionCompleted"] = Copy(p["lastActionCompleted"])
+            });
+            return new JsonObject
+            {
+                ["user"] = new JsonObject
+                {
+                    ["contact"] = new JsonObject
+                    {
+                        ["forename"] = Copy(details["forename"]),
+                        ["fullname"] = $"{(string)details["forename"]} {(string)details["surname"]}"
+                    },
+                    ["upcomingAppointments"] = Edges(appointments.Where(a => !IsRequested(a))),
+                    ["requestedAppointments"] = Edges(appointments.Where(IsRequested)),
+                    ["properties"] = new JsonObject { ["nodes"] = new JsonArray(nodes.ToArray()) }
+                }
+            };
+        }
+
+        /// <summary>
+        /// An appointment's start is "daysFromNow" days after today at "time", so the data file
+        /// never goes stale.
+        /// </summary>
+        private static JsonObject Edges(System.Collections.Generic.IEnumerable<JsonNode> appointments)
+        {
+            var edges = appointments.Select(a => (JsonNode)new JsonObject
+            {
+                ["node"] = new JsonObject
+                {
+                    ["__typename"] = Copy(a["type"]),
+                    ["id"] = Copy(a["id"]),
+                    ["startTime"] = DateTime.Today.AddDays((int?)a["daysFromNow"] ?? 0)
+                        .Add(TimeSpan.Parse((string)a["time"] ?? "10:00", CultureInfo.InvariantCulture))
+                        .ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture),
+                    ["status"] = Copy(a["status"]),
+                    ["property"] = new JsonObject { ["address"] = new JsonObject { ["fullAddress"] = Copy(a["address"]) } }
+                }
+            });
+            return new JsonObject { ["edges"] = new JsonArray(edges.ToArray()) };
+        }
+    }
+}

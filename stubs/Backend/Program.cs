@@ -1,0 +1,138 @@
+// Stands in for the company's servers: only the endpoints the app calls on start-up, log in, the home page and log out.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Dranono.Backend;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Configuration;
+
+// The console host rewrites every request of the app to this server and keeps path and query, so
+// routes go by path only. The content root is the program's folder, so appsettings.json and the
+// data file are found wherever it is started from.
+var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
+// ASPNETCORE_URLS would otherwise lose to the "Urls" of appsettings.json; --urls still wins.
+builder.Configuration.AddEnvironmentVariables("ASPNETCORE_");
+builder.Configuration.AddCommandLine(args);
+var app = builder.Build();
+
+var urls = app.Configuration["urls"] ?? string.Empty;
+if (urls.Split(';', StringSplitOptions.RemoveEmptyEntries).Any(u => !Uri.TryCreate(u, UriKind.Absolute, out var uri) || !uri.IsLoopback))
+{
+    Console.Error.WriteLine($"Dranono.Backend listens on loopback addresses only, not '{urls}'.");
+    return 1;
+}
+
+var store = new BackendStore(app.Configuration);
+
+// Answers 401 when no .PB cookie of the request names a live session: the app's retry policy
+// then logs in again with the stored credentials and sends the request once more.
+IResult Authenticated(HttpRequest request, Func<JsonObject, IResult> respond)
+{
+    var user = store.UserOf(request, out _);
+    return user == null ? Results.Unauthorized() : respond(user);
+}
+
+IResult Json(JsonNode body) => Results.Text(body.ToJsonString(), "application/json");
+
+// CoreInitializer and DeveloperModeAuthService (IAppConfigurationService).
+app.MapGet("/api/config", () => Json(store.AppConfig()));
+
+// LoginServiceController.DoLogin (ILoginService.Login): a 400 whose body has none of the texts the
+// client looks for becomes "Username or password is invalid".
+app.MapPost("/api/login", async (HttpContext context) =>
+{
+    var form = context.Request.HasFormContentType ? await context.Request.ReadFormAsync() : null;
+    string username = form?["username"], password = form?["password"], token = form?["token"];
+    var user = string.IsNullOrEmpty(username) ? null : store.FindUser(username);
+
+    if (user == null || (string)user["password"] != password
+        || (store.CheckLoginToken && !string.Equals(token, BackendStore.ComputeHash(username + password), StringComparison.OrdinalIgnoreCase)))
+        return Results.Text("{\"Message\":\"Username or password is invalid\"}", "application/json", statusCode: 400);
+
+    if ((bool?)user["emailValidated"] == false)
+        return Results.Text("{\"Message\":\"Your email address must be validated before you can login.\"}", "application/json", statusCode: 400);
+
+    store.WriteSessionCookies(context.Response, store.OpenSession(user));
+    return Json(new JsonObject { ["Url"] = "/", ["FormToken"] = null });
+});
+
+// UserSessionController.RefreshUserSession: the same session, lasting anew.
+app.MapPost("/api/authsession/refreshsession", (HttpContext context) =>
+{
+    var user = store.UserOf(context.Request, out var token);
+    if (user == null)
+        return Results.Unauthorized();
+
+    store.Renew(token);
+    store.WriteSessionCookies(context.Response, token);
+    return Results.Text("OK");
+});
+
+// UserService.Logout (LoginServiceController.LogOff): ends the session; answers 200 either way.
+app.MapPost("/Account/LogOff", (HttpRequest request) =>
+{
+    store.Close(request);
+    return Results.Text("OK");
+});
+
+// LoginViewModel (ILoginService.GetLoggedInUser).
+app.MapGet("/users-api/v1/user/getuserdetails", (HttpRequest request) =>
+    Authenticated(request, user => Json(HomeResponses.UserDetails(user))));
+
+// UserService.TryCachedLogin (IProfileService.GetCustomerProfile).
+app.MapGet("/api/Customer/GetProfile", (HttpRequest request) =>
+    Authenticated(request, user => Json(HomeResponses.CustomerProfile(user))));
+
+// HomeViewModel after a cached login (IPrivacyConsentService.HasUserSetMarkingConsents).
+app.MapGet("/api/v1/MarketingPreferences/UserHasSet", (HttpRequest request) =>
+    Authenticated(request, user => Json(JsonValue.Create((bool?)user["marketingConsentsSet"] ?? true))));
+
+// HomeGraphQLService: the query file is told by its operation name; there is no GraphQL engine.
+app.MapPost("/graphql", async (HttpRequest request) =>
+{
+    var user = store.UserOf(request, out _);
+    if (user == null)
+        return Results.Unauthorized();
+
+    var query = (string)JsonNode.Parse(await new StreamReader(request.Body).ReadToEndAsync())?["query"] ?? string.Empty;
+    var operation = Regex.Match(query, @"\b(?:query|mutation)\s+(\w+)").Groups[1].Value;
+    JsonNode data = operation switch
+    {
+        "HomeStartupData" => HomeResponses.HomeStartupData(user),
+        "HomeHeaderData" => HomeResponses.HomeHeaderData(user),
+        _ => null
+    };
+    return data != null
+        ? Json(new JsonObject { ["data"] = data })
+        : Json(new JsonObject { ["data"] = null, ["errors"] = new JsonArray(new JsonObject { ["message"] = $"Operation '{operation}' is not served here." }) });
+});
+
+// ViewModelHelpers.AreUpcomingValuationsAvailable (IValuationService) and HomeHeaderViewModel's
+// availability prompt (IDiaryService): both read the diary.
+app.MapGet("/scheduling/v2/diary", (HttpRequest request) =>
+    Authenticated(request, user => Json(HomeResponses.Diary(user))));
+
+// PerformanceReportViewModel, the seller's home (IPropertyService.GetProperties, IReportService).
+app.MapGet("/property-api/v1/dashboard", (HttpRequest request) =>
+    Authenticated(request, user => Json(HomeResponses.Dashboard(user))));
+
+app.MapGet("/property-api/v1/performancereport/getadvertperformance", (HttpRequest request, int propertyId, string from) =>
+    Authenticated(request, user => HomeResponses.Property(user, propertyId) is JsonObject property
+        ? Json(HomeResponses.AdvertPerformance(property, from))
+        : Results.NotFound()));
+
+app.MapGet("/property-api/v1/performancereport/{propertyId:int}", (HttpRequest request, int propertyId) =>
+    Authenticated(request, user => HomeResponses.Property(user, propertyId)?["report"] is JsonNode report
+        ? Json(report.DeepClone())
+        : Results.NotFound()));
+
+// PushNotificationsRegistrationManager on log in and log out, when the platform has a push token.
+app.MapPost("/api/v1/registrations/add", (HttpRequest request) => Authenticated(request, _ => Results.Text(string.Empty)));
+app.MapDelete("/api/v1/registrations/remove", (HttpRequest request) => Authenticated(request, _ => Results.Text(string.Empty)));
+
+await app.RunAsync();
+return 0;
