@@ -264,7 +264,7 @@ namespace MvvmCross.ViewModels
 
     /// <summary>
     /// Creates a view model (or takes the one in the request) and runs the first part of its
-    /// lifecycle: Prepare, Prepare(parameter), Start, then Initialize as InitializeTask.
+    /// lifecycle: Start, Prepare, Prepare(parameter), then Initialize as InitializeTask.
     /// </summary>
     public class MvxViewModelLoader : IMvxViewModelLoader
     {
@@ -299,22 +299,21 @@ namespace MvvmCross.ViewModels
 
         public void ReloadViewModel(IMvxViewModel viewModel)
         {
+            viewModel.Start();
             viewModel.Prepare();
-            Run(viewModel);
+            Initialize(viewModel);
         }
 
         public void ReloadViewModel<TParameter>(IMvxViewModel<TParameter> viewModel, TParameter param)
         {
+            viewModel.Start();
             viewModel.Prepare();
             viewModel.Prepare(param);
-            Run(viewModel);
+            Initialize(viewModel);
         }
 
-        private static void Run(IMvxViewModel viewModel)
-        {
-            viewModel.Start();
-            viewModel.InitializeTask = MvxNotifyTask.Create(viewModel.Initialize);
-        }
+        private static void Initialize(IMvxViewModel viewModel)
+            => viewModel.InitializeTask = MvxNotifyTask.Create(viewModel.Initialize);
     }
 
     public interface IMvxApplication
