@@ -7,6 +7,7 @@ using MvvmCross.Presenters;
 using MvvmCross.ViewModels;
 using Xamarin.Forms;
 using Dranono.Mobile.Core;
+using Dranono.Mobile.Core.Common.Infrastructure;
 using Dranono.Mobile.Core.Common.Infrastructure.Navigation;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
@@ -24,6 +25,7 @@ namespace Dranono.Mobile.ConsoleHost
         private readonly IMvxLog _log;
         private readonly ConsoleShell _shell;
         private readonly List<IMvxViewModel> _stack = new List<IMvxViewModel>();
+        private readonly Dictionary<IMvxViewModel, List<IMvxViewModel>> _tabs = new Dictionary<IMvxViewModel, List<IMvxViewModel>>();
         private readonly object _lock = new object();
 
         public ConsolePresenter(IMvxLog log, ConsoleShell shell)
@@ -45,14 +47,34 @@ namespace Dranono.Mobile.ConsoleHost
         public bool IsMenuOpen { get; set; }
 
         /// <summary>
-        /// The screen in front: the open drawer's menu, else the top of the back stack.
+        /// The screen in front: the open drawer's menu, else the top of the back stack, or its
+        /// selected tab when it holds tabs.
         /// </summary>
         public IMvxViewModel Current
         {
             get
             {
                 lock (_lock)
-                    return IsMenuOpen && Menu != null ? Menu : _stack.LastOrDefault() ?? (IMvxViewModel)Main;
+                {
+                    if (IsMenuOpen && Menu != null)
+                        return Menu;
+                    var top = _stack.LastOrDefault();
+                    if (top is NativeTabViewModel host && _tabs.TryGetValue(host, out var tabs) && host.SelectedTabIndex < tabs.Count)
+                        return tabs[host.SelectedTabIndex];
+                    return top ?? Main;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The tab host the current screen is a tab of, if any.
+        /// </summary>
+        public NativeTabViewModel TabHost
+        {
+            get
+            {
+                lock (_lock)
+                    return !IsMenuOpen && _stack.LastOrDefault() is NativeTabViewModel host && _tabs.ContainsKey(host) ? host : null;
             }
         }
 
@@ -113,7 +135,19 @@ namespace Dranono.Mobile.ConsoleHost
             lock (_lock)
             {
                 previous = _stack.LastOrDefault();
+                // A tab host's view shows its tabs' screens inside itself, in the order of its tabs.
+                if (previous is NativeTabViewModel host && host.GetTabInfo().Any(t => t.GetViewModelType() == request.ViewModelType))
+                {
+                    var order = host.GetTabInfo().Select(t => t.GetViewModelType()).ToList();
+                    var tabs = _tabs[host];
+                    tabs.Add(viewModel);
+                    tabs.Sort((a, b) => order.IndexOf(a.GetType()).CompareTo(order.IndexOf(b.GetType())));
+                    _shell.Ui.Post(() => Appear(viewModel));
+                    return Task.FromResult(true);
+                }
                 _stack.Add(viewModel);
+                if (viewModel is NativeTabViewModel)
+                    _tabs[viewModel] = new List<IMvxViewModel>();
             }
 
             _shell.Ui.Post(() =>
@@ -121,6 +155,9 @@ namespace Dranono.Mobile.ConsoleHost
                 previous?.ViewDisappearing();
                 previous?.ViewDisappeared();
                 Appear(viewModel);
+                // The tab host's view opens its tabs once it is created.
+                if (viewModel is NativeTabViewModel tabHost)
+                    tabHost.ShowInitialViewModelsCommand.Execute();
             });
             return Task.FromResult(true);
         }
@@ -243,6 +280,13 @@ namespace Dranono.Mobile.ConsoleHost
                 viewModel.ViewDisappeared();
             }
             viewModel.ViewDestroy(true);
+            List<IMvxViewModel> tabs;
+            lock (_lock)
+            {
+                if (!_tabs.Remove(viewModel, out tabs))
+                    return;
+            }
+            tabs.ForEach(tab => Destroy(tab, visible));
         }
     }
 }

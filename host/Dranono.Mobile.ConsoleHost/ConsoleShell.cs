@@ -176,7 +176,8 @@ namespace Dranono.Mobile.ConsoleHost
             }
 
             var text = new StringBuilder();
-            text.AppendLine($"== {screen.GetType().Name} ==");
+            var host = Presenter.TabHost;
+            text.AppendLine(host == null ? $"== {screen.GetType().Name} ==" : $"== {screen.GetType().Name} == (tab {host.SelectedTabIndex} of {host.GetType().Name}: {string.Join(" | ", host.GetTabInfo().Select(t => t.Title))})");
             var commands = new System.Collections.Generic.List<string>();
             foreach (var property in Readable(screen.GetType()))
             {
@@ -196,6 +197,8 @@ namespace Dranono.Mobile.ConsoleHost
                     text.AppendLine($"  {property.Name}: {Describe(value)}");
             }
             text.Append("  commands: " + string.Join(", ", commands));
+            if (host != null)
+                text.Append(Environment.NewLine + "  tabs: set SelectedTabIndex <n>, from 0");
             if (Presenter.Main != null && screen != Presenter.Main)
                 text.Append(Environment.NewLine + "  main: " + string.Join(", ", Readable(Presenter.Main.GetType()).Where(p => typeof(ICommand).IsAssignableFrom(p.PropertyType)).Select(p => p.Name)) + ", menu, back");
             Print(text.ToString());
@@ -237,8 +240,10 @@ namespace Dranono.Mobile.ConsoleHost
         private void Set(string path, string text)
         {
             var dot = path.LastIndexOf('.');
-            var target = dot < 0 ? Presenter.Current : Resolve(path.Substring(0, dot));
             var name = path.Substring(dot + 1);
+            var target = dot < 0
+                ? Screens().FirstOrDefault(s => s.GetType().GetProperty(name) != null)
+                : Resolve(path.Substring(0, dot));
             var property = target?.GetType().GetProperty(name) ?? throw new InvalidOperationException($"No property {path}");
             if (!property.CanWrite || property.SetMethod?.IsPublic != true)
                 throw new InvalidOperationException($"{path} can't be set");
@@ -247,17 +252,23 @@ namespace Dranono.Mobile.ConsoleHost
 
         /// <summary>
         /// Follows a path such as Header.Cards[2].OpenCommand from the screen in front, or else from
-        /// the main screen (its toolbar and tabs).
+        /// its tab host or the main screen (its toolbar).
         /// </summary>
         private object Resolve(string path)
         {
-            var current = Presenter.Current;
-            if (TryResolve(current, path, out var value))
-                return value;
-            if (Presenter.Main != null && TryResolve(Presenter.Main, path, out value))
-                return value;
-            throw new InvalidOperationException($"No {path} on {current?.GetType().Name}");
+            foreach (var screen in Screens())
+            {
+                if (TryResolve(screen, path, out var value))
+                    return value;
+            }
+            throw new InvalidOperationException($"No {path} on {Presenter.Current?.GetType().Name}");
         }
+
+        /// <summary>
+        /// Where a name is looked for: the screen in front, its tab host, the main screen.
+        /// </summary>
+        private System.Collections.Generic.IEnumerable<object> Screens()
+            => new object[] { Presenter.Current, Presenter.TabHost, Presenter.Main }.Where(s => s != null);
 
         private static bool TryResolve(object root, string path, out object value)
         {
@@ -328,7 +339,8 @@ namespace Dranono.Mobile.ConsoleHost
 
         private static string Format(object value, int maxLength = MaxValueLength)
         {
-            var text = value is IFormattable formattable ? formattable.ToString(null, CultureInfo.InvariantCulture) : value?.ToString() ?? string.Empty;
+            var text = value is DateTime date ? date.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture)
+                : value is IFormattable formattable ? formattable.ToString(null, CultureInfo.InvariantCulture) : value?.ToString() ?? string.Empty;
             text = text.Replace(Environment.NewLine, " ").Replace('\n', ' ');
             return text.Length > maxLength ? text.Substring(0, maxLength) + "..." : text;
         }

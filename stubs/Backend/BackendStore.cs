@@ -46,8 +46,6 @@ namespace Dranono.Backend
 
         private double SessionMinutes => _settings.GetValue("SessionLifetimeMinutes", CookieMinutes);
 
-        public bool CheckLoginToken => _settings.GetValue("CheckLoginToken", true);
-
         /// <summary>
         /// The config object of the data file with each ConfigOverrides key laid over it; a key
         /// that holds a bool in the file stays a bool.

@@ -50,7 +50,7 @@ app.MapPost("/api/login", async (HttpContext context) =>
     var user = string.IsNullOrEmpty(username) ? null : store.FindUser(username);
 
     if (user == null || (string)user["password"] != password
-        || (store.CheckLoginToken && !string.Equals(token, BackendStore.ComputeHash(username + password), StringComparison.OrdinalIgnoreCase)))
+        || !string.Equals(token, BackendStore.ComputeHash(username + password), StringComparison.OrdinalIgnoreCase))
         return Results.Text("{\"Message\":\"Username or password is invalid\"}", "application/json", statusCode: 400);
 
     if ((bool?)user["emailValidated"] == false)
