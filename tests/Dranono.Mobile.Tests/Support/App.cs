@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace Dranono.Mobile.Tests.Support
@@ -21,6 +22,19 @@ namespace Dranono.Mobile.Tests.Support
         }
 
         public string DataFolder { get; }
+
+        /// <summary>
+        /// What a user types to log in to demo mode from the first screen.
+        /// </summary>
+        public static readonly string[] DemoLogin =
+        {
+            "run NavigateToLoginCommand", "set Username DEMOMODE", "set Password DEMOMODE", "run LoginCommand",
+        };
+
+        /// <summary>
+        /// Logs in to demo mode, then types the lines.
+        /// </summary>
+        public string RunDemo(params string[] lines) => Run(DemoLogin.Concat(lines).ToArray());
 
         public string Run(params string[] lines)
         {
