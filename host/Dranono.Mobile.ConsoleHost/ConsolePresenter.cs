@@ -131,7 +131,7 @@ namespace Dranono.Mobile.ConsoleHost
                 Navigator.SetCurrentPage(page);
             }
 
-            IMvxViewModel previous;
+            IMvxViewModel previous, replaced = null;
             lock (_lock)
             {
                 previous = _stack.LastOrDefault();
@@ -145,6 +145,15 @@ namespace Dranono.Mobile.ConsoleHost
                     _shell.Ui.Post(() => Appear(viewModel));
                     return Task.FromResult(true);
                 }
+                // A home page shown with NoAddToBackStack takes the place of the screen in front,
+                // as its Android view's presentation attribute does.
+                if (previous != null && request.PresentationValues != null
+                    && request.PresentationValues.TryGetValue(NavigationPresentationValues.NavigationMode, out var mode)
+                    && mode == NavigationPresentationValues.NoAddToBackStack)
+                {
+                    _stack.RemoveAt(_stack.Count - 1);
+                    replaced = previous;
+                }
                 _stack.Add(viewModel);
                 if (viewModel is NativeTabViewModel)
                     _tabs[viewModel] = new List<IMvxViewModel>();
@@ -154,6 +163,8 @@ namespace Dranono.Mobile.ConsoleHost
             {
                 previous?.ViewDisappearing();
                 previous?.ViewDisappeared();
+                if (replaced != null)
+                    Destroy(replaced, visible: false);
                 Appear(viewModel);
                 // The tab host's view opens its tabs once it is created.
                 if (viewModel is NativeTabViewModel tabHost)
