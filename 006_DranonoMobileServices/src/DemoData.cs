@@ -385,7 +385,7 @@ namespace Dranono.Mobile.Services
                     Surname = "Example",
                     Email = "sampledemo@mail.example",
                     PhoneHome = "01632 960155",
-                    PhoneMobile = "01632 960155",
+                    PhoneMobile = "07700 900155",
                     PhoneOther = "07700 900799",
                     DateOfBirth = new DateTime(1980, 10, 10),
                     PrimaryContactNumber = "Other",

@@ -17,7 +17,7 @@ namespace Dranono.Mobile.ConsoleHost
     /// <summary>
     /// The phone's screen and fingers: after each command it waits until the app has settled, then
     /// prints the screen in front (its view model, properties, lists numbered from 1, commands).
-    /// Commands: show, set &lt;Property&gt; &lt;value&gt;, run &lt;Command&gt; [&lt;value&gt; | &lt;List&gt;[n]],
+    /// Commands: show [&lt;path&gt;], set &lt;Property&gt; &lt;value&gt;, run &lt;Command&gt; [&lt;value&gt; | &lt;List&gt;[n]],
     /// menu, back, quit. A property or command may be reached through a path such as Items[2].Title.
     /// While a dialog waits for an answer, the next line is that answer.
     /// </summary>
@@ -119,6 +119,9 @@ namespace Dranono.Mobile.ConsoleHost
                 switch (parts[0])
                 {
                     case "show":
+                        // A row's inner values, such as a message list cell's last message (005 MessageListCell).
+                        if (parts.Length > 1)
+                            Print($"  {parts[1]}: {Describe(Resolve(parts[1]))}");
                         return Task.CompletedTask;
                     case "back":
                         if (!Presenter.Back())
@@ -133,7 +136,7 @@ namespace Dranono.Mobile.ConsoleHost
                     case "run" when parts.Length >= 2:
                         return RunCommand(parts[1], parts.Length > 2 ? parts[2] : null);
                     default:
-                        Print("Commands: show | set <Property> <value> | run <Command> [<value> | <List>[n]] | menu | back | quit");
+                        Print("Commands: show [<path>] | set <Property> <value> | run <Command> [<value> | <List>[n]] | menu | back | quit");
                         return Task.CompletedTask;
                 }
             }

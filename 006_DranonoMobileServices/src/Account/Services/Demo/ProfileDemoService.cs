@@ -24,10 +24,31 @@ namespace Dranono.Mobile.Services.Account.Services.Demo
         }
 
         /// <summary>
-        /// The update is ignored, so later GetCustomerProfile calls return the profile unchanged.
+        /// The update is kept in DemoData.CustomerProfile, so later GetCustomerProfile calls return
+        /// it until the demo data are reset.
         /// </summary>
         public async Task<ApiResponse<string>> UpdateCustomerProfile(UpdateCustomerProfileRequestModel request)
         {
+            var details = DemoData.CustomerProfile.UserDetails;
+            details.Title = request.CustomerDetails.Title;
+            details.Forename = request.CustomerDetails.Forename;
+            details.Middlename = request.CustomerDetails.Middlename;
+            details.Surname = request.CustomerDetails.Surname;
+            details.DateOfBirth = request.CustomerDetails.DateOfBirth;
+            details.PhoneHome = request.CustomerDetails.PhoneHome;
+            details.PhoneMobile = request.CustomerDetails.PhoneMobile;
+            details.PhoneOther = request.CustomerDetails.PhoneOther;
+            details.PrimaryContactNumber = request.CustomerDetails.PrimaryContactNumber;
+            details.TimeZone = request.Timezone;
+
+            var address = DemoData.CustomerProfile.HomeAddress;
+            address.NameNumber = request.HomeAddress.NameNumber;
+            address.Street = request.HomeAddress.Street;
+            address.Town = request.HomeAddress.Town;
+            address.County = request.HomeAddress.County;
+            address.Postcode = request.HomeAddress.Postcode;
+            address.Country = request.HomeAddress.Country;
+
             return await Task.FromResult(new ApiResponse<string>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, string.Empty, null));
         }
 

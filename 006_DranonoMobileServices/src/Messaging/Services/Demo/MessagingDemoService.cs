@@ -23,9 +23,10 @@ namespace Dranono.Mobile.Services.Messaging.Services.Demo
     public class MessagingDemoService : IMessagingService
     {
         /// <summary>
-        /// Demo ids for sent messages start at 100.
+        /// Demo ids for sent messages start at 100; shared by every instance, as the threads that
+        /// keep the messages are.
         /// </summary>
-        private int nextMessageId = 100;
+        private static int nextMessageId = 100;
 
         /// <summary>
         /// Cursor and sortDirection are ignored. The whole thread always comes back in one page.
@@ -107,10 +108,12 @@ namespace Dranono.Mobile.Services.Messaging.Services.Demo
 
         /// <summary>
         /// Each send gets the current counter value and then bumps it, e.g. 100, 101, 102. No
-        /// ThreadId is returned and the message is not stored.
+        /// ThreadId is returned; a message to a demo thread is stored in it.
         /// </summary>
         public Task<ApiResponse<GraphQLResponse<SendMessageResponse.Data>>> SendMessage(SendMessageInput input)
         {
+            AddToThread(input, nextMessageId);
+
             var graphQLResponse = new GraphQLResponse<SendMessageResponse.Data>()
             {
                 Data = new SendMessageResponse.Data()
@@ -125,6 +128,41 @@ namespace Dranono.Mobile.Services.Messaging.Services.Demo
             nextMessageId++;
 
             return Task.FromResult(new ApiResponse<GraphQLResponse<SendMessageResponse.Data>>(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.OK) { RequestMessage = new System.Net.Http.HttpRequestMessage() }, graphQLResponse, null));
+        }
+
+        /// <summary>
+        /// The message goes at the end of its thread's history and becomes the thread's latest
+        /// message, so the thread and the thread list show it until the demo data are reset.
+        /// </summary>
+        private static void AddToThread(SendMessageInput input, int id)
+        {
+            if (input.ThreadId == null || !ConversationDemoData.Messages.TryGetValue(input.ThreadId, out var messages))
+                return;
+
+            var thread = ConversationDemoData.Threads.First(x => x.Node.Id == input.ThreadId).Node;
+            var sender = thread.Participants.First(x => x.UserId == input.SenderId).Contact;
+            var recipient = thread.Participants.First(x => x.UserId == input.RecipientId).Contact;
+            var date = DateTime.Now;
+
+            messages.Add(new Node
+            {
+                Id = id,
+                Date = date,
+                Body = input.Body,
+                Sender = new Sender { UserId = input.SenderId, Contact = new Contact { Forename = sender.Forename, Surname = sender.Surname } },
+                Recipient = new Recipient { UserId = input.RecipientId, Contact = new Contact { Forename = recipient.Forename, Surname = recipient.Surname } }
+            });
+            thread.Messages.Nodes = new List<ThreadListResponse.Node2>
+            {
+                new ThreadListResponse.Node2
+                {
+                    Id = id,
+                    Date = date,
+                    Body = input.Body,
+                    Sender = new ThreadListResponse.Sender { UserId = input.SenderId, Contact = sender },
+                    Recipient = new ThreadListResponse.Recipient { UserId = input.RecipientId }
+                }
+            };
         }
 
         public Task<ApiResponse<GraphQLResponse<UpdateMessageResponse.Data>>> UpdateMessage(UpdateMessageInput input)
