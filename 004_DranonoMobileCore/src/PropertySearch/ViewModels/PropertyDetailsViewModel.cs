@@ -932,8 +932,8 @@ namespace Dranono.Mobile.Core.PropertySearch.ViewModels
 
                         if (response.IsSuccessStatusCode)
                         {
-                            UserNotedInterest = true;
                             IsPropertyTracked = true;
+                            UserNotedInterest = true;
                             _appMessagingCenter.PublishRefreshSavedPropertiesMessage(this);
                             _eventTrackerService.TrackEvent("NotedInterest");
                             _eventTrackerService.TrackEvent("PropertyTracked");
