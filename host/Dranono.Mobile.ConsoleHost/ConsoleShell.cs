@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
+using Dranono.Mobile.Core.Common.ViewModels.Base;
 
 namespace Dranono.Mobile.ConsoleHost
 {
@@ -155,7 +156,8 @@ namespace Dranono.Mobile.ConsoleHost
                 if (Volatile.Read(ref _question) != null)
                     return false;
                 var current = Presenter?.Current;
-                var loading = current?.InitializeTask?.IsNotCompleted ?? false;
+                // A list that loads more after the screen appeared shows its spinner until it has.
+                var loading = (current?.InitializeTask?.IsNotCompleted ?? false) || (current as NativeBaseViewModel)?.IsLoadingMore == true;
                 if (running.IsCompleted && !loading && Ui.IsIdle && DateTime.UtcNow.Ticks - Interlocked.Read(ref _lastActivity) > Quiet.Ticks)
                     break;
                 await Task.Delay(50);
