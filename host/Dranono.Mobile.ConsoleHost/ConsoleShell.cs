@@ -191,7 +191,7 @@ namespace Dranono.Mobile.ConsoleHost
                     var items = list.Cast<object>().ToList();
                     text.AppendLine($"  {property.Name} ({items.Count}):");
                     for (var i = 0; i < items.Count; i++)
-                        text.AppendLine($"    [{i + 1}] {Describe(items[i])}");
+                        text.AppendLine($"    [{i + 1}] {Describe(items[i], true)}");
                 }
                 else if (value is INotifyPropertyChanged || (value != null && !property.PropertyType.IsInterface && IsAppType(value.GetType())))
                     text.AppendLine($"  {property.Name}: {Describe(value)}");
@@ -325,7 +325,11 @@ namespace Dranono.Mobile.ConsoleHost
             }
         }
 
-        private static string Describe(object item)
+        /// <summary>
+        /// A list row also shows its parts (its status pill, its offer's amount), one level down,
+        /// as the 005 list rows bind them (OffersMyPropertyFragment, FeedbackCellTemplateSelector).
+        /// </summary>
+        private static string Describe(object item, bool row = false)
         {
             if (item == null || IsSimple(item.GetType()) || !IsAppType(item.GetType()))
                 return Format(item);
@@ -334,6 +338,12 @@ namespace Dranono.Mobile.ConsoleHost
                 .Select(p => (p.Name, Value: Read(p, item)))
                 .Where(v => v.Value != null && !(v.Value is string s && s.Length == 0) && !(v.Value is false))
                 .Select(v => $"{v.Name}={Format(v.Value)}");
+            if (row)
+                values = values.Concat(Readable(item.GetType())
+                    .Where(p => !IsSimple(p.PropertyType))
+                    .Select(p => (p.Name, Value: Read(p, item)))
+                    .Where(v => v.Value != null && !(v.Value is ICommand) && !(v.Value is IEnumerable) && IsAppType(v.Value.GetType()))
+                    .Select(v => $"{v.Name}={{{Describe(v.Value)}}}"));
             return string.Join(", ", values);
         }
 

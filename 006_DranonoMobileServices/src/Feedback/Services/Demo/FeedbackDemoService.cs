@@ -90,12 +90,12 @@ namespace Dranono.Mobile.Services.Feedback.Services.Demo
         }
 
         /// <summary>
-        /// The list of feedback the buyer has left is always empty here. FeedbackSummary is null,
+        /// The demo user's viewings of other properties, as one page. FeedbackSummary is null,
         /// so callers must handle a missing summary.
         /// </summary>
         public Task<ApiResponse<FeedbackResultsResponseModel>> GetFeedbackLeft([Header("PbRequestOptionsHeader")] string options, int pageIndex, int pageSize, string orderBy = "", bool ascending = true)
         {
-            var items = new List<FeedbackResponseModel>();
+            var items = FeedbackDemoData.GivenFeedback;
             var response = new FeedbackResultsResponseModel
             {
                 Feedback = items,
@@ -115,8 +115,19 @@ namespace Dranono.Mobile.Services.Feedback.Services.Demo
             return OkApiResponse;
         }
 
+        /// <summary>
+        /// Records the decline on the viewing with that booking, as the server does: it gets a
+        /// feedback record, so it no longer awaits feedback.
+        /// </summary>
         public Task<ApiResponse<string>> DeclineFeedback([Body] DeclinedFeedbackRequestModel model)
         {
+            var viewing = FeedbackDemoData.GivenFeedback.Find(x => x.BookingId == model.BookingId);
+            if (viewing != null)
+            {
+                viewing.Id = model.FeedbackId ?? FeedbackDemoData.ReceivedFeedback.Concat(FeedbackDemoData.GivenFeedback).Max(x => x.Id ?? 0) + 1;
+                viewing.DeclinedToLeaveFeedback = model.DeclinedToLeaveFeedback;
+            }
+
             return OkApiResponse;
         }
 

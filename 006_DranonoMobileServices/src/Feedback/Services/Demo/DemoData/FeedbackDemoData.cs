@@ -20,6 +20,7 @@ namespace Dranono.Mobile.Services.Feedback.Services.Demo.DemoData
         public static void Init()
         {
             SetReceivedFeedbackItems();
+            SetGivenFeedbackItems();
         }
 
         /// <summary>
@@ -27,6 +28,12 @@ namespace Dranono.Mobile.Services.Feedback.Services.Demo.DemoData
         /// whatever list is current.
         /// </summary>
         public static List<FeedbackResponseModel> ReceivedFeedback { get; set; }
+
+        /// <summary>
+        /// Viewings the demo user attended on other people's properties, as GetFeedbackLeft lists
+        /// them.
+        /// </summary>
+        public static List<FeedbackResponseModel> GivenFeedback { get; set; }
 
         public static PagingMetadataResponseModel BasicMetaDataResponse { get; set; }
 
@@ -195,6 +202,50 @@ namespace Dranono.Mobile.Services.Feedback.Services.Demo.DemoData
                     DeclinedToLeaveFeedback = false
                 }
             });
+        }
+
+        /// <summary>
+        /// The demo user's viewing of the property they made an offer on (OfferDemoServiceV3
+        /// GetOffersMade), three days ago: no feedback record yet, so it awaits their feedback.
+        /// </summary>
+        private static void SetGivenFeedbackItems()
+        {
+            GivenFeedback = new List<FeedbackResponseModel>
+            {
+                new FeedbackResponseModel
+                {
+                    Id = null,
+                    BookingId = 9,
+                    User = new UserModel
+                    {
+                        UserId = 4,
+                        FirstName = "Sam",
+                        LastName = "Carter",
+                        Title = "Mr"
+                    },
+                    Property = new Property.Models.Domain.SimplePropertyModel()
+                    {
+                        Id = 9,
+                        Address = new Property.Models.Domain.SimpleAddressModel()
+                        {
+                            Line1 = "34",
+                            Line2 = "Sample Close",
+                            Postcode = "B00 0BB",
+                            Town = "Solihull"
+                        },
+                        ImageUrl = "https://demo-assets.example/web-images/mobile_app/demo_propertyimage5.jpeg",
+                        Owner = new UserModel()
+                        {
+                            UserId = 1,
+                            FirstName = "Nora",
+                            LastName = "Vale"
+                        }
+                    },
+                    ViewingDate = DateTime.Today.AddDays(-3).AddHours(11).ToUniversalTime(),
+                    IsRead = false,
+                    DeclinedToLeaveFeedback = false
+                }
+            };
         }
     }
 }

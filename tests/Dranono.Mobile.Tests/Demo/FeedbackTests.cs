@@ -1,0 +1,89 @@
+using System;
+using System.Linq;
+using Dranono.Mobile.Tests.Support;
+using Xunit;
+
+namespace Dranono.Mobile.Tests.Demo
+{
+    /// <summary>
+    /// Demo mode, Feedback from the side menu: the feedback on my property and its details, and the
+    /// viewings I attended, which await my feedback until I leave or decline it.
+    /// </summary>
+    public class FeedbackTests : IClassFixture<BackendServer>
+    {
+        private readonly BackendServer _backend;
+
+        public FeedbackTests(BackendServer backend)
+        {
+            _backend = backend;
+        }
+
+        [Fact]
+        public void Feedback_ShowsTheFeedbackOnMyPropertyAndItsDetails()
+        {
+            using var app = new App(_backend.Url);
+
+            var output = app.RunDemo("menu", "run ShowFeedbackCommand", "run FeedbackDetailsCommand");
+
+            Shows(ScreenAfter(output, "run ShowFeedbackCommand"), "== FeedbackMyPropertyViewModel == (tab 0 of FeedbackListViewModel",
+                "Feedback (4):", "FeedbackFrom=Comments from Alex Morgan:", "Comments=Great viewing on a great property.",
+                "StatusPill={Text=Received, Color=Green}", "TotalFeedbackReceived: 4");
+            Assert.StartsWith("== FeedbackDetailsViewModel ==", App.LastScreen(output));
+            Shows(App.LastScreen(output), "PresentationScore: 4", "SuitabilityScore: 4", "PriceScoreTitle: Excellent");
+        }
+
+        [Fact]
+        public void DecliningFeedback_RemovesTheViewingFromThoseAwaitingFeedback()
+        {
+            using var app = new App(_backend.Url);
+
+            var output = app.RunDemo(OnGivenTab("run Feedback[2].NoLeaveFeedBackCommand", "show"));
+
+            Assert.Contains("StatusPill={Text=Awaiting, Color=Purple}", ScreenAfter(output, "set SelectedTabIndex 1"));
+            Assert.Contains("[snackbar] You chose not to leave feedback for this viewing", output);
+            var given = App.LastScreen(output);
+            Assert.StartsWith("== FeedbackGivenViewModel ==", given);
+            Shows(given, "FeedbackFrom=You didn’t provide feedback for this viewing", "StatusPill={Text=Not provided, Color=White}");
+            Assert.DoesNotContain("Text=Awaiting", given);
+        }
+
+        [Fact]
+        public void LeavingFeedback_TakesAllThreeRatings_ThenGoesNoFurtherInDemoMode()
+        {
+            using var app = new App(_backend.Url);
+
+            var output = app.RunDemo(OnGivenTab("run Feedback[2].YesLeaveFeedBackCommand",
+                "set PresentationRating 4", "set SuitabilityRating 5", "set PriceRating 3", "run ContinueCommand", "back"));
+
+            Shows(ScreenAfter(output, "run Feedback[2].YesLeaveFeedBackCommand"), "== LeaveFeedbackViewModel ==", "Address: 34 Sample Close, Solihull, B00 0BB");
+            Assert.Contains("CanContinue: False", ScreenAfter(output, "set SuitabilityRating 5"));
+            Assert.Contains("CanContinue: True", ScreenAfter(output, "set PriceRating 3"));
+            Assert.Contains("[alert] Error: This functionality is not supported in demo mode.", ScreenAfter(output, "run ContinueCommand"));
+            var given = App.LastScreen(output);
+            Assert.StartsWith("== FeedbackGivenViewModel ==", given);
+            Assert.Contains("StatusPill={Text=Awaiting, Color=Purple}", given);
+        }
+
+        /// <summary>
+        /// Feedback from the side menu, its tab "Feedback I've given", then the lines.
+        /// </summary>
+        private static string[] OnGivenTab(params string[] lines)
+            => new[] { "menu", "run ShowFeedbackCommand", "set SelectedTabIndex 1" }.Concat(lines).ToArray();
+
+        private static void Shows(string screen, params string[] texts)
+        {
+            foreach (var text in texts)
+                Assert.Contains(text, screen);
+        }
+
+        /// <summary>
+        /// What the console printed after the typed line, up to the next line typed.
+        /// </summary>
+        private static string ScreenAfter(string output, string typed)
+        {
+            var start = output.LastIndexOf("$ " + typed + "\n", StringComparison.Ordinal) + typed.Length + 3;
+            var end = output.IndexOf("\n$ ", start, StringComparison.Ordinal);
+            return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
+        }
+    }
+}
