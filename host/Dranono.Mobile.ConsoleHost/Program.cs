@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 
 namespace Dranono.Mobile.ConsoleHost
@@ -11,6 +12,8 @@ namespace Dranono.Mobile.ConsoleHost
     {
         public static async Task<int> Main(string[] args)
         {
+            // The phone's locale: the app is for the UK, its prices in pounds and dates day first.
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = new CultureInfo("en-GB");
             var settings = HostSettings.Load();
             var shell = new ConsoleShell(Console.In, Console.Out, Console.IsInputRedirected);
             await shell.Ui.Run(() => Setup.Start(settings, shell));
