@@ -8,6 +8,7 @@ using MvvmCross.ViewModels;
 using Dranono.Mobile.Core.Common.Infrastructure;
 using Dranono.Mobile.Core.Common.Infrastructure.AppMessages;
 using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
+using Dranono.Mobile.Core.Common.Infrastructure.Notifications.Interfaces;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Services.Common.AppMessages;
 using Dranono.Mobile.Services.Common.Services.Interfaces;
@@ -186,6 +187,8 @@ namespace Dranono.Mobile.Core
                 _appMessagingCenter.SubscribeToUserLoggedInMessage(nativeApp, nativeApp.HandleUserLogin);
                 _appMessagingCenter.SubscribeToRetryingRequest(nativeApp, nativeApp.HandleRetryRequest);
                 _appMessagingCenter.SubscribeToRetryingRequestEnded(nativeApp, nativeApp.HandleRetryRequestEnded);
+                IoC.Container.Get<IUserSessionController>().Init();
+                IoC.Container.Get<INotificationsController>().Init();
             }
             catch (Exception e)
             {

@@ -15,19 +15,16 @@ using Microsoft.Extensions.Configuration;
 namespace Dranono.Backend
 {
     /// <summary>
-    /// Reads the data file once; sessions live in memory only, so a restart logs everyone out.
+    /// Reads the data file once. A session token carries its user and end, signed with a key drawn
+    /// from the data file, so a restarted server still knows the sessions it opened (the app keeps
+    /// its cookie between starts); log-outs are kept in memory.
     /// </summary>
     public class BackendStore
     {
         private readonly JsonObject _data;
         private readonly IConfiguration _settings;
-        private readonly ConcurrentDictionary<string, Session> _sessions = new ConcurrentDictionary<string, Session>();
-
-        private sealed class Session
-        {
-            public string Email { get; init; }
-            public DateTime ExpiresUtc { get; set; }
-        }
+        private readonly byte[] _sessionKey;
+        private readonly ConcurrentDictionary<string, bool> _closed = new ConcurrentDictionary<string, bool>();
 
         public BackendStore(IConfiguration settings)
         {
@@ -35,7 +32,9 @@ namespace Dranono.Backend
             // A relative path is taken from the program's folder, where the shipped file is.
             var path = Path.Combine(AppContext.BaseDirectory, settings["DataFile"] ?? "backend-data.json");
             var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
-            _data = JsonNode.Parse(File.ReadAllText(path), null, options).AsObject();
+            var text = File.ReadAllText(path);
+            _sessionKey = SHA256.HashData(Encoding.UTF8.GetBytes(text));
+            _data = JsonNode.Parse(text, null, options).AsObject();
         }
 
         /// <summary>
@@ -80,46 +79,37 @@ namespace Dranono.Backend
             return BitConverter.ToString(SHA256.HashData(Encoding.UTF8.GetBytes(input)));
         }
 
+        /// <summary>
+        /// "{e-mail in hex}.{end in UTC ticks}.{signature}": hex and dots only, so no ".PB" inside.
+        /// </summary>
         public string OpenSession(JsonObject user)
         {
-            var token = Convert.ToHexString(RandomNumberGenerator.GetBytes(32));
-            _sessions[token] = new Session { Email = (string)user["email"], ExpiresUtc = DateTime.UtcNow.AddMinutes(SessionMinutes) };
-            return token;
+            var claim = Convert.ToHexString(Encoding.UTF8.GetBytes((string)user["email"])) + "." + DateTime.UtcNow.AddMinutes(SessionMinutes).Ticks;
+            return claim + "." + Sign(claim);
         }
+
+        private string Sign(string claim) => Convert.ToHexString(HMACSHA256.HashData(_sessionKey, Encoding.UTF8.GetBytes(claim)));
 
         /// <summary>
         /// The user of the first live session named by a .PB cookie of the request, or null.
         /// </summary>
-        public JsonObject UserOf(HttpRequest request, out string token)
+        public JsonObject UserOf(HttpRequest request)
         {
-            foreach (var candidate in SessionTokens(request))
+            foreach (var token in SessionTokens(request))
             {
-                if (_sessions.TryGetValue(candidate, out var session))
-                {
-                    if (session.ExpiresUtc > DateTime.UtcNow)
-                    {
-                        token = candidate;
-                        return FindUser(session.Email);
-                    }
-
-                    _sessions.TryRemove(candidate, out _);
-                }
+                var parts = token.Split('.');
+                if (parts.Length == 3 && parts[2] == Sign(parts[0] + "." + parts[1]) && !_closed.ContainsKey(token)
+                    && long.Parse(parts[1], CultureInfo.InvariantCulture) > DateTime.UtcNow.Ticks)
+                    return FindUser(Encoding.UTF8.GetString(Convert.FromHexString(parts[0])));
             }
 
-            token = null;
             return null;
-        }
-
-        public void Renew(string token)
-        {
-            if (_sessions.TryGetValue(token, out var session))
-                session.ExpiresUtc = DateTime.UtcNow.AddMinutes(SessionMinutes);
         }
 
         public void Close(HttpRequest request)
         {
             foreach (var token in SessionTokens(request))
-                _sessions.TryRemove(token, out _);
+                _closed[token] = true;
         }
 
         /// <summary>

@@ -34,7 +34,8 @@ namespace Dranono.Backend
         }
 
         /// <summary>
-        /// CustomerProfileResponseModel of api/Customer/GetProfile; the mobile number is the main one.
+        /// CustomerProfileResponseModel of api/Customer/GetProfile (TryCachedLogin, the account page); the
+        /// mobile number is the main one.
         /// </summary>
         public static JsonObject CustomerProfile(JsonObject user)
         {
@@ -54,6 +55,7 @@ namespace Dranono.Backend
                     ["timeZone"] = Copy(details["profileTimeZone"]) ?? "Europe/London",
                     ["active"] = true
                 },
+                ["homeAddress"] = Copy(user["homeAddress"]),
                 ["canUpdateCustomerDetails"] = true
             };
         }

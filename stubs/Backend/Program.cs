@@ -32,7 +32,7 @@ var store = new BackendStore(app.Configuration);
 // then logs in again with the stored credentials and sends the request once more.
 IResult Authenticated(HttpRequest request, Func<JsonObject, IResult> respond)
 {
-    var user = store.UserOf(request, out _);
+    var user = store.UserOf(request);
     return user == null ? Results.Unauthorized() : respond(user);
 }
 
@@ -41,8 +41,8 @@ IResult Json(JsonNode body) => Results.Text(body.ToJsonString(), "application/js
 // CoreInitializer and DeveloperModeAuthService (IAppConfigurationService).
 app.MapGet("/api/config", () => Json(store.AppConfig()));
 
-// LoginServiceController.DoLogin (ILoginService.Login): a 400 whose body has none of the texts the
-// client looks for becomes "Username or password is invalid".
+// LoginServiceController.DoLogin (ILoginService.Login): a 400 whose body holds "ValidationError" is
+// an unrecognised account, for which the login screen shows "Username or password is invalid".
 app.MapPost("/api/login", async (HttpContext context) =>
 {
     var form = context.Request.HasFormContentType ? await context.Request.ReadFormAsync() : null;
@@ -51,7 +51,7 @@ app.MapPost("/api/login", async (HttpContext context) =>
 
     if (user == null || (string)user["password"] != password
         || !string.Equals(token, BackendStore.ComputeHash(username + password), StringComparison.OrdinalIgnoreCase))
-        return Results.Text("{\"Message\":\"Username or password is invalid\"}", "application/json", statusCode: 400);
+        return Results.Text("{\"Type\":\"ValidationError\",\"Message\":\"The username or password is incorrect.\"}", "application/json", statusCode: 400);
 
     if ((bool?)user["emailValidated"] == false)
         return Results.Text("{\"Message\":\"Your email address must be validated before you can login.\"}", "application/json", statusCode: 400);
@@ -60,15 +60,14 @@ app.MapPost("/api/login", async (HttpContext context) =>
     return Json(new JsonObject { ["Url"] = "/", ["FormToken"] = null });
 });
 
-// UserSessionController.RefreshUserSession: the same session, lasting anew.
+// UserSessionController.RefreshUserSession: a new session for the same user.
 app.MapPost("/api/authsession/refreshsession", (HttpContext context) =>
 {
-    var user = store.UserOf(context.Request, out var token);
+    var user = store.UserOf(context.Request);
     if (user == null)
         return Results.Unauthorized();
 
-    store.Renew(token);
-    store.WriteSessionCookies(context.Response, token);
+    store.WriteSessionCookies(context.Response, store.OpenSession(user));
     return Results.Text("OK");
 });
 
@@ -94,7 +93,7 @@ app.MapGet("/api/v1/MarketingPreferences/UserHasSet", (HttpRequest request) =>
 // HomeGraphQLService: the query file is told by its operation name; there is no GraphQL engine.
 app.MapPost("/graphql", async (HttpRequest request) =>
 {
-    var user = store.UserOf(request, out _);
+    var user = store.UserOf(request);
     if (user == null)
         return Results.Unauthorized();
 
@@ -110,6 +109,11 @@ app.MapPost("/graphql", async (HttpRequest request) =>
         ? Json(new JsonObject { ["data"] = data })
         : Json(new JsonObject { ["data"] = null, ["errors"] = new JsonArray(new JsonObject { ["message"] = $"Operation '{operation}' is not served here." }) });
 });
+
+// NotificationsController after log in (INotificationsCoreService.GetNotifications): the users of
+// the data file have none.
+app.MapGet("/api/v1/notifications", (HttpRequest request) =>
+    Authenticated(request, _ => Json(new JsonObject { ["notifications"] = new JsonArray(), ["pageCount"] = 1, ["pageIndex"] = 0 })));
 
 // ViewModelHelpers.AreUpcomingValuationsAvailable (IValuationService) and HomeHeaderViewModel's
 // availability prompt (IDiaryService): both read the diary.

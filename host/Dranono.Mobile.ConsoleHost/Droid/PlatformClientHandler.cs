@@ -4,6 +4,7 @@
 using System;
 using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using Dranono.Mobile.ConsoleHost;
@@ -32,10 +33,20 @@ namespace Dranono.Mobile.Droid.Services.Http
                 _backend = backend;
             }
 
-            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            /// <summary>
+            /// A server that can't be reached gives a WebException, as AndroidClientHandler gives it.
+            /// </summary>
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
                 request.RequestUri = new UriBuilder(request.RequestUri) { Scheme = _backend.Scheme, Host = _backend.Host, Port = _backend.Port }.Uri;
-                return base.SendAsync(request, cancellationToken);
+                try
+                {
+                    return await base.SendAsync(request, cancellationToken);
+                }
+                catch (HttpRequestException ex) when (ex.InnerException is SocketException)
+                {
+                    throw new WebException(ex.Message, ex, WebExceptionStatus.ConnectFailure, null);
+                }
             }
         }
     }

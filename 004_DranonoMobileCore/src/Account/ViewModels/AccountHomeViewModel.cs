@@ -1,6 +1,7 @@
 using MvvmCross.Commands;
 using MvvmCross.Logging;
 using Dranono.Mobile.Core.Common.Infrastructure;
+using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
 using Dranono.Mobile.Services.Account.Models.Request;
@@ -21,6 +22,7 @@ namespace Dranono.Mobile.Core.Account.ViewModels
     public class AccountHomeViewModel : NativeBaseViewModel
     {
         private readonly IProfileService _profileService;
+        private readonly IUserService _userService;
         private bool _shouldReloadMyAccountOnAppearing;
         private bool _showPrivacySettings;
         private string _userName;
@@ -31,9 +33,10 @@ namespace Dranono.Mobile.Core.Account.ViewModels
         private string _dateOfBirthFormatted;
         private string _primaryContactNumber;
         private string _userAddress;
-        public AccountHomeViewModel(IProfileService profileService)
+        public AccountHomeViewModel(IProfileService profileService, IUserService userService)
         {
             _profileService = profileService;
+            _userService = userService;
             ShowPrivacySettings = true;
             PageTitle = "My account";
         }
@@ -110,6 +113,11 @@ namespace Dranono.Mobile.Core.Account.ViewModels
         public IMvxAsyncCommand ShowTermsOfUseCommand => new MvxAsyncCommand(ShowTermsOfUse);
         [WatchConnectionAttribute]
         public IMvxAsyncCommand ShowPrivacyPolicyCommand => new MvxAsyncCommand(ShowPrivacyPolicy);
+        /// <summary>
+        /// The page's "Log out" (AppResources.AccountHome_LogoutButton): the logged-out home page follows.
+        /// </summary>
+        [WatchConnectionAttribute]
+        public IMvxAsyncCommand LogoutCommand => new MvxAsyncCommand(Logout);
 
 
         private void MapCustomerProfileToProperties(CustomerProfileResponseModel cpm)
@@ -196,6 +204,12 @@ namespace Dranono.Mobile.Core.Account.ViewModels
             };
             await _navigationService.Navigate<NativeWebViewModel>(param);
             _eventTrackerService.TrackEvent("MyAccount_StartedPasswordChange");
+        }
+
+        private async Task Logout()
+        {
+            await _userService.Logout();
+            await _navigationService.NavigateToHome();
         }
 
         private async Task ShowTermsOfUse()

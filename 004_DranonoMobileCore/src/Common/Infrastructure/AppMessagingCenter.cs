@@ -137,9 +137,21 @@ namespace Dranono.Mobile.Core.Common.Infrastructure
 
         public void SubscribeToRefreshAvailabilityMessage(object subscriber, Action<RefreshAvailabilityMessage> action) => Keep(subscriber, _messenger.Subscribe(action, MvxReference.Strong));
 
-        public void PublishUserLoggedInMessage(object sender, LoggedInUserModel userModel) => _messenger.Publish(new LoggedInMessage(sender, userModel));
+        /// <summary>
+        /// Log-in and log-out also go to the Forms messaging centre, where the services'
+        /// UserSessionController listens for them.
+        /// </summary>
+        public void PublishUserLoggedInMessage(object sender, LoggedInUserModel userModel)
+        {
+            _messenger.Publish(new LoggedInMessage(sender, userModel));
+            Xamarin.Forms.MessagingCenter.Send(userModel, "UserLoggedIn");
+        }
 
-        public void PublishUserLoggedOutMessage(object sender, LoggedInUserModel userModel) => _messenger.Publish(new LoggedOutMesage(sender, userModel));
+        public void PublishUserLoggedOutMessage(object sender, LoggedInUserModel userModel)
+        {
+            _messenger.Publish(new LoggedOutMesage(sender, userModel));
+            Xamarin.Forms.MessagingCenter.Send(userModel, "UserLoggedOut");
+        }
 
         public void PublishSiteConfigUpdatedMessage(object sender, ISiteConfig config) => _messenger.Publish(new SiteConfigUpdatedMessage(sender, config));
 

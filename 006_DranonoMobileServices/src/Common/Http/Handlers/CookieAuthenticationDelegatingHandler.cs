@@ -68,9 +68,10 @@ namespace Dranono.Mobile.Services.Common.Http.Handlers
             }
 
             // Remove before Add so a retried or reused request never ends up with two Cookie
-            // headers.
+            // headers. Added without validation: with no environment cookie (all but PbUkStaging)
+            // the log-in request's value is empty, which the Cookie header parser refuses.
             request.Headers.Remove("Cookie");
-            request.Headers.Add("Cookie", string.Join("; ", cookieValues));
+            request.Headers.TryAddWithoutValidation("Cookie", string.Join("; ", cookieValues));
         }
 
         private string GetCachedValue(string key)
