@@ -9,6 +9,7 @@ using Xamarin.Forms;
 using Dranono.Mobile.Core;
 using Dranono.Mobile.Core.Common.Infrastructure;
 using Dranono.Mobile.Core.Common.Infrastructure.Navigation;
+using Dranono.Mobile.Core.Common.Infrastructure.Notifications;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
 
@@ -105,6 +106,8 @@ namespace Dranono.Mobile.ConsoleHost
                     Appear(main);
                     await main.ShowHomeCommand.ExecuteAsync();
                     await main.ShowMenuViewModelCommand.ExecuteAsync();
+                    // MainView.OnStart: Initializer.InitPushNotifications.
+                    PushNotificationsRegistrationManager.Init();
                 });
                 return Task.FromResult(true);
             }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Dranono.Mobile.Tests.Support;
 using Xunit;
 
@@ -36,6 +37,20 @@ namespace Dranono.Mobile.Tests.Demo
 
             Assert.Contains("[alert] E-mail or password not provided!", output);
             Assert.StartsWith("== LoginViewModel ==", App.LastScreen(output));
+        }
+
+        [Fact]
+        public void Logout_LeavesDemoMode_ForTheLoggedOutHomePage()
+        {
+            using var app = new App(_backend.Url);
+
+            var output = app.RunDemo(new[] { "menu", "run ShowAccountDetailsCommand", "run LogoutCommand" }.Concat(App.DemoLogin).ToArray());
+
+            var loggedOut = output.Substring(output.IndexOf("$ run LogoutCommand"));
+            Assert.Contains("== BuyersHomeViewModel ==\n  SearchPropertyCriteria", loggedOut);
+            Assert.Contains("IsUserLoggedIn: False", loggedOut);
+            Assert.DoesNotContain("not supported in demo mode", loggedOut);
+            Assert.Contains("IsUserLoggedIn: True", App.LastScreen(output));
         }
     }
 }

@@ -206,9 +206,15 @@ namespace Dranono.Mobile.Core.Account.ViewModels
             _eventTrackerService.TrackEvent("MyAccount_StartedPasswordChange");
         }
 
+        /// <summary>
+        /// Demo mode is left through its own switch, which logs the demo user out.
+        /// </summary>
         private async Task Logout()
         {
-            await _userService.Logout();
+            if (Shared.AppGlobals.EnableDemoMode)
+                Common.Helpers.DemoModeHelper.ToggleDemoMode(this, false);
+            else
+                await _userService.Logout();
             await _navigationService.NavigateToHome();
         }
 

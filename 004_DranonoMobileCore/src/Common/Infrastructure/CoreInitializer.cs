@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Dranono.Mobile.Core.Common.Infrastructure.Environment.Interfaces;
-using Dranono.Mobile.Core.Common.Infrastructure.Notifications.Interfaces;
 using Dranono.Mobile.Services;
 using Dranono.Mobile.Services.Common.Exceptions;
 using Dranono.Mobile.Services.Common.Models.Response;
@@ -50,10 +49,6 @@ namespace Dranono.Mobile.Core.Common.Infrastructure
                 return InitializeEndReason.AppBelowMinimumVersion;
             if (IsBelow(appVersion, configuration.RecommendedVersion))
                 return InitializeEndReason.AppBelowRecommendedVersion;
-
-            // The notifications controller opens its cache and starts fetching for each user that
-            // logs in from here on.
-            IoC.Container.Get<INotificationsController>().Init();
 
             AppGlobals.IsInitialised = true;
             return InitializeEndReason.Success;
