@@ -36,6 +36,17 @@ namespace Dranono.Mobile.ConsoleHost
     {
         public static async Task<ConsolePresenter> Start(HostSettings settings, ConsoleShell shell)
         {
+            var presenter = Register(settings, shell);
+            await Mvx.IoCProvider.Resolve<IMvxAppStart>().StartAsync();
+            return presenter;
+        }
+
+        /// <summary>
+        /// Everything before the app start: the container as the app builds it, NativeApp and
+        /// the Xamarin.Forms application.
+        /// </summary>
+        public static ConsolePresenter Register(HostSettings settings, ConsoleShell shell)
+        {
             Directory.CreateDirectory(settings.DataFolder);
             Xamarin.Essentials.FileSystem.AppDataDirectory = settings.DataFolder;
             // InternalFileStorageUtil keeps its files in the Personal folder, the user's home here.
@@ -83,8 +94,6 @@ namespace Dranono.Mobile.ConsoleHost
             Device.PlatformServices = new FormsPlatformServices();
             DependencyService.RegisterSingleton<ISystemResourcesProvider>((FormsPlatformServices)Device.PlatformServices);
             Application.Current = new AppXF();
-
-            await Mvx.IoCProvider.Resolve<IMvxAppStart>().StartAsync();
             return presenter;
         }
 
