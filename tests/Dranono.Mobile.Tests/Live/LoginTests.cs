@@ -67,6 +67,17 @@ namespace Dranono.Mobile.Tests.Live
         }
 
         [Fact]
+        public void Login_AfterAWrongPassword_WithTheRightOne_GoesHome()
+        {
+            using var app = new App(_backend.Url);
+
+            var output = app.Run(Login("sam.seller@example.com", "Buyer-Pass-1").Concat(new[] { "set Password Seller-Pass-1", "run LoginCommand" }).ToArray());
+
+            Assert.Contains("[alert] Username or password is invalid", output);
+            Assert.StartsWith("== PerformanceReportViewModel ==", App.LastScreen(output));
+        }
+
+        [Fact]
         public async Task Login_WhenTheServerCannotBeReached_SaysSo()
         {
             var backend = new BackendServer();

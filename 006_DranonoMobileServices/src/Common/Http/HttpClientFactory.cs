@@ -60,16 +60,10 @@ namespace Dranono.Mobile.Services.Common.Http
         }
 
         /// <summary>
-        /// Drops the clients, so the next ones are built afresh.
+        /// Drops the clients, so the next ones are built afresh; services made on the old ones keep
+        /// them working.
         /// </summary>
-        public void Reset()
-        {
-            foreach (var clientType in _clients.Keys)
-            {
-                if (_clients.TryRemove(clientType, out var client))
-                    client.Dispose();
-            }
-        }
+        public void Reset() => _clients.Clear();
 
         public CancellationToken GetLinkedCancellationToken(CancellationToken token)
         {
