@@ -24,7 +24,7 @@ namespace Dranono.Mobile.ConsoleHost
     /// </summary>
     public class ConsoleShell
     {
-        private static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(400);
+        private static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(600);
         private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(30);
         private const int MaxValueLength = 80;
 

@@ -44,7 +44,7 @@ namespace Dranono.Mobile.Tests.Demo
         {
             using var app = new App(_backend.Url);
 
-            var output = app.RunDemo(new[] { "menu", "run ShowAccountDetailsCommand", "run LogoutCommand" }.Concat(App.DemoLogin).ToArray());
+            var output = app.RunDemo(new[] { "menu", "run ShowAccountDetailsCommand", "run LogoutCommand", "show" }.Concat(App.DemoLogin).Append("show").ToArray());
 
             var loggedOut = output.Substring(output.IndexOf("$ run LogoutCommand"));
             Assert.Contains("== BuyersHomeViewModel ==\n  SearchPropertyCriteria", loggedOut);
