@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Reflection;
 using System.Threading.Tasks;
 using MvvmCross;
 using MvvmCross.Logging;
@@ -56,8 +55,6 @@ namespace Dranono.Mobile.Tests.Core
         public CoreInitializerTests()
         {
             _presenter = InProcess.Build();
-            // ServiceGlobals keeps the connectivity service of the first container it was asked in.
-            typeof(ServiceGlobals).GetField("_connectivityService", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             AppGlobals.IsInitialised = false;
         }
 

@@ -1,5 +1,7 @@
 using System.IO;
+using System.Reflection;
 using Dranono.Mobile.ConsoleHost;
+using Dranono.Mobile.Services;
 using Xunit;
 
 namespace Dranono.Mobile.Tests.Support
@@ -19,6 +21,8 @@ namespace Dranono.Mobile.Tests.Support
         /// </summary>
         public static ConsolePresenter Build(TextWriter output = null)
         {
+            // ServiceGlobals keeps the connectivity service of the first container it was asked in.
+            typeof(ServiceGlobals).GetField("_connectivityService", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             System.Environment.SetEnvironmentVariable("DRANONO_DataFolder", Path.Combine(Path.GetTempPath(), "dranono-tests", System.Guid.NewGuid().ToString("N")));
             return Setup.Register(HostSettings.Load(), new ConsoleShell(TextReader.Null, output ?? TextWriter.Null));
         }
