@@ -26,6 +26,18 @@ namespace Dranono.Backend
         private readonly byte[] _sessionKey;
         private readonly ConcurrentDictionary<string, bool> _closed = new ConcurrentDictionary<string, bool>();
 
+        /// <summary>
+        /// The data file as read; what a call changes is kept here, in memory, so that the next
+        /// read shows it. A request that changes it holds the lock of the store meanwhile.
+        /// </summary>
+        public JsonObject Data => _data;
+
+        /// <summary>
+        /// The operations of the /graphql endpoint by name, each answering for the user of the
+        /// session with the request's variables; each area of the server adds its own.
+        /// </summary>
+        public Dictionary<string, Func<JsonObject, JsonNode, JsonNode>> GraphQL { get; } = new Dictionary<string, Func<JsonObject, JsonNode, JsonNode>>();
+
         public BackendStore(IConfiguration settings)
         {
             _settings = settings;
@@ -105,6 +117,18 @@ namespace Dranono.Backend
 
             return null;
         }
+
+        /// <summary>
+        /// Answers 401 when no .PB cookie of the request names a live session: the app's retry
+        /// policy then logs in again with the stored credentials and sends the request once more.
+        /// </summary>
+        public IResult Authenticated(HttpRequest request, Func<JsonObject, IResult> respond)
+        {
+            var user = UserOf(request);
+            return user == null ? Results.Unauthorized() : respond(user);
+        }
+
+        public static IResult Json(JsonNode body) => Results.Text(body.ToJsonString(), "application/json");
 
         public void Close(HttpRequest request)
         {

@@ -28,18 +28,8 @@ if (urls.Split(';', StringSplitOptions.RemoveEmptyEntries).Any(u => !Uri.TryCrea
 
 var store = new BackendStore(app.Configuration);
 
-// Answers 401 when no .PB cookie of the request names a live session: the app's retry policy
-// then logs in again with the stored credentials and sends the request once more.
-IResult Authenticated(HttpRequest request, Func<JsonObject, IResult> respond)
-{
-    var user = store.UserOf(request);
-    return user == null ? Results.Unauthorized() : respond(user);
-}
-
-IResult Json(JsonNode body) => Results.Text(body.ToJsonString(), "application/json");
-
 // CoreInitializer and DeveloperModeAuthService (IAppConfigurationService).
-app.MapGet("/api/config", () => Json(store.AppConfig()));
+app.MapGet("/api/config", () => BackendStore.Json(store.AppConfig()));
 
 // LoginServiceController.DoLogin (ILoginService.Login): a 400 whose body holds "ValidationError" is
 // an unrecognised account, for which the login screen shows "Username or password is invalid".
@@ -57,7 +47,7 @@ app.MapPost("/api/login", async (HttpContext context) =>
         return Results.Text("{\"Message\":\"Your email address must be validated before you can login.\"}", "application/json", statusCode: 400);
 
     store.WriteSessionCookies(context.Response, store.OpenSession(user));
-    return Json(new JsonObject { ["Url"] = "/", ["FormToken"] = null });
+    return BackendStore.Json(new JsonObject { ["Url"] = "/", ["FormToken"] = null });
 });
 
 // UserSessionController.RefreshUserSession: a new session for the same user.
@@ -80,63 +70,61 @@ app.MapPost("/Account/LogOff", (HttpRequest request) =>
 
 // LoginViewModel (ILoginService.GetLoggedInUser).
 app.MapGet("/users-api/v1/user/getuserdetails", (HttpRequest request) =>
-    Authenticated(request, user => Json(HomeResponses.UserDetails(user))));
+    store.Authenticated(request, user => BackendStore.Json(HomeResponses.UserDetails(user))));
 
 // UserService.TryCachedLogin (IProfileService.GetCustomerProfile).
 app.MapGet("/api/Customer/GetProfile", (HttpRequest request) =>
-    Authenticated(request, user => Json(HomeResponses.CustomerProfile(user))));
+    store.Authenticated(request, user => BackendStore.Json(HomeResponses.CustomerProfile(user))));
 
 // HomeViewModel after a cached login (IPrivacyConsentService.HasUserSetMarkingConsents).
 app.MapGet("/api/v1/MarketingPreferences/UserHasSet", (HttpRequest request) =>
-    Authenticated(request, user => Json(JsonValue.Create((bool?)user["marketingConsentsSet"] ?? true))));
+    store.Authenticated(request, user => BackendStore.Json(JsonValue.Create((bool?)user["marketingConsentsSet"] ?? true))));
 
-// HomeGraphQLService: the query file is told by its operation name; there is no GraphQL engine.
+// The GraphQL services: the query file is told by its operation name; there is no GraphQL engine.
+store.GraphQL["HomeStartupData"] = (user, _) => HomeResponses.HomeStartupData(user);
+store.GraphQL["HomeHeaderData"] = (user, _) => HomeResponses.HomeHeaderData(user);
 app.MapPost("/graphql", async (HttpRequest request) =>
 {
     var user = store.UserOf(request);
     if (user == null)
         return Results.Unauthorized();
 
-    var query = (string)JsonNode.Parse(await new StreamReader(request.Body).ReadToEndAsync())?["query"] ?? string.Empty;
+    var body = JsonNode.Parse(await new StreamReader(request.Body).ReadToEndAsync());
+    var query = (string)body?["query"] ?? string.Empty;
     var operation = Regex.Match(query, @"\b(?:query|mutation)\s+(\w+)").Groups[1].Value;
-    JsonNode data = operation switch
-    {
-        "HomeStartupData" => HomeResponses.HomeStartupData(user),
-        "HomeHeaderData" => HomeResponses.HomeHeaderData(user),
-        _ => null
-    };
+    var data = store.GraphQL.TryGetValue(operation, out var answer) ? answer(user, body?["variables"]) : null;
     return data != null
-        ? Json(new JsonObject { ["data"] = data })
-        : Json(new JsonObject { ["data"] = null, ["errors"] = new JsonArray(new JsonObject { ["message"] = $"Operation '{operation}' is not served here." }) });
+        ? BackendStore.Json(new JsonObject { ["data"] = data })
+        : BackendStore.Json(new JsonObject { ["data"] = null, ["errors"] = new JsonArray(new JsonObject { ["message"] = $"Operation '{operation}' is not served here." }) });
 });
 
 // NotificationsController after log in (INotificationsCoreService.GetNotifications): the users of
 // the data file have none.
 app.MapGet("/api/v1/notifications", (HttpRequest request) =>
-    Authenticated(request, _ => Json(new JsonObject { ["notifications"] = new JsonArray(), ["pageCount"] = 1, ["pageIndex"] = 0 })));
+    store.Authenticated(request, _ => BackendStore.Json(new JsonObject { ["notifications"] = new JsonArray(), ["pageCount"] = 1, ["pageIndex"] = 0 })));
 
 // ViewModelHelpers.AreUpcomingValuationsAvailable (IValuationService) and HomeHeaderViewModel's
 // availability prompt (IDiaryService): both read the diary.
 app.MapGet("/scheduling/v2/diary", (HttpRequest request) =>
-    Authenticated(request, user => Json(HomeResponses.Diary(user))));
+    store.Authenticated(request, user => BackendStore.Json(HomeResponses.Diary(user))));
 
 // PerformanceReportViewModel, the seller's home (IPropertyService.GetProperties, IReportService).
 app.MapGet("/property-api/v1/dashboard", (HttpRequest request) =>
-    Authenticated(request, user => Json(HomeResponses.Dashboard(user))));
+    store.Authenticated(request, user => BackendStore.Json(HomeResponses.Dashboard(user))));
 
 app.MapGet("/property-api/v1/performancereport/getadvertperformance", (HttpRequest request, int propertyId, string from) =>
-    Authenticated(request, user => HomeResponses.Property(user, propertyId) is JsonObject property
-        ? Json(HomeResponses.AdvertPerformance(property, from))
+    store.Authenticated(request, user => HomeResponses.Property(user, propertyId) is JsonObject property
+        ? BackendStore.Json(HomeResponses.AdvertPerformance(property, from))
         : Results.NotFound()));
 
 app.MapGet("/property-api/v1/performancereport/{propertyId:int}", (HttpRequest request, int propertyId) =>
-    Authenticated(request, user => HomeResponses.Property(user, propertyId)?["report"] is JsonNode report
-        ? Json(report.DeepClone())
+    store.Authenticated(request, user => HomeResponses.Property(user, propertyId)?["report"] is JsonNode report
+        ? BackendStore.Json(report.DeepClone())
         : Results.NotFound()));
 
 // PushNotificationsRegistrationManager on log in and log out, when the platform has a push token.
-app.MapPost("/api/v1/registrations/add", (HttpRequest request) => Authenticated(request, _ => Results.Text(string.Empty)));
-app.MapDelete("/api/v1/registrations/remove", (HttpRequest request) => Authenticated(request, _ => Results.Text(string.Empty)));
+app.MapPost("/api/v1/registrations/add", (HttpRequest request) => store.Authenticated(request, _ => Results.Text(string.Empty)));
+app.MapDelete("/api/v1/registrations/remove", (HttpRequest request) => store.Authenticated(request, _ => Results.Text(string.Empty)));
 
 await app.RunAsync();
 return 0;
