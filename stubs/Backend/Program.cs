@@ -126,5 +126,7 @@ app.MapGet("/property-api/v1/performancereport/{propertyId:int}", (HttpRequest r
 app.MapPost("/api/v1/registrations/add", (HttpRequest request) => store.Authenticated(request, _ => Results.Text(string.Empty)));
 app.MapDelete("/api/v1/registrations/remove", (HttpRequest request) => store.Authenticated(request, _ => Results.Text(string.Empty)));
 
+PostcodeEndpoints.Map(app, store);
+
 await app.RunAsync();
 return 0;
