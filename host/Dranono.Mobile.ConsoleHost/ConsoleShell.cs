@@ -18,7 +18,7 @@ namespace Dranono.Mobile.ConsoleHost
     /// <summary>
     /// The phone's screen and fingers: after each command it waits until the app has settled, then
     /// prints the screen in front (its view model, properties, lists numbered from 1, commands).
-    /// Commands: show [&lt;path&gt;], set &lt;Property&gt; &lt;value&gt;, run &lt;Command&gt; [&lt;value&gt; | &lt;List&gt;[n]],
+    /// Commands: show [&lt;path&gt;], set &lt;Property&gt; [&lt;value&gt; | &lt;List&gt;[n]], run &lt;Command&gt; [&lt;value&gt; | &lt;List&gt;[n]],
     /// menu, back, quit. A property or command may be reached through a path such as Items[2].Title.
     /// While a dialog waits for an answer, the next line is that answer.
     /// </summary>
@@ -122,7 +122,13 @@ namespace Dranono.Mobile.ConsoleHost
                     case "show":
                         // A row's inner values, such as a message list cell's last message (005 MessageListCell).
                         if (parts.Length > 1)
-                            Print($"  {parts[1]}: {Describe(Resolve(parts[1]))}");
+                        {
+                            var shown = Resolve(parts[1]);
+                            // A list no screen shows, such as a picker's choices, item by item.
+                            Print(shown is IEnumerable items && !(shown is string)
+                                ? string.Join(Environment.NewLine, items.Cast<object>().Select((item, i) => $"    [{i + 1}] {Describe(item, true)}").Prepend($"  {parts[1]}:"))
+                                : $"  {parts[1]}: {Describe(shown)}");
+                        }
                         return Task.CompletedTask;
                     case "back":
                         if (!Presenter.Back())
@@ -252,7 +258,9 @@ namespace Dranono.Mobile.ConsoleHost
             var property = target?.GetType().GetProperty(name) ?? throw new InvalidOperationException($"No property {path}");
             if (!property.CanWrite || property.SetMethod?.IsPublic != true)
                 throw new InvalidOperationException($"{path} can't be set");
-            property.SetValue(target, Convert(text, property.PropertyType));
+            // A picker's choice is an item of a list shown, named as run names one (Items[2]).
+            var choice = !IsSimple(property.PropertyType) && text.EndsWith("]", StringComparison.Ordinal);
+            property.SetValue(target, choice ? Resolve(text) : Convert(text, property.PropertyType));
         }
 
         /// <summary>
@@ -349,7 +357,9 @@ namespace Dranono.Mobile.ConsoleHost
                     .Select(p => (p.Name, Value: Read(p, item)))
                     .Where(v => v.Value != null && !(v.Value is ICommand) && !(v.Value is IEnumerable) && IsAppType(v.Value.GetType()))
                     .Select(v => $"{v.Name}={{{Describe(v.Value)}}}"));
-            return string.Join(", ", values);
+            var text = string.Join(", ", values);
+            // A picker's item with fields only (IntegerValuePair) shows as the picker shows it.
+            return text.Length == 0 && item.GetType().GetMethod("ToString", Type.EmptyTypes).DeclaringType != typeof(object) ? Format(item) : text;
         }
 
         private static string Format(object value, int maxLength = MaxValueLength)

@@ -34,8 +34,8 @@ namespace Dranono.Backend
         }
 
         /// <summary>
-        /// CustomerProfileResponseModel of api/Customer/GetProfile (TryCachedLogin, the account page); the
-        /// mobile number is the main one.
+        /// CustomerProfileResponseModel of api/Customer/GetProfile (TryCachedLogin, the account page); until
+        /// the user saves other numbers, the mobile number is the main one.
         /// </summary>
         public static JsonObject CustomerProfile(JsonObject user)
         {
@@ -47,11 +47,14 @@ namespace Dranono.Backend
                     ["id"] = Copy(details["id"]),
                     ["title"] = Copy(details["title"]),
                     ["forename"] = Copy(details["forename"]),
+                    ["middlename"] = Copy(details["middlename"]),
                     ["surname"] = Copy(details["surname"]),
                     ["email"] = Copy(user["email"]),
                     ["dateOfBirth"] = Copy(user["dateOfBirth"]),
-                    ["phoneMobile"] = Copy(details["phone"]),
-                    ["primaryContactNumber"] = "Mobile",
+                    ["phoneHome"] = Copy(details["phoneHome"]),
+                    ["phoneMobile"] = details.AsObject().ContainsKey("phoneMobile") ? Copy(details["phoneMobile"]) : Copy(details["phone"]),
+                    ["phoneOther"] = Copy(details["phoneOther"]),
+                    ["primaryContactNumber"] = Copy(details["primaryContactNumber"]) ?? "Mobile",
                     ["timeZone"] = Copy(details["profileTimeZone"]) ?? "Europe/London",
                     ["active"] = true
                 },

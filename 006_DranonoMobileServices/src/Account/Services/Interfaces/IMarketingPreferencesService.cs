@@ -12,11 +12,10 @@ namespace Dranono.Mobile.Services.Account.Services.Interfaces
     public interface IMarketingPreferencesService
     {
         /// <summary>
-        /// publicUserId is marked [Body] yet also names the {publicUserId} route segment, so the
-        /// template and the attribute must agree on where the value goes.
+        /// publicUserId fills the {publicUserId} route segment.
         /// </summary>
         [Get("/salesforce-broker-api/v1/marketingpreferences/{publicUserId}")]
-        Task<ApiResponse<IList<MarketingPreferencesResponseModel>>> GetMarketingPreferences([Header("PbRequestOptionsHeader")] string options, [Body] string publicUserId);
+        Task<ApiResponse<IList<MarketingPreferencesResponseModel>>> GetMarketingPreferences([Header("PbRequestOptionsHeader")] string options, string publicUserId);
 
         /// <summary>
         /// The options header carries per-request settings; the update body says which user it is
