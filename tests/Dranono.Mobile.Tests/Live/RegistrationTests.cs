@@ -46,6 +46,23 @@ namespace Dranono.Mobile.Tests.Live
         }
 
         [Fact]
+        public void Register_WithAnAddressTypedIn_CreatesAUserWithThatAddress()
+        {
+            using var app = new App(_backend.Url);
+
+            var output = app.Run(Details("max.manual@example.com").Concat(new[]
+            {
+                "set Password Max-Pass-12", "run ContinueCommand", "run ManualAddressCommand", "set PostcodeEntry.EntryValue DY1 4QA",
+                "set NameNumberEntry.EntryValue 21", "set StreetEntry.EntryValue Sample Way", "set CityEntry.EntryValue Dudley",
+                "set CountyPicker.EntryValue CountyPicker.ItemsSource[2]", "run ConfirmationCommand", "run NavigateToHomeCommand",
+            }).Concat(LoginTests.Login("max.manual@example.com", "Max-Pass-12")).Concat(new[] { "menu", "run ShowAccountDetailsCommand" }).ToArray());
+
+            Assert.Contains("IsConfirmButtonEnabled: False", After(output, "set CityEntry.EntryValue Dudley"));
+            Assert.Contains("== RegistrationConfirmationViewModel ==", After(output, "run ConfirmationCommand"));
+            Assert.Contains("UserAddress: 21 Sample Way, DY1 4QA, Dudley", App.LastScreen(output));
+        }
+
+        [Fact]
         public void Register_AnEmailAlreadyRegistered_AndAPasswordTheRulesRefuse_AreToldOnTheirScreens()
         {
             using var app = new App(_backend.Url);
