@@ -14,7 +14,7 @@ namespace Dranono.Backend
         /// <summary>
         /// Keys of a data-file property that only this server reads; the dashboard leaves them out.
         /// </summary>
-        private static readonly string[] ServerOnlyPropertyKeys = { "report", "advertPerformance", "accompaniedViewing" };
+        private static readonly string[] ServerOnlyPropertyKeys = { "report", "advertPerformance", "accompaniedViewing", "expert", "preactive", "valuation" };
 
         private static JsonNode[] Items(JsonObject user, string key)
         {
@@ -81,26 +81,34 @@ namespace Dranono.Backend
         }
 
         /// <summary>
-        /// AdvertPerformanceResponseModel: the property's daily figures laid on the days from
-        /// "from", each date at midnight without a zone, as the graph matches them exactly.
+        /// AdvertPerformanceResponseModel for the days from "from" to "to": the property's daily
+        /// figures run up to yesterday, the last one being yesterday's. Each date is at midnight
+        /// without a zone, as the graph matches them exactly; earlier and later data are the
+        /// figures before and after the period asked for.
         /// </summary>
-        public static JsonObject AdvertPerformance(JsonObject property, string from)
+        public static JsonObject AdvertPerformance(JsonObject property, string from, string to)
         {
+            var yesterday = DateTime.Today.AddDays(-1);
             if (!DateTime.TryParse(from, CultureInfo.InvariantCulture, DateTimeStyles.None, out var fromDate))
-                fromDate = DateTime.Today.AddDays(-7);
+                fromDate = yesterday.AddDays(-6);
+            if (!DateTime.TryParse(to, CultureInfo.InvariantCulture, DateTimeStyles.None, out var toDate))
+                toDate = fromDate.AddDays(6);
 
             var days = (property["advertPerformance"] as JsonArray)?.ToArray() ?? Array.Empty<JsonNode>();
-            var dates = days.Select((day, index) => (JsonNode)new JsonObject
-            {
-                ["date"] = fromDate.Date.AddDays(index).ToString("yyyy-MM-dd'T'00:00:00", CultureInfo.InvariantCulture),
-                ["searches"] = Copy(day["searches"]),
-                ["views"] = Copy(day["views"]),
-                ["viewings"] = Copy(day["viewings"])
-            });
+            var firstDay = yesterday.AddDays(1 - days.Length);
+            var dates = days.Select((day, index) => (Day: firstDay.AddDays(index), Figures: day))
+                .Where(d => d.Day >= fromDate.Date && d.Day <= toDate.Date)
+                .Select(d => (JsonNode)new JsonObject
+                {
+                    ["date"] = d.Day.ToString("yyyy-MM-dd'T'00:00:00", CultureInfo.InvariantCulture),
+                    ["searches"] = Copy(d.Figures["searches"]),
+                    ["views"] = Copy(d.Figures["views"]),
+                    ["viewings"] = Copy(d.Figures["viewings"])
+                });
             return new JsonObject
             {
-                ["earlierDataAvailable"] = false,
-                ["laterDataAvailable"] = false,
+                ["earlierDataAvailable"] = days.Length > 0 && firstDay < fromDate.Date,
+                ["laterDataAvailable"] = days.Length > 0 && toDate.Date < yesterday,
                 ["dates"] = new JsonArray(dates.ToArray())
             };
         }

@@ -112,9 +112,9 @@ app.MapGet("/scheduling/v2/diary", (HttpRequest request) =>
 app.MapGet("/property-api/v1/dashboard", (HttpRequest request) =>
     store.Authenticated(request, user => BackendStore.Json(HomeResponses.Dashboard(user))));
 
-app.MapGet("/property-api/v1/performancereport/getadvertperformance", (HttpRequest request, int propertyId, string from) =>
+app.MapGet("/property-api/v1/performancereport/getadvertperformance", (HttpRequest request, int propertyId, string from, string to) =>
     store.Authenticated(request, user => HomeResponses.Property(user, propertyId) is JsonObject property
-        ? BackendStore.Json(HomeResponses.AdvertPerformance(property, from))
+        ? BackendStore.Json(HomeResponses.AdvertPerformance(property, from, to))
         : Results.NotFound()));
 
 app.MapGet("/property-api/v1/performancereport/{propertyId:int}", (HttpRequest request, int propertyId) =>
@@ -127,6 +127,7 @@ app.MapPost("/api/v1/registrations/add", (HttpRequest request) => store.Authenti
 app.MapDelete("/api/v1/registrations/remove", (HttpRequest request) => store.Authenticated(request, _ => Results.Text(string.Empty)));
 
 PostcodeEndpoints.Map(app, store);
+PropertyEndpoints.Map(app, store);
 
 await app.RunAsync();
 return 0;

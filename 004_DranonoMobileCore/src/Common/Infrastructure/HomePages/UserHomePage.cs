@@ -43,6 +43,7 @@ namespace Dranono.Mobile.Core.Common.Infrastructure.HomePages
                     PresentationData = presentationData;
                     break;
                 case AppUserType.Seller:
+                case AppUserType.Multiple:
                 case AppUserType.Tenant:
                     HomePageUrl = "pba://performanceReport";
                     ViewType = typeof(PerformanceReportViewModel);
