@@ -73,7 +73,18 @@ namespace Dranono.Mobile.Tests.Live
             Assert.Equal(new[] { "Value=68", "Value=42" }, lastDays);
             Shows(output.Replace("\r", ""), "TotalSearches: 7340", "EarlierDataAvailable: False\n  LaterDataAvailable: True",
                 "(MoveDateBackwardsCommand can't run now)", "[2] PropertyId=5004, Address=41 Placeholder Road, Wolverhampton, WV3 9QQ");
+            Assert.DoesNotContain("PropertyId=5003", output);
             Shows(App.LastScreen(output), "FullAddress: 41 Placeholder Road , Wolverhampton, WV3 9QQ", "DaysOnTheMarket=133");
+        }
+
+        [Fact]
+        public void SoldProperty_DashboardHasNoPriceChange_AndItsReportHasNoPicker()
+        {
+            var output = Run(AsPat("menu", "run ShowMyPropertiesCommand", "run ItemSelectedCommand Items[2]", "run ViewPerformanceReportCommand"));
+
+            Shows(output, "StatusPill: Text=SSTC", "PriceQualifier: Offers in excess of", "ShowChangePrice: False");
+            Shows(App.LastScreen(output), "FullAddress: 41 Placeholder Road , Wolverhampton, WV3 9QQ", "PageTitle: Performance report",
+                "AllowPropertySelection: False", "IsHomepage: False");
         }
 
         [Fact]
