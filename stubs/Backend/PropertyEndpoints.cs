@@ -80,10 +80,11 @@ namespace Dranono.Backend
                 {
                     var property = HomeResponses.Property(user, (int?)body?["propertyId"] ?? 0);
                     var price = (decimal?)body?["price"];
-                    var qualifier = Array.IndexOf(PriceQualifierNames, (string)body?["priceQualifier"]);
+                    var qualifierName = (string)body?["priceQualifier"];
+                    var qualifier = qualifierName == null ? -1 : Array.IndexOf(PriceQualifierNames, qualifierName);
                     if (property == null)
                         return Results.NotFound();
-                    if (price is not > 0 || qualifier < 0)
+                    if (price == null || qualifier < 0)
                         return Results.BadRequest();
 
                     lock (store)
