@@ -112,9 +112,9 @@ app.MapGet("/scheduling/v2/diary", (HttpRequest request) =>
 app.MapGet("/property-api/v1/dashboard", (HttpRequest request) =>
     store.Authenticated(request, user => BackendStore.Json(HomeResponses.Dashboard(user))));
 
-app.MapGet("/property-api/v1/performancereport/getadvertperformance", (HttpRequest request, int propertyId, string from) =>
+app.MapGet("/property-api/v1/performancereport/getadvertperformance", (HttpRequest request, int propertyId, string from, string to) =>
     store.Authenticated(request, user => HomeResponses.Property(user, propertyId) is JsonObject property
-        ? BackendStore.Json(HomeResponses.AdvertPerformance(property, from))
+        ? BackendStore.Json(HomeResponses.AdvertPerformance(property, from, to))
         : Results.NotFound()));
 
 app.MapGet("/property-api/v1/performancereport/{propertyId:int}", (HttpRequest request, int propertyId) =>
@@ -128,6 +128,7 @@ app.MapDelete("/api/v1/registrations/remove", (HttpRequest request) => store.Aut
 
 PostcodeEndpoints.Map(app, store);
 AccountEndpoints.Map(app, store);
+PropertyEndpoints.Map(app, store);
 
 await app.RunAsync();
 return 0;
