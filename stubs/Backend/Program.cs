@@ -98,11 +98,6 @@ app.MapPost("/graphql", async (HttpRequest request) =>
         : BackendStore.Json(new JsonObject { ["data"] = null, ["errors"] = new JsonArray(new JsonObject { ["message"] = $"Operation '{operation}' is not served here." }) });
 });
 
-// NotificationsController after log in (INotificationsCoreService.GetNotifications): the users of
-// the data file have none.
-app.MapGet("/api/v1/notifications", (HttpRequest request) =>
-    store.Authenticated(request, _ => BackendStore.Json(new JsonObject { ["notifications"] = new JsonArray(), ["pageCount"] = 1, ["pageIndex"] = 0 })));
-
 // ViewModelHelpers.AreUpcomingValuationsAvailable (IValuationService) and HomeHeaderViewModel's
 // availability prompt (IDiaryService): both read the diary.
 app.MapGet("/scheduling/v2/diary", (HttpRequest request) =>
@@ -127,6 +122,8 @@ app.MapPost("/api/v1/registrations/add", (HttpRequest request) => store.Authenti
 app.MapDelete("/api/v1/registrations/remove", (HttpRequest request) => store.Authenticated(request, _ => Results.Text(string.Empty)));
 
 PostcodeEndpoints.Map(app, store);
+OfferEndpoints.Map(app, store);
+MessagingEndpoints.Map(app, store);
 
 await app.RunAsync();
 return 0;
