@@ -9,9 +9,13 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
+using Dranono.Mobile.Services.Common.Services.PushNotifications;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Dranono.Mobile.ConsoleHost
 {
@@ -19,7 +23,7 @@ namespace Dranono.Mobile.ConsoleHost
     /// The phone's screen and fingers: after each command it waits until the app has settled, then
     /// prints the screen in front (its view model, properties, lists numbered from 1, commands).
     /// Commands: show [&lt;path&gt;], set &lt;Property&gt; &lt;value&gt;, run &lt;Command&gt; [&lt;value&gt; | &lt;List&gt;[n]],
-    /// menu, back, quit. A property or command may be reached through a path such as Items[2].Title.
+    /// push &lt;json&gt;, menu, back, quit. A property or command may be reached through a path such as Items[2].Title.
     /// While a dialog waits for an answer, the next line is that answer.
     /// </summary>
     public class ConsoleShell
@@ -136,8 +140,15 @@ namespace Dranono.Mobile.ConsoleHost
                         return Task.CompletedTask;
                     case "run" when parts.Length >= 2:
                         return RunCommand(parts[1], parts.Length > 2 ? parts[2] : null);
+                    case "push" when parts.Length >= 2:
+                        // FcmMessagingService.OnMessageReceived: a push message's data, each value a
+                        // string (an object is given as its JSON), to the app's push handler.
+                        var data = JObject.Parse(line.Substring(line.IndexOf(' ') + 1)).Properties()
+                            .ToDictionary(p => p.Name, p => (object)(p.Value.Type == JTokenType.String ? (string)p.Value : p.Value.ToString(Formatting.None)));
+                        Mvx.IoCProvider.Resolve<IPushNotificationHandler>().OnReceived(data);
+                        return Task.CompletedTask;
                     default:
-                        Print("Commands: show [<path>] | set <Property> <value> | run <Command> [<value> | <List>[n]] | menu | back | quit");
+                        Print("Commands: show [<path>] | set <Property> <value> | run <Command> [<value> | <List>[n]] | push <json> | menu | back | quit");
                         return Task.CompletedTask;
                 }
             }

@@ -25,6 +25,7 @@ using Dranono.Mobile.Services.Common.Services.Interfaces;
 using Dranono.Mobile.Services.Common.Services.PushNotifications;
 using Dranono.Mobile.Services.Common.Utils.Interfaces;
 using Dranono.Mobile.Shared.Common.Infrastructure;
+using ELDALIA.Mobile.PushNotifications.Contract.Helpers;
 
 namespace Dranono.Mobile.Droid.Utils
 {
@@ -149,14 +150,34 @@ namespace Dranono.Mobile.Droid.Services.PushNotifications
         }
     }
 
+    /// <summary>
+    /// A push message that arrives is shown as the phone's notification, with the title and text
+    /// 001's NotificationMessageProvider gives for its type and data; the next input line answers
+    /// it: "Open" taps it, which brings MainView forward with the message's data (MainView.OnResume).
+    /// </summary>
     public class AndroidPushNotificationHandler : IPushNotificationHandler
     {
+        private readonly ConsoleShell _shell;
+
+        public AndroidPushNotificationHandler(ConsoleShell shell)
+        {
+            _shell = shell;
+        }
+
         public void OnOpened(IDictionary<string, object> data)
         {
         }
 
         public void OnReceived(IDictionary<string, object> data)
         {
+            string Value(string key) => data.TryGetValue(key, out var value) ? $"{value}" : string.Empty;
+            var (title, text) = NotificationMessageProvider.GeTitleAndMessage(Value("messageType"), Value("messageData"));
+            _shell.Ui.Post(async () =>
+            {
+                var answer = await _shell.Ask($"[notification] {title}: {text} [Open / Dismiss]");
+                if (string.Equals(answer, "Open", StringComparison.OrdinalIgnoreCase))
+                    await _shell.Presenter.ProcessPushNotification(Value("id"), Value("userid"));
+            });
         }
     }
 }
