@@ -12,15 +12,6 @@ using Dranono.Mobile.Core.Common.Infrastructure.Navigation;
 using Dranono.Mobile.Core.Common.Infrastructure.Notifications;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
-using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
-using Dranono.Mobile.Core.Common.Infrastructure.Notifications.Interfaces;
-using Dranono.Mobile.Core.Infrastructure.ViewModels;
-using Dranono.Mobile.Services.Common.Authentication.Helpers;
-using Dranono.Mobile.Services.Common.Enums;
-using Dranono.Mobile.Services.Common.Services.Interfaces;
-using Dranono.Mobile.Services.Common.Utils.Interfaces;
-using Dranono.Mobile.Services.InversionOfControl;
-using MvvmCross;
 
 namespace Dranono.Mobile.ConsoleHost
 {
@@ -240,40 +231,6 @@ namespace Dranono.Mobile.ConsoleHost
                 return true;
             }
             return Pop(1) == 1;
-        }
-
-        /// <summary>
-        /// MainView.ProcessPushNotification, for a tapped notification: with a user logged in, one
-        /// for another user is refused; else it opens where NotificationsController.ViewItem sends
-        /// it, or, where that can't, on the notifications screen (refreshed if already in front).
-        /// </summary>
-        public async Task ProcessPushNotification(string id, string userid)
-        {
-            if (!AuthenticationHelper.LoggedInUser.IsLoggedIn)
-                return;
-            if (int.TryParse(userid, out var notificationUserId) && !AuthenticationHelper.LoggedInUser.Id.Equals(notificationUserId))
-            {
-                Mvx.IoCProvider.Resolve<IMessageDialog>().Alert("The notification you received is for another person. To view this notification they need to login.", null, "OK", null);
-                return;
-            }
-
-            var opened = false;
-            try
-            {
-                opened = await Mvx.IoCProvider.Resolve<INotificationsController>().ViewItem(id);
-            }
-            catch (Exception ex)
-            {
-                IoC.Container.Get<IEventTrackerService>().TrackException(ex, EventAreaTypes.PushNotification, "MainView.ProcessPushNotification");
-            }
-
-            if (opened)
-                return;
-            var navigation = Mvx.IoCProvider.Resolve<INavigationService>();
-            if (navigation.IsViewModelTopOfStack(typeof(NotificationsViewModel)))
-                Mvx.IoCProvider.Resolve<IAppMessagingCenter>().PublishNotificationsRefreshRequiredMessage(this);
-            else
-                await navigation.Navigate<NotificationsViewModel>();
         }
 
         public int IndexOfViewModelInStack(Type viewModelType)

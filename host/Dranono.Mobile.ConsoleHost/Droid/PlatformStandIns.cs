@@ -14,9 +14,13 @@ using Dranono.Mobile.ConsoleHost;
 using Dranono.Mobile.Core.Common.Infrastructure;
 using Dranono.Mobile.Core.Common.Infrastructure.FirebasePlatform.Interfaces;
 using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
+using Dranono.Mobile.Core.Common.Infrastructure.Navigation;
 using Dranono.Mobile.Core.Common.Infrastructure.Notifications.Interfaces;
 using Dranono.Mobile.Core.Common.Base;
+using Dranono.Mobile.Core.Infrastructure.ViewModels;
+using Dranono.Mobile.Services.Common.Authentication.Helpers;
 using Dranono.Mobile.Services.Common.Authentication.Services.Interfaces;
+using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Helpers;
 using Dranono.Mobile.Services.Common.Http;
 using Dranono.Mobile.Services.Common.Http.Options;
@@ -24,6 +28,7 @@ using Dranono.Mobile.Services.Common.Interfaces;
 using Dranono.Mobile.Services.Common.Services.Interfaces;
 using Dranono.Mobile.Services.Common.Services.PushNotifications;
 using Dranono.Mobile.Services.Common.Utils.Interfaces;
+using Dranono.Mobile.Services.InversionOfControl;
 using Dranono.Mobile.Shared.Common.Infrastructure;
 using ELDALIA.Mobile.PushNotifications.Contract.Helpers;
 
@@ -176,8 +181,42 @@ namespace Dranono.Mobile.Droid.Services.PushNotifications
             {
                 var answer = await _shell.Ask($"[notification] {title}: {text} [Open / Dismiss]");
                 if (string.Equals(answer, "Open", StringComparison.OrdinalIgnoreCase))
-                    await _shell.Presenter.ProcessPushNotification(Value("id"), Value("userid"));
+                    await ProcessPushNotification(Value("id"), Value("userid"));
             });
+        }
+
+        /// <summary>
+        /// MainView.ProcessPushNotification, for a tapped notification: with a user logged in, one
+        /// for another user is refused; else it opens where NotificationsController.ViewItem sends
+        /// it, or, where that can't, on the notifications screen (refreshed if already in front).
+        /// </summary>
+        private async Task ProcessPushNotification(string id, string userid)
+        {
+            if (!AuthenticationHelper.LoggedInUser.IsLoggedIn)
+                return;
+            if (int.TryParse(userid, out var notificationUserId) && !AuthenticationHelper.LoggedInUser.Id.Equals(notificationUserId))
+            {
+                IoC.Container.Get<IMessageDialog>().Alert("The notification you received is for another person. To view this notification they need to login.", null, "OK", null);
+                return;
+            }
+
+            var opened = false;
+            try
+            {
+                opened = await IoC.Container.Get<INotificationsController>().ViewItem(id);
+            }
+            catch (Exception ex)
+            {
+                IoC.Container.Get<IEventTrackerService>().TrackException(ex, EventAreaTypes.PushNotification, "MainView.ProcessPushNotification");
+            }
+
+            if (opened)
+                return;
+            var navigation = IoC.Container.Get<INavigationService>();
+            if (navigation.IsViewModelTopOfStack(typeof(NotificationsViewModel)))
+                IoC.Container.Get<IAppMessagingCenter>().PublishNotificationsRefreshRequiredMessage(this);
+            else
+                await navigation.Navigate<NotificationsViewModel>();
         }
     }
 }
