@@ -60,20 +60,26 @@ namespace Dranono.Mobile.Tests.Live
         }
 
         /// <summary>
-        /// OffersMyPropertyViewModel leaves out a property too new to be live, so a seller of a
-        /// live and a valued property is offered only the live one.
+        /// Of a seller's live and valued properties, OffersMyPropertyViewModel keeps only the live
+        /// one, so it offers no choice; the feedback screen offers both, and choosing the other
+        /// shows its (empty) feedback.
         /// </summary>
         [Fact]
-        public void PropertyPicker_OfASellerWithTwoProperties_OffersOnlyTheLiveOne()
+        public void SellerWithTwoProperties_OffersKeepTheLiveOne_TheFeedbackPickerSwitchesProperty()
         {
             using var app = new App(backend.Url);
 
-            var output = app.Run(Lines("pat.portfolio@example.com", "Portfolio-Pass-1", "menu", "run ShowOffersCommand", "run SelectPropertyCommand"));
+            var output = app.Run(Lines("pat.portfolio@example.com", "Portfolio-Pass-1", "menu", "run ShowOffersCommand",
+                "menu", "run ShowFeedbackCommand", "run SelectPropertyCommand", "run SelectPropertyCommand Items[2]"));
 
-            Assert.Contains("AllowPropertySelection: False", After(output, "run ShowOffersCommand"));
-            var picker = App.LastScreen(output);
-            Assert.StartsWith("== PropertySelectionListViewModel ==", picker);
-            Assert.Contains("Items (1):\n    [1] PropertyId=5002, Address=30 Sample Crescent, Birmingham, B15 2TT", picker);
+            var offers = After(output, "run ShowOffersCommand");
+            Assert.Contains("PropertyId: 5002", offers);
+            Assert.Contains("AllowPropertySelection: False", offers);
+            Assert.Contains("Items (2):\n    [1] PropertyId=5002, Address=30 Sample Crescent, Birmingham, B15 2TT\n    [2] PropertyId=5003, Address=8 Trial Close, Solihull, B91 1QT",
+                After(output, "run SelectPropertyCommand"));
+            var feedback = App.LastScreen(output);
+            Assert.Contains("PropertyId: 5003", feedback);
+            Assert.Contains("ShowFeedbackPlaceHolder: True", feedback);
         }
     }
 }
