@@ -98,11 +98,6 @@ app.MapPost("/graphql", async (HttpRequest request) =>
         : BackendStore.Json(new JsonObject { ["data"] = null, ["errors"] = new JsonArray(new JsonObject { ["message"] = $"Operation '{operation}' is not served here." }) });
 });
 
-// NotificationsController after log in (INotificationsCoreService.GetNotifications): the users of
-// the data file have none.
-app.MapGet("/api/v1/notifications", (HttpRequest request) =>
-    store.Authenticated(request, _ => BackendStore.Json(new JsonObject { ["notifications"] = new JsonArray(), ["pageCount"] = 1, ["pageIndex"] = 0 })));
-
 // ViewModelHelpers.AreUpcomingValuationsAvailable (IValuationService) and HomeHeaderViewModel's
 // availability prompt (IDiaryService): both read the diary.
 app.MapGet("/scheduling/v2/diary", (HttpRequest request) =>
@@ -129,6 +124,8 @@ app.MapDelete("/api/v1/registrations/remove", (HttpRequest request) => store.Aut
 PostcodeEndpoints.Map(app, store);
 AccountEndpoints.Map(app, store);
 PropertyEndpoints.Map(app, store);
+OfferEndpoints.Map(app, store);
+MessagingEndpoints.Map(app, store);
 
 await app.RunAsync();
 return 0;

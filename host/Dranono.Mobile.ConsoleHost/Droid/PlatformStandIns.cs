@@ -14,9 +14,13 @@ using Dranono.Mobile.ConsoleHost;
 using Dranono.Mobile.Core.Common.Infrastructure;
 using Dranono.Mobile.Core.Common.Infrastructure.FirebasePlatform.Interfaces;
 using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
+using Dranono.Mobile.Core.Common.Infrastructure.Navigation;
 using Dranono.Mobile.Core.Common.Infrastructure.Notifications.Interfaces;
 using Dranono.Mobile.Core.Common.Base;
+using Dranono.Mobile.Core.Infrastructure.ViewModels;
+using Dranono.Mobile.Services.Common.Authentication.Helpers;
 using Dranono.Mobile.Services.Common.Authentication.Services.Interfaces;
+using Dranono.Mobile.Services.Common.Enums;
 using Dranono.Mobile.Services.Common.Helpers;
 using Dranono.Mobile.Services.Common.Http;
 using Dranono.Mobile.Services.Common.Http.Options;
@@ -24,7 +28,9 @@ using Dranono.Mobile.Services.Common.Interfaces;
 using Dranono.Mobile.Services.Common.Services.Interfaces;
 using Dranono.Mobile.Services.Common.Services.PushNotifications;
 using Dranono.Mobile.Services.Common.Utils.Interfaces;
+using Dranono.Mobile.Services.InversionOfControl;
 using Dranono.Mobile.Shared.Common.Infrastructure;
+using ELDALIA.Mobile.PushNotifications.Contract.Helpers;
 
 namespace Dranono.Mobile.Droid.Utils
 {
@@ -149,14 +155,68 @@ namespace Dranono.Mobile.Droid.Services.PushNotifications
         }
     }
 
+    /// <summary>
+    /// A push message that arrives is shown as the phone's notification, with the title and text
+    /// 001's NotificationMessageProvider gives for its type and data; the next input line answers
+    /// it: "Open" taps it, which brings MainView forward with the message's data (MainView.OnResume).
+    /// </summary>
     public class AndroidPushNotificationHandler : IPushNotificationHandler
     {
+        private readonly ConsoleShell _shell;
+
+        public AndroidPushNotificationHandler(ConsoleShell shell)
+        {
+            _shell = shell;
+        }
+
         public void OnOpened(IDictionary<string, object> data)
         {
         }
 
         public void OnReceived(IDictionary<string, object> data)
         {
+            string Value(string key) => data.TryGetValue(key, out var value) ? $"{value}" : string.Empty;
+            var (title, text) = NotificationMessageProvider.GeTitleAndMessage(Value("messageType"), Value("messageData"));
+            _shell.Ui.Post(async () =>
+            {
+                var answer = await _shell.Ask($"[notification] {title}: {text} [Open / Dismiss]");
+                if (string.Equals(answer, "Open", StringComparison.OrdinalIgnoreCase))
+                    await ProcessPushNotification(Value("id"), Value("userid"));
+            });
+        }
+
+        /// <summary>
+        /// MainView.ProcessPushNotification, for a tapped notification: with a user logged in, one
+        /// for another user is refused; else it opens where NotificationsController.ViewItem sends
+        /// it, or, where that can't, on the notifications screen (refreshed if already in front).
+        /// </summary>
+        private async Task ProcessPushNotification(string id, string userid)
+        {
+            if (!AuthenticationHelper.LoggedInUser.IsLoggedIn)
+                return;
+            if (int.TryParse(userid, out var notificationUserId) && !AuthenticationHelper.LoggedInUser.Id.Equals(notificationUserId))
+            {
+                IoC.Container.Get<IMessageDialog>().Alert("The notification you received is for another person. To view this notification they need to login.", null, "OK", null);
+                return;
+            }
+
+            var opened = false;
+            try
+            {
+                opened = await IoC.Container.Get<INotificationsController>().ViewItem(id);
+            }
+            catch (Exception ex)
+            {
+                IoC.Container.Get<IEventTrackerService>().TrackException(ex, EventAreaTypes.PushNotification, "MainView.ProcessPushNotification");
+            }
+
+            if (opened)
+                return;
+            var navigation = IoC.Container.Get<INavigationService>();
+            if (navigation.IsViewModelTopOfStack(typeof(NotificationsViewModel)))
+                IoC.Container.Get<IAppMessagingCenter>().PublishNotificationsRefreshRequiredMessage(this);
+            else
+                await navigation.Navigate<NotificationsViewModel>();
         }
     }
 }

@@ -1,0 +1,85 @@
+using System;
+using System.Linq;
+using Dranono.Mobile.Tests.Support;
+using Xunit;
+
+namespace Dranono.Mobile.Tests.Live
+{
+    /// <summary>
+    /// Live mode: the offers on a seller's property and those a buyer made, from the stand-in's
+    /// data file, and where opening one goes.
+    /// </summary>
+    public class OffersTests (BackendServer backend) : IClassFixture<BackendServer>
+    {
+        /// <summary>
+        /// What the console printed after the line typed, up to the next line typed.
+        /// </summary>
+        internal static string After(string output, string line)
+        {
+            var at = output.IndexOf("$ " + line + "\n", StringComparison.Ordinal);
+            if (at < 0)
+                throw new InvalidOperationException($"'{line}' was not typed:\n{output}");
+            var start = at + line.Length + 3;
+            var next = output.IndexOf("\n$ ", start, StringComparison.Ordinal);
+            return next < 0 ? output.Substring(start) : output.Substring(start, next - start);
+        }
+
+        internal static string[] Lines(string email, string password, params string[] lines) => LoginTests.Login(email, password).Concat(lines).ToArray();
+
+        [Fact]
+        public void Seller_SeesTheOffersOnTheirProperty_AndOpensOneInTheNegotiationPage()
+        {
+            using var app = new App(backend.Url);
+
+            var output = app.Run(Lines("sam.seller@example.com", "Seller-Pass-1", "menu", "run ShowOffersCommand", "run SelectOfferCommand Offers[1]"));
+
+            var offers = After(output, "run ShowOffersCommand");
+            Assert.Contains("Offers (2):", offers);
+            Assert.Contains("Id=8001, Amount=240000, Status=MyPropertyOpen", offers);
+            Assert.Contains("OfferSummary=Received offer from Bea Buyer", offers);
+            Assert.Contains("StatusPill={Text=New offer, Color=Purple}", offers);
+            Assert.Contains("OfferSummary=Declined offer from Una Unvalidated", offers);
+            var page = App.LastScreen(output);
+            Assert.StartsWith("== NativeWebViewModel ==", page);
+            Assert.Contains("Url: https://www.homesales.example/seller/offers#!sellerNegotiation?offerId=8001&webview=true", page);
+        }
+
+        [Fact]
+        public void Buyer_SeesTheOffersTheyMade_AndOpensOneInTheManageOfferPage()
+        {
+            using var app = new App(backend.Url);
+
+            var output = app.Run(Lines("bea.buyer@example.com", "Buyer-Pass-1", "menu", "run ShowOffersCommand", "set SelectedTabIndex 1", "run SelectOfferCommand Offers[1]"));
+
+            var made = After(output, "set SelectedTabIndex 1");
+            Assert.Contains("Offers (2):", made);
+            Assert.Contains("Address=30 Sample Crescent , Birmingham, B15 2TT, Offer={Id=8003, Amount=305000", made);
+            Assert.Contains("OfferStatusPill={Text=Counter-offer, Color=Purple}", made);
+            Assert.Contains("OfferStatusPill={Text=Offer made, Color=Grey}", made);
+            Assert.Contains("Url: https://www.homesales.example/offers/sales/manage-offer/buyer/8003?webview=true", App.LastScreen(output));
+        }
+
+        /// <summary>
+        /// Of a seller's live and valued properties, OffersMyPropertyViewModel keeps only the live
+        /// one, so it offers no choice; the feedback screen offers both, and choosing the other
+        /// shows its (empty) feedback.
+        /// </summary>
+        [Fact]
+        public void SellerWithTwoProperties_OffersKeepTheLiveOne_TheFeedbackPickerSwitchesProperty()
+        {
+            using var app = new App(backend.Url);
+
+            var output = app.Run(Lines("pat.portfolio@example.com", "Portfolio-Pass-1", "menu", "run ShowOffersCommand",
+                "menu", "run ShowFeedbackCommand", "run SelectPropertyCommand", "run SelectPropertyCommand Items[2]"));
+
+            var offers = After(output, "run ShowOffersCommand");
+            Assert.Contains("PropertyId: 5002", offers);
+            Assert.Contains("AllowPropertySelection: False", offers);
+            Assert.Contains("Items (2):\n    [1] PropertyId=5002, Address=30 Sample Crescent, Birmingham, B15 2TT\n    [2] PropertyId=5003, Address=8 Trial Close, Solihull, B91 1QT",
+                After(output, "run SelectPropertyCommand"));
+            var feedback = App.LastScreen(output);
+            Assert.Contains("PropertyId: 5003", feedback);
+            Assert.Contains("ShowFeedbackPlaceHolder: True", feedback);
+        }
+    }
+}
