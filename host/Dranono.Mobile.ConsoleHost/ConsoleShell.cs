@@ -19,7 +19,7 @@ namespace Dranono.Mobile.ConsoleHost
     /// The phone's screen and fingers: after each command it waits until the app has settled, then
     /// prints the screen in front (its view model, properties, lists numbered from 1, commands).
     /// Commands: show [&lt;path&gt;], set &lt;Property&gt; &lt;value&gt;, run &lt;Command&gt; [&lt;value&gt; | &lt;List&gt;[n]],
-    /// menu, back, quit. A property or command may be reached through a path such as Items[2].Title.
+    /// scroll, menu, back, quit. A property or command may be reached through a path such as Items[2].Title.
     /// While a dialog waits for an answer, the next line is that answer.
     /// </summary>
     public class ConsoleShell
@@ -136,8 +136,10 @@ namespace Dranono.Mobile.ConsoleHost
                         return Task.CompletedTask;
                     case "run" when parts.Length >= 2:
                         return RunCommand(parts[1], parts.Length > 2 ? parts[2] : null);
+                    case "scroll":
+                        return ScrollToEnd();
                     default:
-                        Print("Commands: show [<path>] | set <Property> <value> | run <Command> [<value> | <List>[n]] | menu | back | quit");
+                        Print("Commands: show [<path>] | set <Property> <value> | run <Command> [<value> | <List>[n]] | scroll | menu | back | quit");
                         return Task.CompletedTask;
                 }
             }
@@ -224,17 +226,28 @@ namespace Dranono.Mobile.ConsoleHost
             return Task.CompletedTask;
         }
 
+        /// <summary>
+        /// The list scrolled to its end: the screen's LoadMoreAsync, as the 005 view's scroll
+        /// listener calls it (PropertySearchResultsView).
+        /// </summary>
+        private Task ScrollToEnd()
+        {
+            var screen = Presenter.Current;
+            var loadMore = screen?.GetType().GetMethod("LoadMoreAsync", Type.EmptyTypes);
+            if (loadMore == null)
+            {
+                Print("(nothing more to load here)");
+                return Task.CompletedTask;
+            }
+            var loading = loadMore.Invoke(screen, null);
+            return (loading as MvxNotifyTask)?.Task ?? loading as Task ?? Task.CompletedTask;
+        }
+
         private object ResolveArgument(ICommand command, string argument)
         {
-            try
-            {
-                var fromScreen = Resolve(argument);
-                if (fromScreen != null)
-                    return fromScreen;
-            }
-            catch (InvalidOperationException)
-            {
-            }
+            var fromScreen = TryResolveValue(argument);
+            if (fromScreen != null)
+                return fromScreen;
 
             var parameterType = command.GetType().GetInterfaces()
                 .FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IMvxCommand<>))
@@ -252,7 +265,9 @@ namespace Dranono.Mobile.ConsoleHost
             var property = target?.GetType().GetProperty(name) ?? throw new InvalidOperationException($"No property {path}");
             if (!property.CanWrite || property.SetMethod?.IsPublic != true)
                 throw new InvalidOperationException($"{path} can't be set");
-            property.SetValue(target, Convert(text, property.PropertyType));
+            // A picker's choice is an item of a list shown, such as MinPriceSteps[3].
+            var item = IsSimple(property.PropertyType) ? null : TryResolveValue(text);
+            property.SetValue(target, item != null && property.PropertyType.IsInstanceOfType(item) ? item : Convert(text, property.PropertyType));
         }
 
         /// <summary>
@@ -267,6 +282,18 @@ namespace Dranono.Mobile.ConsoleHost
                     return value;
             }
             throw new InvalidOperationException($"No {path} on {Presenter.Current?.GetType().Name}");
+        }
+
+        private object TryResolveValue(string path)
+        {
+            try
+            {
+                return Resolve(path);
+            }
+            catch (InvalidOperationException)
+            {
+                return null;
+            }
         }
 
         /// <summary>
@@ -336,7 +363,8 @@ namespace Dranono.Mobile.ConsoleHost
         /// </summary>
         private static string Describe(object item, bool row = false)
         {
-            if (item == null || IsSimple(item.GetType()) || !IsAppType(item.GetType()))
+            // A type with fields only (IntegerValuePair) shows as its text, as a picker shows it.
+            if (item == null || IsSimple(item.GetType()) || !IsAppType(item.GetType()) || !Readable(item.GetType()).Any())
                 return Format(item);
             var values = Readable(item.GetType())
                 .Where(p => IsSimple(p.PropertyType))

@@ -16,6 +16,11 @@ namespace Dranono.Mobile.ConsoleHost
         public string DataFolder { get; private set; }
         public string BackendUrl { get; private set; }
         public string AppVersion { get; private set; }
+
+        /// <summary>
+        /// The phone's GPS fix as "latitude,longitude"; none when empty.
+        /// </summary>
+        public string Location { get; private set; }
         public IDictionary<string, string> RemoteConfig { get; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
         public static HostSettings Load()
@@ -28,6 +33,7 @@ namespace Dranono.Mobile.ConsoleHost
                 settings.DataFolder = Read(root, "DataFolder", "dranono-data");
                 settings.BackendUrl = Read(root, "BackendUrl", "http://127.0.0.1:5080");
                 settings.AppVersion = Read(root, "AppVersion", "1.0.0");
+                settings.Location = Read(root, "Location", string.Empty);
                 if (root.TryGetProperty("RemoteConfig", out var remoteConfig))
                 {
                     foreach (var value in remoteConfig.EnumerateObject())

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Threading.Tasks;
 using MvvmCross;
@@ -49,6 +50,10 @@ namespace Dranono.Mobile.ConsoleHost
         {
             Directory.CreateDirectory(settings.DataFolder);
             Xamarin.Essentials.FileSystem.AppDataDirectory = settings.DataFolder;
+            var fix = settings.Location.Split(',');
+            if (fix.Length == 2 && double.TryParse(fix[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var latitude)
+                && double.TryParse(fix[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var longitude))
+                Xamarin.Essentials.Geolocation.Fix = new Xamarin.Essentials.Location { Latitude = latitude, Longitude = longitude };
             // InternalFileStorageUtil keeps its files in the Personal folder, the user's home here.
             Environment.SetEnvironmentVariable("HOME", settings.DataFolder);
             InitLog(settings.DataFolder);

@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.Essentials off a device: preferences and secure storage are kept in files
 // under FileSystem.AppDataDirectory (set by the host), main-thread work runs in place, the network
-// is reported as present, and there is no location fix. Only the members 004 and 006 call.
+// is reported as present, and the location fix is the one the host sets. Only the members 004 and 006 call.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -191,16 +191,19 @@ namespace Xamarin.Essentials
     }
 
     /// <summary>
-    /// There is no location device: no fix was ever known, and asking for one fails.
+    /// The phone's GPS: the host sets the fix from its Location setting. Without one no fix was
+    /// ever known, and asking for one fails.
     /// </summary>
     public static class Geolocation
     {
-        public static Task<Location> GetLastKnownLocationAsync() => Task.FromResult<Location>(null);
+        public static Location Fix { get; set; }
+
+        public static Task<Location> GetLastKnownLocationAsync() => Task.FromResult(Fix);
 
         public static Task<Location> GetLocationAsync() => GetLocationAsync(new GeolocationRequest());
 
         public static Task<Location> GetLocationAsync(GeolocationRequest request)
-            => Task.FromException<Location>(new FeatureNotSupportedException("This device has no location service."));
+            => Fix != null ? Task.FromResult(Fix) : Task.FromException<Location>(new FeatureNotSupportedException("This device has no location service."));
     }
 
     public enum PermissionStatus

@@ -13,12 +13,12 @@ namespace Dranono.Mobile.Services.PropertySearch.Services
         private static readonly ISiteConfig siteConfig = Mvx.IoCProvider.Resolve<ISiteConfig>();
         /// <summary>
         /// Builds a new options object on every read; the geocode API sits under a path on the base
-        /// domain, not on a subdomain.
+        /// domain, not on a subdomain. BaseDomain ends with "/", as the other helpers use it.
         /// </summary>
         public static string UserTaskJson => new HttpServiceOptions
         {
             ClientType = HttpClientType.PbClient,
-            BaseUrl = $"https://{siteConfig.BaseDomain}/propertysearch-geocode-api",
+            BaseUrl = $"https://{siteConfig.BaseDomain}propertysearch-geocode-api",
             RequestTaskType = HttpRequestTaskType.UserInitialised
         }.ToJson();
     }
