@@ -40,7 +40,11 @@ namespace Dranono.Mobile.ConsoleHost
         /// </summary>
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => Task.FromResult(Stream.Null);
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("No isolated storage in the console host");
+        /// <summary>
+        /// The app's isolated storage (UriImageSource keeps its image cache there): a folder under
+        /// the data folder.
+        /// </summary>
+        public IIsolatedStorageFile GetUserStoreForApplication() => new FolderStorage(Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, "isolated-storage"));
 
         public void OpenUriAction(Uri uri)
         {
@@ -63,6 +67,30 @@ namespace Dranono.Mobile.ConsoleHost
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(0, 0));
 
         public IResourceDictionary GetSystemResources() => new ResourceDictionary();
+
+        private class FolderStorage : IIsolatedStorageFile
+        {
+            private readonly string _root;
+
+            public FolderStorage(string root)
+            {
+                _root = root;
+            }
+
+            private string Full(string path) => Path.Combine(_root, path);
+
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => Task.FromResult<Stream>(File.Open(Full(path), mode, access));
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(File.Open(Full(path), mode, access, share));
+        }
 
         private class ConsoleTicker : Ticker
         {
