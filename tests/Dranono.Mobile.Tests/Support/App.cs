@@ -24,6 +24,11 @@ namespace Dranono.Mobile.Tests.Support
         public string DataFolder { get; }
 
         /// <summary>
+        /// Further host settings as environment variables, such as DRANONO_Location.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<string, string> Settings { get; } = new System.Collections.Generic.Dictionary<string, string>();
+
+        /// <summary>
         /// What a user types to log in to demo mode from the first screen.
         /// </summary>
         public static readonly string[] DemoLogin =
@@ -47,6 +52,8 @@ namespace Dranono.Mobile.Tests.Support
             };
             start.Environment["DRANONO_DataFolder"] = DataFolder;
             start.Environment["DRANONO_BackendUrl"] = _backendUrl;
+            foreach (var setting in Settings)
+                start.Environment[setting.Key] = setting.Value;
 
             using var process = Process.Start(start);
             var output = process.StandardOutput.ReadToEndAsync();
