@@ -23,7 +23,7 @@ namespace Dranono.Mobile.ConsoleHost
     /// The phone's screen and fingers: after each command it waits until the app has settled, then
     /// prints the screen in front (its view model, properties, lists numbered from 1, commands).
     /// Commands: show [&lt;path&gt;], set &lt;Property&gt; [&lt;value&gt; | &lt;List&gt;[n]], run &lt;Command&gt; [&lt;value&gt; | &lt;List&gt;[n]],
-    /// push &lt;json&gt;, menu, back, quit. A property or command may be reached through a path such as Items[2].Title.
+    /// push &lt;json&gt;, scroll, menu, back, quit. A property or command may be reached through a path such as Items[2].Title.
     /// While a dialog waits for an answer, the next line is that answer.
     /// </summary>
     public class ConsoleShell
@@ -153,8 +153,10 @@ namespace Dranono.Mobile.ConsoleHost
                             .ToDictionary(p => p.Name, p => (object)(p.Value.Type == JTokenType.String ? (string)p.Value : p.Value.ToString(Formatting.None)));
                         Mvx.IoCProvider.Resolve<IPushNotificationHandler>().OnReceived(data);
                         return Task.CompletedTask;
+                    case "scroll":
+                        return ScrollToEnd();
                     default:
-                        Print("Commands: show [<path>] | set <Property> <value> | run <Command> [<value> | <List>[n]] | push <json> | menu | back | quit");
+                        Print("Commands: show [<path>] | set <Property> <value> | run <Command> [<value> | <List>[n]] | push <json> | scroll | menu | back | quit");
                         return Task.CompletedTask;
                 }
             }
@@ -241,17 +243,28 @@ namespace Dranono.Mobile.ConsoleHost
             return Task.CompletedTask;
         }
 
+        /// <summary>
+        /// The list scrolled to its end: the screen's LoadMoreAsync, as the 005 view's scroll
+        /// listener calls it (PropertySearchResultsView).
+        /// </summary>
+        private Task ScrollToEnd()
+        {
+            var screen = Presenter.Current;
+            var loadMore = screen?.GetType().GetMethod("LoadMoreAsync", Type.EmptyTypes);
+            if (loadMore == null)
+            {
+                Print("(nothing more to load here)");
+                return Task.CompletedTask;
+            }
+            var loading = loadMore.Invoke(screen, null);
+            return (loading as MvxNotifyTask)?.Task ?? loading as Task ?? Task.CompletedTask;
+        }
+
         private object ResolveArgument(ICommand command, string argument)
         {
-            try
-            {
-                var fromScreen = Resolve(argument);
-                if (fromScreen != null)
-                    return fromScreen;
-            }
-            catch (InvalidOperationException)
-            {
-            }
+            var fromScreen = TryResolveValue(argument);
+            if (fromScreen != null)
+                return fromScreen;
 
             var parameterType = command.GetType().GetInterfaces()
                 .FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IMvxCommand<>))
@@ -269,9 +282,9 @@ namespace Dranono.Mobile.ConsoleHost
             var property = target?.GetType().GetProperty(name) ?? throw new InvalidOperationException($"No property {path}");
             if (!property.CanWrite || property.SetMethod?.IsPublic != true)
                 throw new InvalidOperationException($"{path} can't be set");
-            // A picker's choice is an item of a list shown, named as run names one (Items[2]).
-            var choice = !IsSimple(property.PropertyType) && text.EndsWith("]", StringComparison.Ordinal);
-            property.SetValue(target, choice ? Resolve(text) : Convert(text, property.PropertyType));
+            // A picker's choice is an item of a list shown, such as MinPriceSteps[3].
+            var item = IsSimple(property.PropertyType) ? null : TryResolveValue(text);
+            property.SetValue(target, item != null && property.PropertyType.IsInstanceOfType(item) ? item : Convert(text, property.PropertyType));
         }
 
         /// <summary>
@@ -286,6 +299,18 @@ namespace Dranono.Mobile.ConsoleHost
                     return value;
             }
             throw new InvalidOperationException($"No {path} on {Presenter.Current?.GetType().Name}");
+        }
+
+        private object TryResolveValue(string path)
+        {
+            try
+            {
+                return Resolve(path);
+            }
+            catch (InvalidOperationException)
+            {
+                return null;
+            }
         }
 
         /// <summary>
@@ -355,7 +380,8 @@ namespace Dranono.Mobile.ConsoleHost
         /// </summary>
         private static string Describe(object item, bool row = false)
         {
-            if (item == null || IsSimple(item.GetType()) || !IsAppType(item.GetType()))
+            // A type with fields only (IntegerValuePair) shows as its text, as a picker shows it.
+            if (item == null || IsSimple(item.GetType()) || !IsAppType(item.GetType()) || !Readable(item.GetType()).Any())
                 return Format(item);
             var values = Readable(item.GetType())
                 .Where(p => IsSimple(p.PropertyType))
@@ -368,9 +394,7 @@ namespace Dranono.Mobile.ConsoleHost
                     .Select(p => (p.Name, Value: Read(p, item)))
                     .Where(v => v.Value != null && !(v.Value is ICommand) && !(v.Value is IEnumerable) && IsAppType(v.Value.GetType()))
                     .Select(v => $"{v.Name}={{{Describe(v.Value)}}}"));
-            var text = string.Join(", ", values);
-            // A picker's item with fields only (IntegerValuePair) shows as the picker shows it.
-            return text.Length == 0 && item.GetType().GetMethod("ToString", Type.EmptyTypes).DeclaringType != typeof(object) ? Format(item) : text;
+            return string.Join(", ", values);
         }
 
         private static string Format(object value, int maxLength = MaxValueLength)

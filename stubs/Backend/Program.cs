@@ -126,6 +126,7 @@ AccountEndpoints.Map(app, store);
 PropertyEndpoints.Map(app, store);
 OfferEndpoints.Map(app, store);
 MessagingEndpoints.Map(app, store);
+SearchEndpoints.Map(app, store);
 
 await app.RunAsync();
 return 0;
