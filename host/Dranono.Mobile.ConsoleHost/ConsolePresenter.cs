@@ -164,8 +164,8 @@ namespace Dranono.Mobile.ConsoleHost
 
             _shell.Ui.Post(() =>
             {
-                previous?.ViewDisappearing();
-                previous?.ViewDisappeared();
+                ForEachShown(previous, screen => screen.ViewDisappearing());
+                ForEachShown(previous, screen => screen.ViewDisappeared());
                 if (replaced != null)
                     Destroy(replaced, visible: false);
                 Appear(viewModel);
@@ -270,11 +270,26 @@ namespace Dranono.Mobile.ConsoleHost
                 {
                     for (var i = 0; i < popped.Count; i++)
                         Destroy(popped[i], visible: i == 0);
-                    top?.ViewAppearing();
-                    top?.ViewAppeared();
+                    ForEachShown(top, screen => screen.ViewAppearing());
+                    ForEachShown(top, screen => screen.ViewAppeared());
                 });
             }
             return popped.Count;
+        }
+
+        /// <summary>
+        /// A screen and, for a tab host, its tabs' screens: on Android the tabs are fragments
+        /// inside the host's fragment, which pause and resume with it.
+        /// </summary>
+        private void ForEachShown(IMvxViewModel screen, Action<IMvxViewModel> action)
+        {
+            if (screen == null)
+                return;
+            action(screen);
+            List<IMvxViewModel> tabs;
+            lock (_lock)
+                tabs = _tabs.TryGetValue(screen, out var list) ? list.ToList() : new List<IMvxViewModel>();
+            tabs.ForEach(action);
         }
 
         private void Appear(IMvxViewModel viewModel)

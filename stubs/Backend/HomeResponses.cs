@@ -105,21 +105,9 @@ namespace Dranono.Backend
             };
         }
 
-        /// <summary>
-        /// DiaryResponseModel / DiaryInfoResponseModel of scheduling v2/diary, as the data file has it.
-        /// </summary>
-        public static JsonObject Diary(JsonObject user)
-        {
-            return user["diary"]?.DeepClone().AsObject() ?? new JsonObject
-            {
-                ["properties"] = new JsonArray(),
-                ["events"] = new JsonArray(),
-                ["rules"] = new JsonArray(),
-                ["isAvLpe"] = false
-            };
-        }
+        private static bool IsRequested(JsonNode appointment) => AppointmentEndpoints.Category(appointment) == "Requested";
 
-        private static bool IsRequested(JsonNode appointment) => (bool?)appointment["requested"] == true;
+        private static bool IsUpcoming(JsonNode appointment) => AppointmentEndpoints.Category(appointment) == "Upcoming";
 
         /// <summary>
         /// HomeStartupResponse.Data of HomeStartupData.graphql.
@@ -136,7 +124,7 @@ namespace Dranono.Backend
             {
                 ["user"] = new JsonObject
                 {
-                    ["upcomingAppointments"] = new JsonObject { ["totalCount"] = appointments.Count(a => !IsRequested(a)) },
+                    ["upcomingAppointments"] = new JsonObject { ["totalCount"] = appointments.Count(IsUpcoming) },
                     ["requestedAppointments"] = new JsonObject { ["totalCount"] = appointments.Count(IsRequested) },
                     ["properties"] = new JsonObject { ["nodes"] = new JsonArray(nodes.ToArray()) }
                 }
@@ -164,7 +152,7 @@ namespace Dranono.Backend
                         ["forename"] = Copy(details["forename"]),
                         ["fullname"] = $"{(string)details["forename"]} {(string)details["surname"]}"
                     },
-                    ["upcomingAppointments"] = Edges(appointments.Where(a => !IsRequested(a))),
+                    ["upcomingAppointments"] = Edges(appointments.Where(IsUpcoming)),
                     ["requestedAppointments"] = Edges(appointments.Where(IsRequested)),
                     ["properties"] = new JsonObject { ["nodes"] = new JsonArray(nodes.ToArray()) }
                 }
@@ -172,8 +160,8 @@ namespace Dranono.Backend
         }
 
         /// <summary>
-        /// An appointment's start is "daysFromNow" days after today at "time", so the data file
-        /// never goes stale.
+        /// An appointment's start is "daysFromNow" days after today at "time" (AppointmentEndpoints.Start),
+        /// so the data file never goes stale.
         /// </summary>
         private static JsonObject Edges(System.Collections.Generic.IEnumerable<JsonNode> appointments)
         {
@@ -183,11 +171,9 @@ namespace Dranono.Backend
                 {
                     ["__typename"] = Copy(a["type"]),
                     ["id"] = Copy(a["id"]),
-                    ["startTime"] = DateTime.Today.AddDays((int?)a["daysFromNow"] ?? 0)
-                        .Add(TimeSpan.Parse((string)a["time"] ?? "10:00", CultureInfo.InvariantCulture))
-                        .ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture),
+                    ["startTime"] = AppointmentEndpoints.Start(a).ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture),
                     ["status"] = Copy(a["status"]),
-                    ["property"] = new JsonObject { ["address"] = new JsonObject { ["fullAddress"] = Copy(a["address"]) } }
+                    ["property"] = new JsonObject { ["address"] = new JsonObject { ["fullAddress"] = Copy(a["property"]?["address"]) } }
                 }
             });
             return new JsonObject { ["edges"] = new JsonArray(edges.ToArray()) };

@@ -103,11 +103,6 @@ app.MapPost("/graphql", async (HttpRequest request) =>
 app.MapGet("/api/v1/notifications", (HttpRequest request) =>
     store.Authenticated(request, _ => BackendStore.Json(new JsonObject { ["notifications"] = new JsonArray(), ["pageCount"] = 1, ["pageIndex"] = 0 })));
 
-// ViewModelHelpers.AreUpcomingValuationsAvailable (IValuationService) and HomeHeaderViewModel's
-// availability prompt (IDiaryService): both read the diary.
-app.MapGet("/scheduling/v2/diary", (HttpRequest request) =>
-    store.Authenticated(request, user => BackendStore.Json(HomeResponses.Diary(user))));
-
 // PerformanceReportViewModel, the seller's home (IPropertyService.GetProperties, IReportService).
 app.MapGet("/property-api/v1/dashboard", (HttpRequest request) =>
     store.Authenticated(request, user => BackendStore.Json(HomeResponses.Dashboard(user))));
@@ -127,6 +122,7 @@ app.MapPost("/api/v1/registrations/add", (HttpRequest request) => store.Authenti
 app.MapDelete("/api/v1/registrations/remove", (HttpRequest request) => store.Authenticated(request, _ => Results.Text(string.Empty)));
 
 PostcodeEndpoints.Map(app, store);
+AppointmentEndpoints.Map(app, store);
 
 await app.RunAsync();
 return 0;
