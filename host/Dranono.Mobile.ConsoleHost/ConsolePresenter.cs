@@ -138,8 +138,12 @@ namespace Dranono.Mobile.ConsoleHost
             lock (_lock)
             {
                 previous = _stack.LastOrDefault();
-                // A tab host's view shows its tabs' screens inside itself, in the order of its tabs.
-                if (previous is NativeTabViewModel host && host.GetTabInfo().Any(t => t.GetViewModelType() == request.ViewModelType))
+                // A tab host's view shows its tabs' screens inside itself, in the order of its tabs,
+                // also when another screen was opened over it before its tabs came (their Android
+                // fragments name the host view they go in).
+                var host = _stack.OfType<NativeTabViewModel>().LastOrDefault(h => h.GetTabInfo().Any(t => t.GetViewModelType() == request.ViewModelType)
+                    && _tabs.TryGetValue(h, out var held) && !held.Any(v => v.GetType() == request.ViewModelType));
+                if (host != null)
                 {
                     var order = host.GetTabInfo().Select(t => t.GetViewModelType()).ToList();
                     var tabs = _tabs[host];
