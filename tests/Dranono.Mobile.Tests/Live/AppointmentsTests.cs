@@ -209,6 +209,9 @@ namespace Dranono.Mobile.Tests.Live
             Assert.Contains("> StoryViewModel", first);
             Assert.Contains("[1] RuleId=9001, CanEditAvailability=True, GroupTitle=Repeated:, DateText=Fri 1 Mar - Until further notice, DetailTitle1=Days set:, DetailText1=Sat  Sun", first);
             Assert.Contains("[2] RuleId=9002", first);
+            var clash = After(output, $"set Date {day10}");
+            Assert.Contains("CanSaveAvailability: False", clash);
+            Assert.Contains("IsNotInConflict: False", clash);
             var conflicts = After(output, "run NavigateToConflicsCommand");
             Assert.Contains("== AvailabilityDiaryConflictsViewModel ==", conflicts);
             Assert.Contains("[1] RuleId=9002, GroupTitle=One-off:", conflicts);

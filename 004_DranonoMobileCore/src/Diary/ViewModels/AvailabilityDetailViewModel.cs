@@ -92,8 +92,8 @@ namespace Dranono.Mobile.Core.Diary.ViewModels
             set
             {
                 SetProperty(ref _date, value);
-                UpdateInfo();
                 CheckForConflicts();
+                UpdateInfo();
             }
         }
 
@@ -320,8 +320,8 @@ namespace Dranono.Mobile.Core.Diary.ViewModels
             set
             {
                 RaiseAndUpdate(ref _dateFrom, value);
-                UpdateInfo();
                 CheckForConflicts();
+                UpdateInfo();
             }
         }
 
@@ -341,8 +341,8 @@ namespace Dranono.Mobile.Core.Diary.ViewModels
             set
             {
                 RaiseAndUpdate(ref _dateTo, value);
-                UpdateInfo();
                 CheckForConflicts();
+                UpdateInfo();
             }
         }
 
