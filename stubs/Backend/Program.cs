@@ -98,10 +98,6 @@ app.MapPost("/graphql", async (HttpRequest request) =>
         : BackendStore.Json(new JsonObject { ["data"] = null, ["errors"] = new JsonArray(new JsonObject { ["message"] = $"Operation '{operation}' is not served here." }) });
 });
 
-// ViewModelHelpers.AreUpcomingValuationsAvailable (IValuationService) and HomeHeaderViewModel's
-// availability prompt (IDiaryService): both read the diary.
-app.MapGet("/scheduling/v2/diary", (HttpRequest request) =>
-    store.Authenticated(request, user => BackendStore.Json(HomeResponses.Diary(user))));
 
 // PerformanceReportViewModel, the seller's home (IPropertyService.GetProperties, IReportService).
 app.MapGet("/property-api/v1/dashboard", (HttpRequest request) =>
@@ -127,6 +123,7 @@ PropertyEndpoints.Map(app, store);
 OfferEndpoints.Map(app, store);
 MessagingEndpoints.Map(app, store);
 SearchEndpoints.Map(app, store);
+AppointmentEndpoints.Map(app, store);
 
 await app.RunAsync();
 return 0;
