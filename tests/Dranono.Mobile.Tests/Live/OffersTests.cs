@@ -60,12 +60,12 @@ namespace Dranono.Mobile.Tests.Live
         }
 
         /// <summary>
-        /// Of a seller's live and valued properties, OffersMyPropertyViewModel keeps only the live
-        /// one, so it offers no choice; the feedback screen offers both, and choosing the other
-        /// shows its (empty) feedback.
+        /// Of a seller's properties, OffersMyPropertyViewModel leaves out the valued one that is not
+        /// yet live, so its picker offers the live and the sold one; the feedback screen offers the
+        /// live and the valued one, and choosing the other shows its (empty) feedback.
         /// </summary>
         [Fact]
-        public void SellerWithTwoProperties_OffersKeepTheLiveOne_TheFeedbackPickerSwitchesProperty()
+        public void SellerWithSeveralProperties_OffersOfferThePicker_TheFeedbackPickerSwitchesProperty()
         {
             using var app = new App(backend.Url);
 
@@ -74,7 +74,7 @@ namespace Dranono.Mobile.Tests.Live
 
             var offers = After(output, "run ShowOffersCommand");
             Assert.Contains("PropertyId: 5002", offers);
-            Assert.Contains("AllowPropertySelection: False", offers);
+            Assert.Contains("AllowPropertySelection: True", offers);
             Assert.Contains("Items (2):\n    [1] PropertyId=5002, Address=30 Sample Crescent, Birmingham, B15 2TT\n    [2] PropertyId=5003, Address=8 Trial Close, Solihull, B91 1QT",
                 After(output, "run SelectPropertyCommand"));
             var feedback = App.LastScreen(output);
