@@ -31,7 +31,7 @@ namespace Dranono.Mobile.Tests.Live
 
             var list = After(output, "run ShowNotificationsCommand");
             Assert.Contains("NotificationsList (4):", list);
-            Assert.Contains("[1] NotificationId=9102, Title=New message from Bea Buyer, Message=Could I come back for a second viewing?", list);
+            Assert.Contains("[1] NotificationId=9102, FormattedPropertyAddress=12 Example Road, Birmingham, B1 1AA, Title=New message from Bea Buyer, Message=Could I come back for a second viewing?", list);
             Assert.Contains("Title=You've received a new offer!, Message=Offer of <b>£240,000</b> received from <b>Bea Buyer</b>", list);
             var at = 0;
             foreach (var place in new[] { "== ChatViewModel ==\n  PropertyId: 5001\n  OtherPartyId: 1002", "sellerNegotiation?offerId=8001",

@@ -53,16 +53,16 @@ namespace Dranono.Mobile.Tests.Live
                 "set SelectedMinPriceStep MinPriceSteps[24]", "run SearchCommand", "run SortResultsCommand", "Lowest Price",
             }).ToArray()));
 
-            // 22 unsold homes for sale within 30 miles: 20 a page, then the rest.
-            Assert.Contains("ResultsCountMessage: 22 Properties", screens[^6]);
+            // 24 unsold homes for sale within 30 miles: 20 a page, then the rest.
+            Assert.Contains("ResultsCountMessage: 24 Properties", screens[^6]);
             Assert.Contains("Properties (20):", screens[^6]);
-            Assert.Contains("Properties (22):", screens[^5]);
-            // From £250,000: five homes, most recent first, then the lowest price first.
-            Assert.Contains("ResultsCountMessage: 5 Properties", screens[^2]);
+            Assert.Contains("Properties (24):", screens[^5]);
+            // From £250,000: seven homes, most recent first, then the lowest price first.
+            Assert.Contains("ResultsCountMessage: 7 Properties", screens[^2]);
             Assert.Contains("[1] Id=6101,", screens[^2]);
             Assert.Contains("SortSettingMessage: Lowest Price", screens[^1]);
-            Assert.Contains("[1] Id=6109, Title=3 bedroom terraced house", screens[^1]);
-            Assert.Contains("[5] Id=6113, Title=4 bedroom detached house", screens[^1]);
+            Assert.Contains("[1] Id=5001, Title=3 bedroom terraced house", screens[^1]);
+            Assert.Contains("[2] Id=6109, Title=3 bedroom terraced house", screens[^1]);
         }
 
         [Fact]
