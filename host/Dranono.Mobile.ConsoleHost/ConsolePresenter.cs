@@ -284,6 +284,8 @@ namespace Dranono.Mobile.ConsoleHost
             viewModel.ViewAppearing();
             viewModel.ViewAppeared();
             _shell.Watch(viewModel);
+            if (viewModel is NativeWebViewModel webView)
+                Droid.Views.NativeWebView.Open(_shell, webView);
         }
 
         private void Destroy(IMvxViewModel viewModel, bool visible)

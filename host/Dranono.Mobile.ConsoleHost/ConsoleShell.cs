@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
+using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
 
 namespace Dranono.Mobile.ConsoleHost
@@ -19,7 +20,8 @@ namespace Dranono.Mobile.ConsoleHost
     /// The phone's screen and fingers: after each command it waits until the app has settled, then
     /// prints the screen in front (its view model, properties, lists numbered from 1, commands).
     /// Commands: show [&lt;path&gt;], set &lt;Property&gt; &lt;value&gt;, run &lt;Command&gt; [&lt;value&gt; | &lt;List&gt;[n]],
-    /// menu, back, quit. A property or command may be reached through a path such as Items[2].Title.
+    /// follow &lt;url&gt;, intent &lt;url&gt;, menu, back, quit. A property or command may be reached
+    /// through a path such as Items[2].Title.
     /// While a dialog waits for an answer, the next line is that answer.
     /// </summary>
     public class ConsoleShell
@@ -136,8 +138,16 @@ namespace Dranono.Mobile.ConsoleHost
                         return Task.CompletedTask;
                     case "run" when parts.Length >= 2:
                         return RunCommand(parts[1], parts.Length > 2 ? parts[2] : null);
+                    case "follow" when parts.Length == 2:
+                        if (Presenter.Current is NativeWebViewModel webView)
+                            Droid.Views.NativeWebView.Follow(this, webView, parts[1]);
+                        else
+                            Print("(no web page in front)");
+                        return Task.CompletedTask;
+                    case "intent" when parts.Length == 2:
+                        return Droid.IntentHandler.OnNewIntent(parts[1]);
                     default:
-                        Print("Commands: show [<path>] | set <Property> <value> | run <Command> [<value> | <List>[n]] | menu | back | quit");
+                        Print("Commands: show [<path>] | set <Property> <value> | run <Command> [<value> | <List>[n]] | follow <url> | intent <url> | menu | back | quit");
                         return Task.CompletedTask;
                 }
             }

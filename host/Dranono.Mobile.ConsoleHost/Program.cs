@@ -16,7 +16,8 @@ namespace Dranono.Mobile.ConsoleHost
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = new CultureInfo("en-GB");
             var settings = HostSettings.Load();
             var shell = new ConsoleShell(Console.In, Console.Out, Console.IsInputRedirected);
-            await shell.Ui.Run(() => Setup.Start(settings, shell));
+            // A link given on the command line is the intent Android starts the app with.
+            await shell.Ui.Run(() => Setup.Start(settings, shell, args.Length > 0 ? args[0] : null));
             return await shell.Run();
         }
     }

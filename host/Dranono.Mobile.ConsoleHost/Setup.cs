@@ -34,9 +34,12 @@ namespace Dranono.Mobile.ConsoleHost
     /// </summary>
     public static class Setup
     {
-        public static async Task<ConsolePresenter> Start(HostSettings settings, ConsoleShell shell)
+        public static async Task<ConsolePresenter> Start(HostSettings settings, ConsoleShell shell, string link = null)
         {
             var presenter = Register(settings, shell);
+            // SplashScreen.OnCreate: a link the app is opened with is stored for the home page.
+            if (link != null)
+                Droid.IntentHandler.ParseAndroidDeepLink(link, true);
             await Mvx.IoCProvider.Resolve<IMvxAppStart>().StartAsync();
             return presenter;
         }

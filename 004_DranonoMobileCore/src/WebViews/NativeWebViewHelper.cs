@@ -33,7 +33,7 @@ namespace Dranono.Mobile.Core.WebViews
             var makeOfferRedirect = new WebToAppRedirect
             {
                 OriginalLocation = new AppUrlDataModel { AppUrl = "pba://propertyList"},
-                RedirectedLocation = new AppUrlDataModel { AppUrl = "https://www.homeagent.example/close"},
+                RedirectedLocation = new AppUrlDataModel { AppUrl = "https://www.estate-agency-uk.example/close"},
                 PageTitle = "Make an offer",
                 WebFlow = WebViewFlow.MakeOffer
             };

@@ -153,7 +153,7 @@ namespace Dranono.Mobile.Core.Common.ViewModels
                     return true;
                 }
 
-                if (appUrlData != null && appUrlData.AppUrl.Equals("https://www.dranono.co.uk/close"))
+                if (appUrlData != null && appUrlData.AppUrl.Equals("https://www.estate-agency-uk.example/close"))
                 {
                     CloseViewCommand.Execute();
                     return true;
@@ -378,7 +378,7 @@ namespace Dranono.Mobile.Core.Common.ViewModels
                 return;
             }
 
-            if (appUrl.AppUrl.Equals("https://www.dranono.co.uk/close"))
+            if (appUrl.AppUrl.Equals("https://www.estate-agency-uk.example/close"))
             {
                 CloseViewCommand.Execute();
                 return;
