@@ -7,6 +7,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using MvvmCross;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -40,11 +41,16 @@ namespace Dranono.Mobile.ConsoleHost
         /// </summary>
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => Task.FromResult(Stream.Null);
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("No isolated storage in the console host");
+        /// <summary>
+        /// The application's own store (UriImageSource keeps its cache there): a folder in the
+        /// data folder.
+        /// </summary>
+        public IIsolatedStorageFile GetUserStoreForApplication() => new FolderStorage(Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, "forms-store"));
 
-        public void OpenUriAction(Uri uri)
-        {
-        }
+        /// <summary>
+        /// Device.OpenUri: the phone hands the link to the app for its kind (browser, mail...).
+        /// </summary>
+        public void OpenUriAction(Uri uri) => Mvx.IoCProvider.Resolve<ConsoleShell>().Print($"[opens] {uri}");
 
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
@@ -63,6 +69,29 @@ namespace Dranono.Mobile.ConsoleHost
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(0, 0));
 
         public IResourceDictionary GetSystemResources() => new ResourceDictionary();
+
+        private class FolderStorage : IIsolatedStorageFile
+        {
+            private readonly string _root;
+
+            public FolderStorage(string root)
+            {
+                _root = root;
+            }
+
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Path.Combine(_root, path)));
+
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Path.Combine(_root, path)));
+
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Path.Combine(_root, path)));
+
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Path.Combine(_root, path))));
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share)
+                => Task.FromResult<Stream>(new FileStream(Path.Combine(_root, path), mode, access, share));
+        }
 
         private class ConsoleTicker : Ticker
         {
