@@ -13,6 +13,7 @@ using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
+using Dranono.Mobile.Core.Infrastructure.ViewModels;
 
 namespace Dranono.Mobile.ConsoleHost
 {
@@ -73,7 +74,9 @@ namespace Dranono.Mobile.ConsoleHost
         /// </summary>
         public void Watch(IMvxViewModel viewModel)
         {
-            if (viewModel is INotifyPropertyChanged notifying)
+            // A story plays on its own timer (StoryTimer), raising its values every tick: that is
+            // not the app working, so the console does not wait for a story to end.
+            if (viewModel is INotifyPropertyChanged notifying && !(viewModel is StoryViewModel))
                 notifying.PropertyChanged += (sender, e) => Touch();
         }
 
