@@ -52,8 +52,10 @@ namespace Dranono.Mobile.ConsoleHost
         {
             Directory.CreateDirectory(settings.DataFolder);
             Xamarin.Essentials.FileSystem.AppDataDirectory = settings.DataFolder;
-            // InternalFileStorageUtil keeps its files in the Personal folder, the user's home here.
+            // InternalFileStorageUtil keeps its files in the Personal folder, the user's home here;
+            // that folder is its Documents, which must exist, or the current folder is used.
             Environment.SetEnvironmentVariable("HOME", settings.DataFolder);
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
             InitLog(settings.DataFolder);
 
             MvxIoCContainer.Initialize();

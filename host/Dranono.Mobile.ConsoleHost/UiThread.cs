@@ -31,6 +31,11 @@ namespace Dranono.Mobile.ConsoleHost
 
         public bool IsCurrent => Thread.CurrentThread == _thread;
 
+        /// <summary>
+        /// The number of the piece of work running, counted from the start.
+        /// </summary>
+        public long Item { get; private set; }
+
         public override void Post(SendOrPostCallback d, object state) => _queue.Add((d, state));
 
         public override void Send(SendOrPostCallback d, object state)
@@ -86,6 +91,7 @@ namespace Dranono.Mobile.ConsoleHost
             foreach (var (work, state) in _queue.GetConsumingEnumerable())
             {
                 Interlocked.Exchange(ref _busy, 1);
+                Item++;
                 try
                 {
                     work(state);

@@ -127,6 +127,7 @@ app.MapPost("/api/v1/registrations/add", (HttpRequest request) => store.Authenti
 app.MapDelete("/api/v1/registrations/remove", (HttpRequest request) => store.Authenticated(request, _ => Results.Text(string.Empty)));
 
 PostcodeEndpoints.Map(app, store);
+DeveloperEndpoints.Map(app, store);
 
 await app.RunAsync();
 return 0;

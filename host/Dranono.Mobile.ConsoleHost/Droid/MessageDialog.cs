@@ -13,6 +13,8 @@ namespace Dranono.Mobile.Droid.Utils
     public class MessageDialog : IMessageDialog
     {
         private readonly ConsoleShell _shell;
+        private (string Text, long Item) _shown;
+        private string _repeated;
 
         public MessageDialog(ConsoleShell shell)
         {
@@ -22,9 +24,24 @@ namespace Dranono.Mobile.Droid.Utils
         public void Alert(string message, string title = null, string okButtonText = "OK", Action onAction = null)
             => AlertAsync(message, title, okButtonText).ContinueWith(_ => onAction?.Invoke());
 
+        /// <summary>
+        /// Printed and closed at once; but the same alert shown again within one piece of the UI
+        /// thread's work (code that shows it in a loop until the app is restarted) waits for the
+        /// next line as its OK, and so does each time it comes again, as the phone shows the next
+        /// one only once the first is closed.
+        /// </summary>
         public Task AlertAsync(string message, string title = null, string okButtonText = "OK")
         {
-            _shell.Print($"[alert] {Join(title, message)} [{okButtonText}]");
+            var text = $"[alert] {Join(title, message)} [{okButtonText}]";
+            var shown = (text, _shell.Ui.Item);
+            if (_shell.Ui.IsCurrent && (_shown == shown || _repeated == text))
+            {
+                _repeated = text;
+                return _shell.Ask(text);
+            }
+            _shown = shown;
+            _repeated = null;
+            _shell.Print(text);
             return Task.CompletedTask;
         }
 
