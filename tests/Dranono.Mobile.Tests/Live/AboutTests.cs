@@ -33,6 +33,21 @@ namespace Dranono.Mobile.Tests.Live
             Assert.Equal(2, output.Split("[opens] mailto:app@homesales.example\n").Length - 1);
         }
 
+        /// <summary>
+        /// ReviewController asks on every twelfth search; the phone's own prompt gives false, as
+        /// on Android, so the app's popup opens.
+        /// </summary>
+        [Fact]
+        public void TheTwelfthSearch_OpensTheReviewPopup()
+        {
+            using var app = new App(_backend.Url);
+
+            var output = app.Run(new[] { "run ShowPropertySearchCommand" }.Concat(Enumerable.Repeat("run SearchCommand", 12)).ToArray());
+
+            Assert.Equal(1, output.Split("> ReviewPopupViewModel\n").Length - 1);
+            Assert.DoesNotContain("> ReviewPopupViewModel", output.Substring(0, output.LastIndexOf("$ run SearchCommand")));
+        }
+
         [Fact]
         public void AStory_OpensFromTheBuyersHomePage_AndPagesThrough()
         {
