@@ -74,7 +74,8 @@ namespace Dranono.Mobile.Tests.Live
             Assert.True(redirection.IsStartupLink);
             Assert.Null(redirection.AppUrlAndData.AppUrl);
 
-            await Mvx.IoCProvider.Resolve<INavigationService>().Navigate<BuyersHomeViewModel>();
+            // Any home page follows it; the onboarding page loads nothing from the server.
+            await Mvx.IoCProvider.Resolve<INavigationService>().Navigate<OnboardingViewModel>();
             for (var i = 0; i < 100 && !(_presenter.Stack.LastOrDefault() is PropertySearchViewModel); i++)
                 Thread.Sleep(50);
 
