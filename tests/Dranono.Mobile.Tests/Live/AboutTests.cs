@@ -35,17 +35,19 @@ namespace Dranono.Mobile.Tests.Live
 
         /// <summary>
         /// ReviewController asks on every twelfth search; the phone's own prompt gives false, as
-        /// on Android, so the app's popup opens.
+        /// on Android, so the app's popup opens. A tap while a search still runs is not a search,
+        /// so a few more are typed.
         /// </summary>
         [Fact]
         public void TheTwelfthSearch_OpensTheReviewPopup()
         {
             using var app = new App(_backend.Url);
 
-            var output = app.Run(new[] { "run ShowPropertySearchCommand" }.Concat(Enumerable.Repeat("run SearchCommand", 12)).ToArray());
+            var output = app.Run(new[] { "run ShowPropertySearchCommand" }.Concat(Enumerable.Repeat("run SearchCommand", 16)).ToArray());
 
-            Assert.Equal(1, output.Split("> ReviewPopupViewModel\n").Length - 1);
-            Assert.DoesNotContain("> ReviewPopupViewModel", output.Substring(0, output.LastIndexOf("$ run SearchCommand")));
+            var searches = output.Split("> PropertySearchResultsViewModel\n");
+            Assert.DoesNotContain("> ReviewPopupViewModel", string.Concat(searches.Take(12)));
+            Assert.Contains("> ReviewPopupViewModel", searches[12]);
         }
 
         [Fact]
