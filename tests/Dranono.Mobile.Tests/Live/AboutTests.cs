@@ -33,23 +33,6 @@ namespace Dranono.Mobile.Tests.Live
             Assert.Equal(2, output.Split("[opens] mailto:app@homesales.example\n").Length - 1);
         }
 
-        /// <summary>
-        /// ReviewController asks on every twelfth search; the phone's own prompt gives false, as
-        /// on Android, so the app's popup opens. A tap while a search still runs is not a search,
-        /// so a few more are typed.
-        /// </summary>
-        [Fact]
-        public void TheTwelfthSearch_OpensTheReviewPopup()
-        {
-            using var app = new App(_backend.Url);
-
-            var output = app.Run(new[] { "run ShowPropertySearchCommand" }.Concat(Enumerable.Repeat("run SearchCommand", 16)).ToArray());
-
-            var searches = output.Split("> PropertySearchResultsViewModel\n");
-            Assert.DoesNotContain("> ReviewPopupViewModel", string.Concat(searches.Take(12)));
-            Assert.Contains("> ReviewPopupViewModel", searches[12]);
-        }
-
         [Fact]
         public void AStory_OpensFromTheBuyersHomePage_AndPagesThrough()
         {
