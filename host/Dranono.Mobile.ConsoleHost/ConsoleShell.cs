@@ -12,10 +12,12 @@ using System.Windows.Input;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
+using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Core.Common.ViewModels.Base;
 using Dranono.Mobile.Services.Common.Services.PushNotifications;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Dranono.Mobile.Core.Infrastructure.ViewModels;
 
 namespace Dranono.Mobile.ConsoleHost
 {
@@ -23,7 +25,8 @@ namespace Dranono.Mobile.ConsoleHost
     /// The phone's screen and fingers: after each command it waits until the app has settled, then
     /// prints the screen in front (its view model, properties, lists numbered from 1, commands).
     /// Commands: show [&lt;path&gt;], set &lt;Property&gt; [&lt;value&gt; | &lt;List&gt;[n]], run &lt;Command&gt; [&lt;value&gt; | &lt;List&gt;[n]],
-    /// push &lt;json&gt;, scroll, menu, back, quit. A property or command may be reached through a path such as Items[2].Title.
+    /// push &lt;json&gt;, scroll, follow &lt;url&gt;, intent &lt;url&gt;, menu, back, quit. A property or command may be
+    /// reached through a path such as Items[2].Title.
     /// While a dialog waits for an answer, the next line is that answer.
     /// </summary>
     public class ConsoleShell
@@ -75,7 +78,9 @@ namespace Dranono.Mobile.ConsoleHost
         /// </summary>
         public void Watch(IMvxViewModel viewModel)
         {
-            if (viewModel is INotifyPropertyChanged notifying)
+            // A story plays on its own timer (StoryTimer), raising its values every tick: that is
+            // not the app working, so the console does not wait for a story to end.
+            if (viewModel is INotifyPropertyChanged notifying && !(viewModel is StoryViewModel))
                 notifying.PropertyChanged += (sender, e) => Touch();
         }
 
@@ -155,8 +160,16 @@ namespace Dranono.Mobile.ConsoleHost
                         return Task.CompletedTask;
                     case "scroll":
                         return ScrollToEnd();
+                    case "follow" when parts.Length == 2:
+                        if (Presenter.Current is NativeWebViewModel webView)
+                            Droid.Views.NativeWebView.Follow(this, webView, parts[1]);
+                        else
+                            Print("(no web page in front)");
+                        return Task.CompletedTask;
+                    case "intent" when parts.Length == 2:
+                        return Droid.IntentHandler.OnNewIntent(parts[1]);
                     default:
-                        Print("Commands: show [<path>] | set <Property> <value> | run <Command> [<value> | <List>[n]] | push <json> | scroll | menu | back | quit");
+                        Print("Commands: show [<path>] | set <Property> <value> | run <Command> [<value> | <List>[n]] | push <json> | scroll | follow <url> | intent <url> | menu | back | quit");
                         return Task.CompletedTask;
                 }
             }

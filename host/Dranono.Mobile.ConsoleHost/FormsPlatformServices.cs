@@ -7,6 +7,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using MvvmCross;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -46,9 +47,10 @@ namespace Dranono.Mobile.ConsoleHost
         /// </summary>
         public IIsolatedStorageFile GetUserStoreForApplication() => new FolderStorage(Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, "isolated-storage"));
 
-        public void OpenUriAction(Uri uri)
-        {
-        }
+        /// <summary>
+        /// Device.OpenUri: the phone hands the link to the app for its kind (browser, mail...).
+        /// </summary>
+        public void OpenUriAction(Uri uri) => Mvx.IoCProvider.Resolve<ConsoleShell>().Print($"[opens] {uri}");
 
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {

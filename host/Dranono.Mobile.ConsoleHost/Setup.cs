@@ -35,9 +35,12 @@ namespace Dranono.Mobile.ConsoleHost
     /// </summary>
     public static class Setup
     {
-        public static async Task<ConsolePresenter> Start(HostSettings settings, ConsoleShell shell)
+        public static async Task<ConsolePresenter> Start(HostSettings settings, ConsoleShell shell, string link = null)
         {
             var presenter = Register(settings, shell);
+            // SplashScreen.OnCreate: a link the app is opened with is stored for the home page.
+            if (link != null)
+                Droid.IntentHandler.ParseAndroidDeepLink(link, true);
             await Mvx.IoCProvider.Resolve<IMvxAppStart>().StartAsync();
             return presenter;
         }
@@ -54,8 +57,10 @@ namespace Dranono.Mobile.ConsoleHost
             if (fix.Length == 2 && double.TryParse(fix[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var latitude)
                 && double.TryParse(fix[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var longitude))
                 Xamarin.Essentials.Geolocation.Fix = new Xamarin.Essentials.Location { Latitude = latitude, Longitude = longitude };
-            // InternalFileStorageUtil keeps its files in the Personal folder, the user's home here.
+            // InternalFileStorageUtil keeps its files in the Personal folder, the user's home here;
+            // that folder is its Documents, which must exist, or the current folder is used.
             Environment.SetEnvironmentVariable("HOME", settings.DataFolder);
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
             InitLog(settings.DataFolder);
 
             MvxIoCContainer.Initialize();

@@ -124,6 +124,7 @@ OfferEndpoints.Map(app, store);
 MessagingEndpoints.Map(app, store);
 SearchEndpoints.Map(app, store);
 AppointmentEndpoints.Map(app, store);
+DeveloperEndpoints.Map(app, store);
 
 await app.RunAsync();
 return 0;
