@@ -46,6 +46,7 @@ namespace Dranono.Mobile.Tests.Live
             var shown = Regex.Matches(output, @"\$ intent .*\n(?:(?!== ).*\n)*== (\w+) ==").Select(m => m.Groups[1].Value);
             Assert.Equal(new[] { "PropertyDetailsViewModel", "LoginViewModel", "AppointmentDetailsViewModel", "NativeWebViewModel", "NativeWebViewModel", "PropertySearchViewModel", "PropertySearchViewModel" }, shown);
             Assert.Contains("NextNavigationUrl: pba://messagingchat/loginrequired", output);
+            Assert.Contains("AppointmentId: 7001", output);
             Assert.Contains("[web view] loads https://www.homesales.example/book-viewing/date-and-time/5001?", output);
             Assert.Contains("[web view] loads https://www.homesales.example/valuation-reason?", output);
         }

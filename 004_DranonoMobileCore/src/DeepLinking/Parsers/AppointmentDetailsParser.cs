@@ -25,12 +25,11 @@ namespace Dranono.Mobile.Core.DeepLinking.Parsers
             var query = HttpUtility.ParseQueryString(uri.Fragment.Replace("#!edit", string.Empty));
             var eventId = query.Get("EventId");
 
-            // Only checks that the id is numeric; the string form is what gets returned.
-            if (Int32.TryParse(eventId, out var _))
+            if (Int32.TryParse(eventId, out var appointmentId))
             {
                 return new Dictionary<string, object>
                 {
-                    { "AppointmentId", eventId },
+                    { "AppointmentId", appointmentId },
                 };
             }
 
