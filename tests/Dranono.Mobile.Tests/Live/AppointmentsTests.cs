@@ -196,7 +196,7 @@ namespace Dranono.Mobile.Tests.Live
 
             var output = app.Run(Portfolio.Concat(new[]
             {
-                "menu", "run ShowDiaryCommand",
+                "menu", "run ShowDiaryCommand", "run CloseCommand",
                 "run NavigateToEmptyStateCommand", "run SelectAvailabilityTypeCommand AvailabilityTypes[2]", $"set Date {day10}", "run NavigateToConflicsCommand", "back",
                 $"set Date {day12}", $"set TimeTo {day12} 12:00", "run SaveCommand",
                 "run EditAvailabilityCommand Items[1]", "run SelectAvailabilityDayCommand AvailabilityDays[5]", "run SaveCommand",
@@ -205,8 +205,8 @@ namespace Dranono.Mobile.Tests.Live
                 "back", "menu", "run ShowDiaryCommand",
             }).ToArray());
 
-            var first = After(output, "run ShowDiaryCommand");
-            Assert.Contains("> StoryViewModel", first);
+            Assert.Contains("> StoryViewModel", After(output, "run ShowDiaryCommand"));
+            var first = After(output, "run CloseCommand");
             Assert.Contains("[1] RuleId=9001, CanEditAvailability=True, GroupTitle=Repeated:, DateText=Fri 1 Mar - Until further notice, DetailTitle1=Days set:, DetailText1=Sat  Sun", first);
             Assert.Contains("[2] RuleId=9002", first);
             var clash = After(output, $"set Date {day10}");
