@@ -1,4 +1,4 @@
-// Stands in for the company's servers: only the endpoints the app calls on start-up, log in, the home page and log out.
+// Stands in for the company's servers: the endpoints of start-up, log in, the home page and log out; the *Endpoints files add those of each other area.
 using System;
 using System.IO;
 using System.Linq;
