@@ -81,5 +81,27 @@ namespace Dranono.Mobile.Tests.Live
             Assert.Contains("ListItems (1):\n    [1] MessageId=", sent);
             Assert.Contains("Text=Thank you for your feedback.", sent);
         }
+
+        /// <summary>
+        /// "Message" on the property's dashboard opens the chat with its local expert, and on a
+        /// viewing's details with the viewer; a message sent there reaches the viewer's thread.
+        /// </summary>
+        [Fact]
+        public void MessagingFromTheDashboardAndAViewing_OpensTheChatWithThatParty()
+        {
+            // A server of its own: the thread it starts would come first in the other tests' lists.
+            using var server = new BackendServer();
+            using var app = new App(server.Url);
+
+            var output = app.Run(Lines("sam.seller@example.com", "Seller-Pass-1", "menu", "run ShowMyPropertiesCommand",
+                "run ItemSelectedCommand Items[1]", "run MessageOtherPartyCommand", "menu", "run ShowViewingsCommand",
+                "run ItemSelectedCommand Appointments[1]", "run MessageOtherPartyCommand", "set InputText Ten thirty suits me.",
+                "run SendMessageCommand", "menu", "run ShowMessagesCommand"));
+
+            Assert.Contains("OtherPartyName: Jo Expert", After(output, "run MessageOtherPartyCommand"));
+            Assert.Contains("OtherPartyName: Vic Viewer", After(output.Substring(output.LastIndexOf("$ run MessageOtherPartyCommand")), "run MessageOtherPartyCommand"));
+            Assert.Contains("OtherParticipantsNames=Vic Viewer, LatestMessage={MessageId=", App.LastScreen(output));
+            Assert.Contains("Body=Ten thirty suits me.", App.LastScreen(output));
+        }
     }
 }
