@@ -437,7 +437,7 @@ namespace Dranono.Backend
         {
             var oneOff = (body["OneOffDates"] as JsonArray)?.Select(d => ParseDay((string)d)).FirstOrDefault();
             var propertyId = (int?)body["PropertyId"];
-            var property = (user["properties"] as JsonArray)?.FirstOrDefault(p => propertyId != null && (int?)p["id"] == propertyId);
+            var property = propertyId == null ? null : HomeResponses.Property(user, propertyId.Value);
             return new JsonObject
             {
                 ["id"] = id,

@@ -125,7 +125,7 @@ namespace Dranono.Backend
                         ["from"] = (string)user["email"],
                         ["to"] = (string)recipient["email"],
                         ["body"] = (string)input["body"],
-                        ["sent"] = DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", CultureInfo.InvariantCulture),
+                        ["sent"] = Utc(DateTime.UtcNow),
                         ["read"] = false
                     });
                     return new JsonObject { ["sendMessage"] = new JsonObject { ["id"] = id, ["threadId"] = thread["id"]?.DeepClone() } };
@@ -204,14 +204,14 @@ namespace Dranono.Backend
                 foreach (var notification in found)
                 {
                     change(notification);
-                    notification["updatedDate"] = Now();
+                    notification["updatedDate"] = Utc(DateTime.UtcNow);
                 }
 
                 return Results.Text(string.Empty);
             }
         }
 
-        private static string Now() => DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", CultureInfo.InvariantCulture);
+        private static string Utc(DateTime time) => time.ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", CultureInfo.InvariantCulture);
 
         /// <summary>
         /// The user's notifications; each is dated "minutesAgo" before the first time it is read,
@@ -224,7 +224,7 @@ namespace Dranono.Backend
             {
                 if (notification["createdDate"] == null)
                 {
-                    var created = DateTime.UtcNow.AddMinutes(-((int?)notification["minutesAgo"] ?? 0)).ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", CultureInfo.InvariantCulture);
+                    var created = Utc(DateTime.UtcNow.AddMinutes(-((int?)notification["minutesAgo"] ?? 0)));
                     notification["createdDate"] = created;
                     notification["updatedDate"] = created;
                 }
@@ -257,7 +257,7 @@ namespace Dranono.Backend
         /// </summary>
         private static DateTime Sent(JsonObject message)
         {
-            message["sent"] ??= DateTime.UtcNow.AddMinutes(-((int?)message["minutesAgo"] ?? 0)).ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", CultureInfo.InvariantCulture);
+            message["sent"] ??= Utc(DateTime.UtcNow.AddMinutes(-((int?)message["minutesAgo"] ?? 0)));
             return DateTime.Parse((string)message["sent"], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
         }
 
@@ -309,7 +309,7 @@ namespace Dranono.Backend
             {
                 ["id"] = message["id"]?.DeepClone(),
                 ["body"] = message["body"]?.DeepClone(),
-                ["date"] = Sent(message).ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", CultureInfo.InvariantCulture),
+                ["date"] = Utc(Sent(message)),
                 ["read"] = (bool?)message["read"] ?? false,
                 ["sender"] = new JsonObject { ["userId"] = sender?["details"]?["id"]?.DeepClone(), ["contact"] = Contact(sender) },
                 ["recipient"] = recipientNode

@@ -22,7 +22,7 @@ namespace Dranono.Backend
             // OffersMyPropertyViewModel (IOffersServiceV3.GetOffers): the offers on one of the
             // user's own properties.
             app.MapGet("/app-gateway-api/v1/offers/byproperty", (HttpRequest request, int propertyId, int pageIndex, int pageSize, bool ascending) =>
-                store.Authenticated(request, user => OwnProperty(store, user, propertyId) == null
+                store.Authenticated(request, user => HomeResponses.Property(user, propertyId) == null
                     ? Results.NotFound()
                     : BackendStore.Json(OfferPage(store, Offers(store).Where(o => o.PropertyId == propertyId), pageIndex, pageSize, ascending))));
 
@@ -47,14 +47,14 @@ namespace Dranono.Backend
             // FeedbackMyPropertyViewModel (IFeedbackService.GetFeedback): one own property's
             // feedback with its summary.
             app.MapGet("/app-gateway-api/v1/feedback/byproperty", (HttpRequest request, int propertyId, int pageIndex, int pageSize, bool ascending) =>
-                store.Authenticated(request, user => OwnProperty(store, user, propertyId) == null
+                store.Authenticated(request, user => HomeResponses.Property(user, propertyId) == null
                     ? Results.NotFound()
                     : BackendStore.Json(FeedbackPage(store, AllFeedback(store).Where(f => f.PropertyId == propertyId), pageIndex, pageSize, ascending, true))));
 
             // IFeedbackService.GetLatestFeedback: the feedback given on the user's properties.
             app.MapGet("/app-gateway-api/v1/feedback/received", (HttpRequest request, int pageIndex, int pageSize, bool ascending) =>
                 store.Authenticated(request, user => BackendStore.Json(FeedbackPage(store,
-                    AllFeedback(store).Where(f => OwnProperty(store, user, f.PropertyId) != null && f.Feedback["id"] != null), pageIndex, pageSize, ascending, false))));
+                    AllFeedback(store).Where(f => HomeResponses.Property(user, f.PropertyId) != null && f.Feedback["id"] != null), pageIndex, pageSize, ascending, false))));
 
             // FeedbackGivenViewModel (IFeedbackService.GetFeedbackLeft): the viewings the user
             // went to, with or without their feedback.
@@ -68,7 +68,7 @@ namespace Dranono.Backend
                 {
                     lock (store)
                     {
-                        var found = AllFeedback(store).FirstOrDefault(f => (int?)f.Feedback["id"] == feedbackId && OwnProperty(store, user, f.PropertyId) != null);
+                        var found = AllFeedback(store).FirstOrDefault(f => (int?)f.Feedback["id"] == feedbackId && HomeResponses.Property(user, f.PropertyId) != null);
                         if (found.Feedback == null)
                             return Results.NotFound();
                         found.Feedback["isRead"] = true;
@@ -125,9 +125,6 @@ namespace Dranono.Backend
 
         private static IEnumerable<JsonObject> Properties(JsonObject user)
             => (user["properties"] as JsonArray)?.Select(p => p.AsObject()) ?? Enumerable.Empty<JsonObject>();
-
-        private static JsonObject OwnProperty(BackendStore store, JsonObject user, int propertyId)
-            => Properties(user).FirstOrDefault(p => (int?)p["id"] == propertyId);
 
         /// <summary>
         /// A property of the data file with the user who owns it.
