@@ -77,13 +77,8 @@ namespace Dranono.Mobile.Tests.Demo
         }
 
         /// <summary>
-        /// What the console printed after the typed line, up to the next line typed.
+        /// What the console printed after the line typed the last time, up to the next line typed.
         /// </summary>
-        private static string ScreenAfter(string output, string typed)
-        {
-            var start = output.LastIndexOf("$ " + typed + "\n", StringComparison.Ordinal) + typed.Length + 3;
-            var end = output.IndexOf("\n$ ", start, StringComparison.Ordinal);
-            return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
-        }
+        private static string ScreenAfter(string output, string typed) => App.After(output, typed, -1);
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using Dranono.Mobile.Tests.Support;
 using Xunit;
+using static Dranono.Mobile.Tests.Support.App;
 
 namespace Dranono.Mobile.Tests.Demo
 {
@@ -14,17 +15,6 @@ namespace Dranono.Mobile.Tests.Demo
         public MessagesTests(BackendServer backend)
         {
             _backend = backend;
-        }
-
-        /// <summary>
-        /// What the console printed after the typed line, up to the next one.
-        /// </summary>
-        private static string After(string output, string line)
-        {
-            var at = output.IndexOf("$ " + line + "\n", StringComparison.Ordinal);
-            Assert.True(at >= 0, "not typed: " + line);
-            var end = output.IndexOf("\n$ ", at + 1, StringComparison.Ordinal);
-            return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
         }
 
         [Fact]

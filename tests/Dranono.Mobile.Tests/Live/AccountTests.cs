@@ -37,15 +37,9 @@ namespace Dranono.Mobile.Tests.Live
         }
 
         /// <summary>
-        /// The screen printed after the typed line, up to the next line typed.
+        /// The screen printed after the line typed the last time, up to the next line typed.
         /// </summary>
-        internal static string After(string output, string line)
-        {
-            var at = output.LastIndexOf("$ " + line + Environment.NewLine, StringComparison.Ordinal);
-            Assert.True(at >= 0, $"'{line}' was not typed");
-            var end = output.IndexOf(Environment.NewLine + "$ ", at + 2, StringComparison.Ordinal);
-            return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
-        }
+        internal static string After(string output, string line) => App.After(output, line, -1);
 
         [Fact]
         public void PersonalDetails_ChangedNamePhoneAndFoundAddress_ShowOnTheAccountPage_AlsoAfterANewStart()

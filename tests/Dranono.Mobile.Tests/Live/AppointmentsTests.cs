@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using Dranono.Mobile.Tests.Support;
 using Xunit;
+using static Dranono.Mobile.Tests.Support.App;
 
 namespace Dranono.Mobile.Tests.Live
 {
@@ -28,16 +29,6 @@ namespace Dranono.Mobile.Tests.Live
         /// The screen the app printed after the typed line (the n-th time it was typed), up to the
         /// next typed line.
         /// </summary>
-        private static string After(string output, string line, int occurrence = 1)
-        {
-            var at = -1;
-            for (var i = 0; i < occurrence; i++)
-                at = output.IndexOf("$ " + line + Environment.NewLine, at + 1, StringComparison.Ordinal);
-            Assert.True(at >= 0, $"'{line}' was not typed");
-            var end = output.IndexOf(Environment.NewLine + "$ ", at + 1, StringComparison.Ordinal);
-            return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
-        }
-
         private static string Day(int daysFromNow) => DateTime.Today.AddDays(daysFromNow).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
 
         [Fact]
@@ -117,7 +108,7 @@ namespace Dranono.Mobile.Tests.Live
             Assert.Contains("> ReviewPopupViewModel", review);
             Assert.Contains("ReviewType: AfterAcceptingViewing", review);
             var requests = After(output, "run CancelReviewCommand");
-            Assert.StartsWith("$ run CancelReviewCommand" + Environment.NewLine + "== AppointmentsRequestsViewModel ==", requests);
+            Assert.StartsWith("== AppointmentsRequestsViewModel ==", requests);
             Assert.Contains("Appointments (0):", requests);
             var upcoming = App.LastScreen(output);
             Assert.Contains("BadgeCount: 2", upcoming);

@@ -1,6 +1,7 @@
 using Dranono.Mobile.Tests.Support;
 using Xunit;
 using static Dranono.Mobile.Tests.Live.OffersTests;
+using static Dranono.Mobile.Tests.Support.App;
 
 namespace Dranono.Mobile.Tests.Live
 {
@@ -99,7 +100,7 @@ namespace Dranono.Mobile.Tests.Live
                 "run SendMessageCommand", "menu", "run ShowMessagesCommand"));
 
             Assert.Contains("OtherPartyName: Jo Expert", After(output, "run MessageOtherPartyCommand"));
-            Assert.Contains("OtherPartyName: Vic Viewer", After(output.Substring(output.LastIndexOf("$ run MessageOtherPartyCommand")), "run MessageOtherPartyCommand"));
+            Assert.Contains("OtherPartyName: Vic Viewer", After(output, "run MessageOtherPartyCommand", 2));
             Assert.Contains("OtherParticipantsNames=Vic Viewer, LatestMessage={MessageId=", App.LastScreen(output));
             Assert.Contains("Body=Ten thirty suits me.", App.LastScreen(output));
         }

@@ -4,6 +4,7 @@ using System.Text.RegularExpressions;
 using Dranono.Mobile.Tests.Support;
 using Xunit;
 using static Dranono.Mobile.Tests.Live.OffersTests;
+using static Dranono.Mobile.Tests.Support.App;
 
 namespace Dranono.Mobile.Tests.Live
 {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Dranono.Mobile.Tests.Support;
 using Xunit;
+using static Dranono.Mobile.Tests.Support.App;
 
 namespace Dranono.Mobile.Tests.Live
 {
@@ -11,19 +12,6 @@ namespace Dranono.Mobile.Tests.Live
     /// </summary>
     public class OffersTests (BackendServer backend) : IClassFixture<BackendServer>
     {
-        /// <summary>
-        /// What the console printed after the line typed, up to the next line typed.
-        /// </summary>
-        internal static string After(string output, string line)
-        {
-            var at = output.IndexOf("$ " + line + "\n", StringComparison.Ordinal);
-            if (at < 0)
-                throw new InvalidOperationException($"'{line}' was not typed:\n{output}");
-            var start = at + line.Length + 3;
-            var next = output.IndexOf("\n$ ", start, StringComparison.Ordinal);
-            return next < 0 ? output.Substring(start) : output.Substring(start, next - start);
-        }
-
         internal static string[] Lines(string email, string password, params string[] lines) => LoginTests.Login(email, password).Concat(lines).ToArray();
 
         [Fact]

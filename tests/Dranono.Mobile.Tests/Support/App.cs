@@ -79,6 +79,23 @@ namespace Dranono.Mobile.Tests.Support
             return at < 0 ? output : output.Substring(at + 1);
         }
 
+        /// <summary>
+        /// What the console printed after the line was typed, up to the next line typed: the
+        /// occurrence-th time it was typed, counted from 1, or from the end when negative.
+        /// </summary>
+        public static string After(string output, string line, int occurrence = 1)
+        {
+            var typed = "$ " + line + "\n";
+            var at = occurrence > 0 ? -1 : output.Length;
+            for (var i = 0; i < Math.Abs(occurrence) && (i == 0 || at >= 0); i++)
+                at = occurrence > 0 ? output.IndexOf(typed, at + 1, StringComparison.Ordinal) : output.LastIndexOf(typed, Math.Max(at - 1, 0), StringComparison.Ordinal);
+            if (at < 0)
+                throw new InvalidOperationException($"'{line}' was not typed:\n{output}");
+            var start = at + typed.Length;
+            var next = output.IndexOf("\n$ ", start, StringComparison.Ordinal);
+            return next < 0 ? output.Substring(start) : output.Substring(start, next - start);
+        }
+
         public void Dispose()
         {
             if (Directory.Exists(DataFolder))
