@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -241,19 +242,28 @@ namespace Dranono.Mobile.ConsoleHost
             Print(text.ToString());
         }
 
-        private Task RunCommand(string path, string argument)
+        private async Task RunCommand(string path, string argument)
         {
             var command = Resolve(path) as ICommand ?? throw new InvalidOperationException($"No command {path}");
             var parameter = argument == null ? null : ResolveArgument(command, argument);
             if (!command.CanExecute(parameter))
             {
                 Print($"({path} can't run now)");
-                return Task.CompletedTask;
+                return;
             }
-            if (command is IMvxAsyncCommand asyncCommand)
-                return asyncCommand.ExecuteAsync(parameter);
-            command.Execute(parameter);
-            return Task.CompletedTask;
+            try
+            {
+                if (command is IMvxAsyncCommand asyncCommand)
+                    await asyncCommand.ExecuteAsync(parameter);
+                else
+                    command.Execute(parameter);
+            }
+            catch (Exception ex)
+            {
+                // What escapes the app's code is left unhandled on the UI thread, as on the phone:
+                // GlobalExceptionHandler reports it and the program ends.
+                Ui.Post(() => ExceptionDispatchInfo.Throw(ex));
+            }
         }
 
         /// <summary>

@@ -51,6 +51,8 @@ namespace Dranono.Mobile.ConsoleHost
         /// </summary>
         public static ConsolePresenter Register(HostSettings settings, ConsoleShell shell)
         {
+            // SplashScreen.OnCreate: crashes from here on are reported before the program ends.
+            GlobalExceptionHandler.Subscribe();
             Directory.CreateDirectory(settings.DataFolder);
             Xamarin.Essentials.FileSystem.AppDataDirectory = settings.DataFolder;
             var fix = settings.Location.Split(',');

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Threading;
 using System.Threading.Tasks;
-using NLog;
 
 namespace Dranono.Mobile.ConsoleHost
 {
@@ -13,7 +12,6 @@ namespace Dranono.Mobile.ConsoleHost
     /// </summary>
     public sealed class UiThread : SynchronizationContext
     {
-        private static readonly ILogger Logger = LogManager.GetCurrentClassLogger();
         private readonly BlockingCollection<(SendOrPostCallback Work, object State)> _queue = new BlockingCollection<(SendOrPostCallback, object)>();
         private readonly Thread _thread;
         private int _busy;
@@ -92,14 +90,11 @@ namespace Dranono.Mobile.ConsoleHost
             {
                 Interlocked.Exchange(ref _busy, 1);
                 Item++;
+                // An exception that escapes the work (an async void handler) is not caught: as on
+                // the phone, it ends the program through the global exception handler.
                 try
                 {
                     work(state);
-                }
-                catch (Exception ex)
-                {
-                    // An exception that escapes the app's code (an async void handler) is logged.
-                    Logger.Error(ex, "Unhandled exception on the UI thread");
                 }
                 finally
                 {

@@ -91,6 +91,19 @@ namespace Dranono.Mobile.Tests.Live
             Assert.Contains("[alert] Environment updated: Environment updated. Restart app for the changes to take effect. [OK]", restarted);
         }
 
+        [Fact]
+        public void TestCrash_IsReportedByTheGlobalExceptionHandler_AndEndsTheProgram()
+        {
+            using var app = new App(_backend.Server.Url);
+
+            var output = app.Run(new[] { "menu", "run ShowAboutCommand" }.Concat(DeveloperLogin).Append("run CrashAppCommand").ToArray());
+
+            Assert.Contains("> DevMainViewModel", output);
+            Assert.DoesNotContain("[error]", output);
+            Assert.NotEqual(0, app.ExitCode);
+            Assert.Contains("GlobalExceptionHandler.HandleExceptions, Attempted to divide by zero.", File.ReadAllText(Path.Combine(app.DataFolder, "dranono.log")));
+        }
+
         /// <summary>
         /// The demo user comes back on a new start, but the home page's startup data has no demo
         /// service: its request goes to the server without a session, which answers 401, and after

@@ -24,6 +24,11 @@ namespace Dranono.Mobile.Tests.Support
         public string DataFolder { get; }
 
         /// <summary>
+        /// How the last run ended: 0 after quit.
+        /// </summary>
+        public int ExitCode { get; private set; }
+
+        /// <summary>
         /// Further host settings as environment variables, such as DRANONO_Location.
         /// </summary>
         public System.Collections.Generic.Dictionary<string, string> Settings { get; } = new System.Collections.Generic.Dictionary<string, string>();
@@ -67,6 +72,7 @@ namespace Dranono.Mobile.Tests.Support
                 process.Kill(true);
                 throw new TimeoutException("The program did not end:\n" + output.Result);
             }
+            ExitCode = process.ExitCode;
             return output.Result + errors.Result;
         }
 
