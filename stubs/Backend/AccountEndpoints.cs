@@ -1,10 +1,7 @@
 // Stands in for the company's servers: the account (profile update, marketing preferences, deletion request), contact-us call-backs, registration and forgotten password.
 using System;
-using System.IO;
 using System.Linq;
-using System.Text.Json;
 using System.Text.Json.Nodes;
-using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 
@@ -18,7 +15,7 @@ namespace Dranono.Backend
             // GetProfile gives is built from these keys of the user.
             app.MapPost("/api/Customer/UpdateProfile", async (HttpRequest request) =>
             {
-                var body = await ReadBody(request);
+                var body = await BackendStore.ReadBody(request);
                 return store.Authenticated(request, user =>
                 {
                     if (body?["customerDetails"] is not JsonObject customer || body["homeAddress"] is not JsonObject address)
@@ -55,7 +52,7 @@ namespace Dranono.Backend
 
             app.MapPut("/salesforce-broker-api/v1/marketingpreferences", async (HttpRequest request) =>
             {
-                var body = await ReadBody(request);
+                var body = await BackendStore.ReadBody(request);
                 return store.Authenticated(request, user =>
                 {
                     if (!string.Equals((string)body?["publicUserId"], (string)user["details"]["publicUserId"], StringComparison.OrdinalIgnoreCase))
@@ -81,7 +78,7 @@ namespace Dranono.Backend
             // is kept; the account itself stays until someone acts on it.
             app.MapPost("/account-api/v1/user/requestaccountdeletion", async (HttpRequest request) =>
             {
-                var body = await ReadBody(request);
+                var body = await BackendStore.ReadBody(request);
                 return store.Authenticated(request, user =>
                 {
                     Record(store, "deletionRequests", new JsonObject
@@ -97,7 +94,7 @@ namespace Dranono.Backend
             // ContactUsViewModel (ICallbackService.Request): logged in or out.
             app.MapPost("/api/contactUs/PostContactRequest", async (HttpRequest request) =>
             {
-                var body = await ReadBody(request);
+                var body = await BackendStore.ReadBody(request);
                 if (body == null)
                     return Results.BadRequest();
                 Record(store, "callbackRequests", body);
@@ -108,7 +105,7 @@ namespace Dranono.Backend
             // any address, as the confirmation page does not say whether it is registered.
             app.MapPost("/account-api/v1/user/SendPasswordReset", async (HttpRequest request) =>
             {
-                var email = (string)(await ReadBody(request))?["email"];
+                var email = (string)(await BackendStore.ReadBody(request))?["email"];
                 if (string.IsNullOrWhiteSpace(email))
                     return Results.BadRequest();
                 Record(store, "passwordResetRequests", new JsonObject { ["email"] = email, ["registered"] = store.FindUser(email) != null });
@@ -122,7 +119,7 @@ namespace Dranono.Backend
             // log in at once; the answer is the new user's id.
             app.MapPost("/PublicApi/Registration/CreateUser", async (HttpRequest request) =>
             {
-                var body = await ReadBody(request);
+                var body = await BackendStore.ReadBody(request);
                 var email = (string)body?["user"]?["email"];
                 if (string.IsNullOrWhiteSpace(email) || string.IsNullOrEmpty((string)body["user"]["password"]))
                     return Results.BadRequest();
@@ -208,23 +205,6 @@ namespace Dranono.Backend
                 var copy = entry.DeepClone().AsObject();
                 copy["receivedAt"] = DateTime.UtcNow.ToString("o");
                 (store.Data[key] ??= new JsonArray()).AsArray().Add(copy);
-            }
-        }
-
-        /// <summary>
-        /// The app's JSON body; its names are matched without regard to case, as the request
-        /// models without JsonProperty names go out as they are written.
-        /// </summary>
-        private static async Task<JsonNode> ReadBody(HttpRequest request)
-        {
-            var text = await new StreamReader(request.Body).ReadToEndAsync();
-            try
-            {
-                return string.IsNullOrWhiteSpace(text) ? null : JsonNode.Parse(text, new JsonNodeOptions { PropertyNameCaseInsensitive = true });
-            }
-            catch (JsonException)
-            {
-                return null;
             }
         }
     }

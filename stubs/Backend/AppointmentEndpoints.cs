@@ -2,10 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
-using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 
@@ -49,7 +47,7 @@ namespace Dranono.Backend
             // AppointmentDetailsViewModel's attended and not attended (IViewingService.MarkViewingAttendance).
             app.MapPost("/api/viewings/markattended", async (HttpRequest request) =>
             {
-                var body = JsonNode.Parse(await new StreamReader(request.Body).ReadToEndAsync());
+                var body = await BackendStore.ReadBody(request);
                 return store.Authenticated(request, user =>
                 {
                     lock (store)
@@ -78,7 +76,7 @@ namespace Dranono.Backend
             // another replaces that rule; answers the user's rules as they then stand.
             app.MapPost("/scheduling/v2/diaryavailabilityrule", async (HttpRequest request) =>
             {
-                var body = JsonNode.Parse(await new StreamReader(request.Body).ReadToEndAsync());
+                var body = await BackendStore.ReadBody(request);
                 return store.Authenticated(request, user =>
                 {
                     lock (store)
@@ -122,7 +120,10 @@ namespace Dranono.Backend
 
         private static DateTime End(JsonNode appointment) => Start(appointment).AddMinutes((string)appointment["type"] == "Valuation" ? 60 : 30);
 
-        private static string Text(DateTime date) => date.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture);
+        /// <summary>
+        /// A time of the user's day, without a zone, as the app's models read it.
+        /// </summary>
+        public static string Text(DateTime date) => date.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture);
 
         /// <summary>
         /// The tab an appointment falls in: History once it is over, cancelled or its attendance

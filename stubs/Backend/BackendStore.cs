@@ -9,6 +9,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Configuration;
 
@@ -129,6 +130,23 @@ namespace Dranono.Backend
         }
 
         public static IResult Json(JsonNode body) => Results.Text(body.ToJsonString(), "application/json");
+
+        /// <summary>
+        /// The app's JSON body; its names are matched without regard to case, as the request
+        /// models without JsonProperty names go out as they are written.
+        /// </summary>
+        public static async Task<JsonNode> ReadBody(HttpRequest request)
+        {
+            var text = await new StreamReader(request.Body).ReadToEndAsync();
+            try
+            {
+                return string.IsNullOrWhiteSpace(text) ? null : JsonNode.Parse(text, new JsonNodeOptions { PropertyNameCaseInsensitive = true });
+            }
+            catch (JsonException)
+            {
+                return null;
+            }
+        }
 
         public void Close(HttpRequest request)
         {

@@ -103,7 +103,7 @@ namespace Dranono.Backend
                 .Where(d => d.Day >= fromDate.Date && d.Day <= toDate.Date)
                 .Select(d => (JsonNode)new JsonObject
                 {
-                    ["date"] = d.Day.ToString("yyyy-MM-dd'T'00:00:00", CultureInfo.InvariantCulture),
+                    ["date"] = AppointmentEndpoints.Text(d.Day),
                     ["searches"] = Copy(d.Figures["searches"]),
                     ["views"] = Copy(d.Figures["views"]),
                     ["viewings"] = Copy(d.Figures["viewings"])
@@ -182,7 +182,7 @@ namespace Dranono.Backend
                 {
                     ["__typename"] = Copy(a["type"]),
                     ["id"] = Copy(a["id"]),
-                    ["startTime"] = AppointmentEndpoints.Start(a).ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture),
+                    ["startTime"] = AppointmentEndpoints.Text(AppointmentEndpoints.Start(a)),
                     ["status"] = Copy(a["status"]),
                     ["property"] = new JsonObject { ["address"] = new JsonObject { ["fullAddress"] = Copy(a["property"]?["address"]) } }
                 }

@@ -211,7 +211,7 @@ namespace Dranono.Backend
             }
         }
 
-        private static string Utc(DateTime time) => time.ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", CultureInfo.InvariantCulture);
+        public static string Utc(DateTime time) => time.ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", CultureInfo.InvariantCulture);
 
         /// <summary>
         /// The user's notifications; each is dated "minutesAgo" before the first time it is read,

@@ -191,7 +191,7 @@ namespace Dranono.Backend
         /// "daysAgo" days before now, so the data file never goes stale.
         /// </summary>
         public static string DaysAgo(JsonNode days)
-            => DateTime.UtcNow.Date.AddDays(-((int?)days ?? 0)).AddHours(10).ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", CultureInfo.InvariantCulture);
+            => MessagingEndpoints.Utc(DateTime.UtcNow.Date.AddDays(-((int?)days ?? 0)).AddHours(10));
 
         private static JsonObject PagingMetaData(int total, int pageIndex, int pageSize) => new JsonObject
         {

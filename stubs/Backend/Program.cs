@@ -1,10 +1,8 @@
 // Stands in for the company's servers: the endpoints of start-up, log in, the home page and log out; the *Endpoints files add those of each other area.
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
-using System.Threading.Tasks;
 using Dranono.Backend;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
@@ -89,7 +87,7 @@ app.MapPost("/graphql", async (HttpRequest request) =>
     if (user == null)
         return Results.Unauthorized();
 
-    var body = JsonNode.Parse(await new StreamReader(request.Body).ReadToEndAsync());
+    var body = await BackendStore.ReadBody(request);
     var query = (string)body?["query"] ?? string.Empty;
     var operation = Regex.Match(query, @"\b(?:query|mutation)\s+(\w+)").Groups[1].Value;
     var data = store.GraphQL.TryGetValue(operation, out var answer) ? answer(user, body?["variables"]) : null;

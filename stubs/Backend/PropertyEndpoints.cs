@@ -1,7 +1,6 @@
 // Stands in for the company's servers: a seller's own properties (dashboard details, the property not yet live, its valuation report, the asking price).
 using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
@@ -75,7 +74,7 @@ namespace Dranono.Backend
             // are kept, so the dashboard and the property list show them next.
             app.MapPost("/api/property/marketingprice", async (HttpRequest request) =>
             {
-                var body = JsonNode.Parse(await new StreamReader(request.Body).ReadToEndAsync());
+                var body = await BackendStore.ReadBody(request);
                 return store.Authenticated(request, user =>
                 {
                     var property = HomeResponses.Property(user, (int?)body?["propertyId"] ?? 0);
@@ -123,9 +122,7 @@ namespace Dranono.Backend
                 ["expert"] = Expert(property["expert"]),
                 ["valuationId"] = (int?)preactive["valuationId"],
                 ["hasValuation"] = (bool?)preactive["hasValuation"] ?? false,
-                ["bookExpertDate"] = daysAgo.HasValue
-                    ? DateTime.Today.AddDays(-daysAgo.Value).AddHours(10).ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture)
-                    : null,
+                ["bookExpertDate"] = daysAgo.HasValue ? VisitDate(daysAgo.Value) : null,
                 ["bookingId"] = (int?)preactive["bookingId"],
                 ["bookingIsConfirmed"] = (bool?)preactive["bookingIsConfirmed"] ?? false,
                 ["publishDate"] = property["publishDate"]?.DeepClone(),
@@ -139,6 +136,8 @@ namespace Dranono.Backend
             };
         }
 
+        private static string VisitDate(int daysAgo) => AppointmentEndpoints.Text(DateTime.Today.AddDays(-daysAgo).AddHours(10));
+
         /// <summary>
         /// ValuationReportResponseModel: the "valuation" data of the property with the property's
         /// address, its owner and its expert.
@@ -148,8 +147,7 @@ namespace Dranono.Backend
             var report = property["valuation"].DeepClone().AsObject();
             var expert = property["expert"];
             var details = user["details"];
-            var daysAgo = (int?)property["preactive"]?["bookExpertDaysAgo"] ?? 0;
-            report["appointmentDate"] = DateTime.Today.AddDays(-daysAgo).AddHours(10).ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture);
+            report["appointmentDate"] = VisitDate((int?)property["preactive"]?["bookExpertDaysAgo"] ?? 0);
             report["propertyId"] = (int)property["id"];
             report["address"] = (string)property["address"];
             report["line1"] = (string)property["addressLine1"];
