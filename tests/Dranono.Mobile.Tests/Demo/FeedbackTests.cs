@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Dranono.Mobile.Tests.Support;
 using Xunit;
+using static Dranono.Mobile.Tests.Support.App;
 
 namespace Dranono.Mobile.Tests.Demo
 {
@@ -25,7 +26,7 @@ namespace Dranono.Mobile.Tests.Demo
 
             var output = app.RunDemo("menu", "run ShowFeedbackCommand", "run FeedbackDetailsCommand");
 
-            Shows(ScreenAfter(output, "run ShowFeedbackCommand"), "== FeedbackMyPropertyViewModel == (tab 0 of FeedbackListViewModel",
+            Shows(After(output, "run ShowFeedbackCommand", -1), "== FeedbackMyPropertyViewModel == (tab 0 of FeedbackListViewModel",
                 "Feedback (4):", "FeedbackFrom=Comments from Alex Morgan:", "Comments=Great viewing on a great property.",
                 "StatusPill={Text=Received, Color=Green}", "TotalFeedbackReceived: 4");
             Assert.StartsWith("== FeedbackDetailsViewModel ==", App.LastScreen(output));
@@ -39,7 +40,7 @@ namespace Dranono.Mobile.Tests.Demo
 
             var output = app.RunDemo(OnGivenTab("run Feedback[2].NoLeaveFeedBackCommand", "show"));
 
-            Assert.Contains("StatusPill={Text=Awaiting, Color=Purple}", ScreenAfter(output, "set SelectedTabIndex 1"));
+            Assert.Contains("StatusPill={Text=Awaiting, Color=Purple}", After(output, "set SelectedTabIndex 1", -1));
             Assert.Contains("[snackbar] You chose not to leave feedback for this viewing", output);
             var given = App.LastScreen(output);
             Assert.StartsWith("== FeedbackGivenViewModel ==", given);
@@ -55,10 +56,10 @@ namespace Dranono.Mobile.Tests.Demo
             var output = app.RunDemo(OnGivenTab("run Feedback[2].YesLeaveFeedBackCommand",
                 "set PresentationRating 4", "set SuitabilityRating 5", "set PriceRating 3", "run ContinueCommand", "back"));
 
-            Shows(ScreenAfter(output, "run Feedback[2].YesLeaveFeedBackCommand"), "== LeaveFeedbackViewModel ==", "Address: 34 Sample Close, Solihull, B00 0BB");
-            Assert.Contains("CanContinue: False", ScreenAfter(output, "set SuitabilityRating 5"));
-            Assert.Contains("CanContinue: True", ScreenAfter(output, "set PriceRating 3"));
-            Assert.Contains("[alert] Error: This functionality is not supported in demo mode.", ScreenAfter(output, "run ContinueCommand"));
+            Shows(After(output, "run Feedback[2].YesLeaveFeedBackCommand", -1), "== LeaveFeedbackViewModel ==", "Address: 34 Sample Close, Solihull, B00 0BB");
+            Assert.Contains("CanContinue: False", After(output, "set SuitabilityRating 5", -1));
+            Assert.Contains("CanContinue: True", After(output, "set PriceRating 3", -1));
+            Assert.Contains("[alert] Error: This functionality is not supported in demo mode.", After(output, "run ContinueCommand", -1));
             var given = App.LastScreen(output);
             Assert.StartsWith("== FeedbackGivenViewModel ==", given);
             Assert.Contains("StatusPill={Text=Awaiting, Color=Purple}", given);
@@ -69,16 +70,5 @@ namespace Dranono.Mobile.Tests.Demo
         /// </summary>
         private static string[] OnGivenTab(params string[] lines)
             => new[] { "menu", "run ShowFeedbackCommand", "set SelectedTabIndex 1" }.Concat(lines).ToArray();
-
-        private static void Shows(string screen, params string[] texts)
-        {
-            foreach (var text in texts)
-                Assert.Contains(text, screen);
-        }
-
-        /// <summary>
-        /// What the console printed after the line typed the last time, up to the next line typed.
-        /// </summary>
-        private static string ScreenAfter(string output, string typed) => App.After(output, typed, -1);
     }
 }

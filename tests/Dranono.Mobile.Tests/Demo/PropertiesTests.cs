@@ -1,6 +1,7 @@
 using System.Linq;
 using Dranono.Mobile.Tests.Support;
 using Xunit;
+using static Dranono.Mobile.Tests.Support.App;
 
 namespace Dranono.Mobile.Tests.Demo
 {
@@ -31,12 +32,6 @@ namespace Dranono.Mobile.Tests.Demo
         {
             using var app = new App(_backend.Url);
             return app.RunDemo(start.Concat(lines).ToArray());
-        }
-
-        private static void Shows(string text, params string[] lines)
-        {
-            foreach (var line in lines)
-                Assert.Contains(line, text);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Dranono.Mobile.Tests.Support;
 using Xunit;
+using static Dranono.Mobile.Tests.Support.App;
 
 namespace Dranono.Mobile.Tests.Live
 {
@@ -27,20 +28,6 @@ namespace Dranono.Mobile.Tests.Live
         private static string[] AsPat(params string[] lines) =>
             LoginTests.Login("pat.portfolio@example.com", "Portfolio-Pass-1").Concat(Account).Concat(lines).ToArray();
 
-        /// <summary>
-        /// Each part stands in the text.
-        /// </summary>
-        internal static void Shows(string text, params string[] parts)
-        {
-            foreach (var part in parts)
-                Assert.Contains(part, text);
-        }
-
-        /// <summary>
-        /// The screen printed after the line typed the last time, up to the next line typed.
-        /// </summary>
-        internal static string After(string output, string line) => App.After(output, line, -1);
-
         [Fact]
         public void PersonalDetails_ChangedNamePhoneAndFoundAddress_ShowOnTheAccountPage_AlsoAfterANewStart()
         {
@@ -65,10 +52,10 @@ namespace Dranono.Mobile.Tests.Live
             var output = app.Run(AsPat("run EditPersonalDetailsCommand", "set MobilePhoneEntry.EntryValue 07700 900123",
                 "set PostcodeEntry.EntryValue B91", "set PostcodeEntry.EntryValue B91 1QT", "set MobilePhoneEntry.EntryValue 0121 496 0005"));
 
-            Assert.Contains("EnableUpdateButton: True", After(output, "set MobilePhoneEntry.EntryValue 07700 900123"));
-            Shows(After(output, "set PostcodeEntry.EntryValue B91"),
+            Assert.Contains("EnableUpdateButton: True", After(output, "set MobilePhoneEntry.EntryValue 07700 900123", -1));
+            Shows(After(output, "set PostcodeEntry.EntryValue B91", -1),
                 "PostcodeEntry: HasHadValue=True, IsRequired=True, ValidationIcon=Cross", "EnableUpdateButton: False");
-            Shows(After(output, "set MobilePhoneEntry.EntryValue 0121 496 0005"),
+            Shows(After(output, "set MobilePhoneEntry.EntryValue 0121 496 0005", -1),
                 "MobilePhoneEntry: PhoneNumberEntryType=Mobile, IsRequired=True, ValidationIcon=Cross", "EnableUpdateButton: False");
         }
 
@@ -81,7 +68,7 @@ namespace Dranono.Mobile.Tests.Live
                 "set SelectedDataTrackingType DataTrackingTypes[1]", "run SavePreferencesCommand", "run PrivacySettingsCommand"));
 
             Shows(output, "[3] ConsentKey=NEWS_SMS, DisplayText=SMS", "SelectedDataTrackingType: Basic");
-            Assert.StartsWith("== AccountHomeViewModel ==", App.LastScreen(After(output, "run SavePreferencesCommand")));
+            Assert.StartsWith("== AccountHomeViewModel ==", App.LastScreen(After(output, "run SavePreferencesCommand", -1)));
             Shows(App.LastScreen(output), "[3] ConsentKey=NEWS_SMS, ConsentGiven=True, DisplayText=SMS",
                 "[4] ConsentKey=NEWS_POST, DisplayText=Post", "SelectedDataTrackingType: Off");
         }
@@ -98,8 +85,8 @@ namespace Dranono.Mobile.Tests.Live
                 "set SelectAccountDeletionReason.EntryValue SelectAccountDeletionReason.ItemsSource[5]",
                 "set CancellationDetails Moving abroad", "run SendDeletionRequestCommand", "run LogoutCommand"));
 
-            Assert.Contains("IsSendRequestEnabled: True", After(output, "set CancellationDetails Moving abroad"));
-            Assert.Contains("PageTitle: Thank you", After(output, "run SendDeletionRequestCommand"));
+            Assert.Contains("IsSendRequestEnabled: True", After(output, "set CancellationDetails Moving abroad", -1));
+            Assert.Contains("PageTitle: Thank you", After(output, "run SendDeletionRequestCommand", -1));
             Shows(App.LastScreen(output), "== BuyersHomeViewModel ==", "IsUserLoggedIn: False");
         }
 
@@ -124,7 +111,7 @@ namespace Dranono.Mobile.Tests.Live
             var refused = output.Substring(0, output.IndexOf("$ set NameEntry.EntryValue Cal Caller", StringComparison.Ordinal));
             Shows(refused, "NameErrorText: Full name is required", "NumberEntry: PhoneNumberEntryType=DranonoProperty, IsRequired=True, ValidationIcon=Exclamation");
             Assert.DoesNotContain("[snackbar]", refused);
-            Assert.Contains("[snackbar] Thank you. We'll be in touch soon.", After(output, "run CallbackCommand"));
+            Assert.Contains("[snackbar] Thank you. We'll be in touch soon.", After(output, "run CallbackCommand", -1));
         }
 
         [Fact]
@@ -134,8 +121,8 @@ namespace Dranono.Mobile.Tests.Live
 
             var output = app.Run("menu", "run ShowContactDranonoCommand", "run SalesCallCommand", "run LettingsCallCommand", "run ShowFAQCommand");
 
-            Assert.Contains("[opens] browser tel:", After(output, "run SalesCallCommand"));
-            Assert.Contains("[opens] browser tel:", After(output, "run LettingsCallCommand"));
+            Assert.Contains("[opens] browser tel:", After(output, "run SalesCallCommand", -1));
+            Assert.Contains("[opens] browser tel:", After(output, "run LettingsCallCommand", -1));
             Shows(App.LastScreen(output), "== NativeWebViewModel ==", "Url: https://www.homesales.example/faqs", "PageTitle: FAQs");
         }
 
@@ -147,7 +134,7 @@ namespace Dranono.Mobile.Tests.Live
             var output = app.Run("run NavigateToLoginCommand", "run ForgotPasswordCommand", "set EmailEntry.EntryValue sam",
                 "set EmailEntry.EntryValue \"\"", "set EmailEntry.EntryValue sam.seller@example.com", "run SubmitNewPasswordRequestCommand");
 
-            Shows(After(output, "set EmailEntry.EntryValue \"\""), "EmailEntry: HasHadValue=True, IsRequired=True, ValidationIcon=Exclamation",
+            Shows(After(output, "set EmailEntry.EntryValue \"\"", -1), "EmailEntry: HasHadValue=True, IsRequired=True, ValidationIcon=Exclamation",
                 "IsSubmitButtonEnabled: False");
             Shows(App.LastScreen(output), "== ForgottenPasswordConfirmationViewModel ==",
                 "ConfirmationParagraph: If your provided email address is valid");

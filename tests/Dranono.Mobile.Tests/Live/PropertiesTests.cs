@@ -1,6 +1,7 @@
 using System.Linq;
 using Dranono.Mobile.Tests.Support;
 using Xunit;
+using static Dranono.Mobile.Tests.Support.App;
 
 namespace Dranono.Mobile.Tests.Live
 {
@@ -28,12 +29,6 @@ namespace Dranono.Mobile.Tests.Live
         {
             using var app = new App(_backend.Url);
             return app.Run(lines);
-        }
-
-        private static void Shows(string screen, params string[] parts)
-        {
-            foreach (var part in parts)
-                Assert.Contains(part, screen);
         }
 
         [Fact]

@@ -1,7 +1,7 @@
 using System.Linq;
 using Dranono.Mobile.Tests.Support;
 using Xunit;
-using static Dranono.Mobile.Tests.Live.AccountTests;
+using static Dranono.Mobile.Tests.Support.App;
 
 namespace Dranono.Mobile.Tests.Live
 {
@@ -36,11 +36,11 @@ namespace Dranono.Mobile.Tests.Live
                 "run SelectSuggestionCommand Suggestions[2]", "run ConfirmationCommand", "run NavigateToHomeCommand",
             }).Concat(LoginTests.Login("rory.register@example.com", "Rory-Pass-1")).Concat(new[] { "menu", "run ShowAccountDetailsCommand" }).ToArray());
 
-            Shows(After(output, "run SelectSuggestionCommand Suggestions[2]"), "== RegistrationManualAddressViewModel ==",
+            Shows(After(output, "run SelectSuggestionCommand Suggestions[2]", -1), "== RegistrationManualAddressViewModel ==",
                 "NameNumberEntry: HasHadValue=True, IsRequired=True, ValidationIcon=Tick, ValidationIconTintHex=#2BA072, IsEntryValid=True, EntryValue=3",
                 "IsConfirmButtonEnabled: True");
-            Assert.Contains("== RegistrationConfirmationViewModel ==", After(output, "run ConfirmationCommand"));
-            Assert.Contains("HeaderText=Hey Rory 👋", After(output, "run LoginCommand"));
+            Assert.Contains("== RegistrationConfirmationViewModel ==", After(output, "run ConfirmationCommand", -1));
+            Assert.Contains("HeaderText=Hey Rory 👋", After(output, "run LoginCommand", -1));
             Shows(App.LastScreen(output), "UserFullName: Mrs. Rory Register", "UserEmail: rory.register@example.com",
                 "PrimaryContactNumber: 07700 900456", "UserAddress: 3 Mock Street, WV2 4AB, Wolverhampton");
         }
@@ -57,8 +57,8 @@ namespace Dranono.Mobile.Tests.Live
                 "set CountyPicker.EntryValue CountyPicker.ItemsSource[2]", "run ConfirmationCommand", "run NavigateToHomeCommand",
             }).Concat(LoginTests.Login("max.manual@example.com", "Max-Pass-12")).Concat(new[] { "menu", "run ShowAccountDetailsCommand" }).ToArray());
 
-            Assert.Contains("IsConfirmButtonEnabled: False", After(output, "set CityEntry.EntryValue Dudley"));
-            Assert.Contains("== RegistrationConfirmationViewModel ==", After(output, "run ConfirmationCommand"));
+            Assert.Contains("IsConfirmButtonEnabled: False", After(output, "set CityEntry.EntryValue Dudley", -1));
+            Assert.Contains("== RegistrationConfirmationViewModel ==", After(output, "run ConfirmationCommand", -1));
             Assert.Contains("UserAddress: 21 Sample Way, DY1 4QA, Dudley", App.LastScreen(output));
         }
 
@@ -72,7 +72,7 @@ namespace Dranono.Mobile.Tests.Live
                 "set EmailEntry.EntryValue new.buyer@example.com", "run ContinueCommand", "set Password lowercase-1", "run ContinueCommand",
             }).ToArray());
 
-            Shows(After(output, "set EmailEntry.EntryValue bea.buyer@example.com"), "EmailErrorText: This email address is already registered",
+            Shows(After(output, "set EmailEntry.EntryValue bea.buyer@example.com", -1), "EmailErrorText: This email address is already registered",
                 "EmailAlreadyInUse: True", "IsFormValid: False");
             Assert.StartsWith("== RegistrationViewModel ==", App.LastScreen(output.Substring(0, output.IndexOf("$ set EmailEntry.EntryValue new.buyer"))));
             Shows(App.LastScreen(output), "== RegistrationCreatePasswordViewModel ==", "PasswordAtLeast8Chars: True",

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using Xunit;
 
 namespace Dranono.Mobile.Tests.Support
 {
@@ -74,6 +75,15 @@ namespace Dranono.Mobile.Tests.Support
             }
             ExitCode = process.ExitCode;
             return output.Result + errors.Result;
+        }
+
+        /// <summary>
+        /// Each part stands in the text.
+        /// </summary>
+        public static void Shows(string text, params string[] parts)
+        {
+            foreach (var part in parts)
+                Assert.Contains(part, text);
         }
 
         /// <summary>
