@@ -383,28 +383,24 @@ namespace Dranono.Mobile.Core.Account.ViewModels
         bool ShouldUpdate()
         {
             if (_customerProfileModel?.UserDetails != null && _customerProfileModel?.HomeAddress != null &&
-                _customerProfileModel.UserDetails.Title != null &&
                 _customerProfileModel.UserDetails.Forename != null &&
                 _customerProfileModel.UserDetails.Surname != null &&
                 _customerProfileModel.HomeAddress.Postcode != null &&
                 _customerProfileModel.HomeAddress.NameNumber != null &&
                 _customerProfileModel.HomeAddress.Street != null &&
-                _customerProfileModel.HomeAddress.Town != null &&
-                _customerProfileModel.HomeAddress.County != null &&
-                _customerProfileModel.UserDetails.PrimaryContactNumber != null)
+                _customerProfileModel.HomeAddress.Town != null)
             {
                 // Title and primary contact are compared by display text, and county by its key. A
-                // null title or primary-contact selection throws here, which ValidationUpdate
-                // catches.
-                shouldUpdate = !(_customerProfileModel.UserDetails.Title.Equals(TitleEntry.EntryValue.DisplayValue) &&
+                // null stored value or selection for these three is compared as null.
+                shouldUpdate = !(string.Equals(_customerProfileModel.UserDetails.Title, TitleEntry.EntryValue?.DisplayValue) &&
                                _customerProfileModel.UserDetails.Forename.Equals(FornameEntry.EntryValue) &&
                                _customerProfileModel.UserDetails.Surname.Equals(SurnameEntry.EntryValue) &&
                                _customerProfileModel.HomeAddress.Postcode.Equals(PostcodeEntry.EntryValue) &&
                                _customerProfileModel.HomeAddress.NameNumber.Equals(NameNumberEntry.EntryValue) &&
                                _customerProfileModel.HomeAddress.Street.Equals(StreetEntry.EntryValue) &&
                                _customerProfileModel.HomeAddress.Town.Equals(TownEntry.EntryValue) &&
-                               _customerProfileModel.HomeAddress.County.Equals(CountyPicker.EntryValue?.Value) &&
-                               _customerProfileModel.UserDetails.PrimaryContactNumber.Equals(PrimaryContactNumberEntry.EntryValue.DisplayValue));
+                               string.Equals(_customerProfileModel.HomeAddress.County, CountyPicker.EntryValue?.Key) &&
+                               string.Equals(_customerProfileModel.UserDetails.PrimaryContactNumber, PrimaryContactNumberEntry.EntryValue?.DisplayValue));
 
                 // The middle name is checked only when nothing above differs. A stored null with
                 // an entered value counts as a change.
@@ -469,8 +465,8 @@ namespace Dranono.Mobile.Core.Account.ViewModels
 
         /// <summary>
         /// Title and primary contact are looked up by display text and become null if they are
-        /// absent from the list. County is not looked up: the stored key is used as both key and
-        /// display value.
+        /// absent from the list. County is looked up by its stored key; a key absent from the list
+        /// is used as both key and display value.
         /// </summary>
         void MapCustomerProfileToView(CustomerProfileResponseModel cpm)
         {
@@ -488,7 +484,7 @@ namespace Dranono.Mobile.Core.Account.ViewModels
             OtherPhoneEntry.EntryValue = cpm.UserDetails.PhoneOther;
 
             var countyKey = cpm.HomeAddress.County;
-            CountyPicker.EntryValue = new StringKeyValuePair(countyKey, countyKey);
+            CountyPicker.EntryValue = CountyPicker.ItemsSource.FirstOrDefault(x => x.Key == countyKey) ?? new StringKeyValuePair(countyKey, countyKey);
 
             PrimaryContactNumberEntry.EntryValue = PrimaryContactNumberEntry.ItemsSource.FirstOrDefault(x => x.DisplayValue == cpm.UserDetails.PrimaryContactNumber);
         }
@@ -518,7 +514,7 @@ namespace Dranono.Mobile.Core.Account.ViewModels
                     NameNumber = NameNumberEntry.EntryValue,
                     Street = StreetEntry.EntryValue,
                     Town = TownEntry.EntryValue,
-                    County = CountyPicker.EntryValue?.Value,
+                    County = CountyPicker.EntryValue?.Key,
                     Country = _customerProfileModel?.HomeAddress?.Country
                 },
                 Timezone = _customerProfileModel?.UserDetails?.TimeZone ?? IanaTimeZone.EuropeLondon
