@@ -95,12 +95,12 @@ namespace Dranono.Mobile.Core.Appointments.ViewModels
             
             if (_refreshRequired)
             {
-                // Runs off the calling thread, so ViewAppeared returns before the load finishes
-                // and any exception stays inside LoadData's own catch.
-                Task.Run(async () =>
+                // Started on the calling thread without awaiting, so ViewAppeared returns before the
+                // load finishes; a failure outside LoadData's own catch is logged.
+                RefreshData().ContinueWith(t =>
                 {
-                    await RefreshData();
-                });
+                    _logger.Error(t.Exception, "Error refreshing appointments");
+                }, TaskContinuationOptions.OnlyOnFaulted);
             }
         }
 
