@@ -97,7 +97,10 @@ namespace Dranono.Mobile.Core.Appointments.ViewModels
                 // Dates must be loaded before PopulateDates runs, because PopulateDates reads
                 // _appointmentsResponseModel directly.
                 await LoadAvailableAppointents();
-                PopulateDates();
+                if (_appointmentsResponseModel != null)
+                {
+                    PopulateDates();
+                }
             }
         }
 
