@@ -69,7 +69,7 @@ namespace Dranono.Mobile.Core.Common.Base
             {
                 // A user who logs in after construction has no toolbar item yet, so it is built
                 // here on first message.
-                if (_badgeService == null)
+                if (_barAlertItem == null)
                 {
                     PerformInitialToolbarSetup();
                 }
