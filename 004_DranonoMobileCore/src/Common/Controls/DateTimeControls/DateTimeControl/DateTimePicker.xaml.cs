@@ -145,14 +145,14 @@ namespace Dranono.Mobile.Core.Common.Controls.DateTimeControls.DateTimeControl
             set => SetValue(EnableMultipleDateTimeSelectionProperty, value);
         }
 
-        public static readonly BindableProperty SelectedDateTimesProperty = BindableProperty.Create("SelectedDateTimes", typeof(Dictionary<DateTime, ObservableCollection<TimeViewModel>>), typeof(DateTimePicker), new Dictionary<DateTime, ObservableCollection<TimeViewModel>>(), BindingMode.TwoWay, null, OnSelectedDateTimesPropertyChanged);
+        public static readonly BindableProperty SelectedDateTimesProperty = BindableProperty.Create("SelectedDateTimes", typeof(Dictionary<DateTime, ObservableCollection<TimeViewModel>>), typeof(DateTimePicker), null, BindingMode.TwoWay, null, OnSelectedDateTimesPropertyChanged, defaultValueCreator: b => new Dictionary<DateTime, ObservableCollection<TimeViewModel>>());
 
         static void OnSelectedDateTimesPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var view = (DateTimePicker)bindable;
             var result = (Dictionary<DateTime, ObservableCollection<TimeViewModel>>)newValue;
 
-            if (result == null)
+            if (result == null || result.Count == 0)
             {
                 return;
             }
@@ -196,7 +196,7 @@ namespace Dranono.Mobile.Core.Common.Controls.DateTimeControls.DateTimeControl
             view.AllDateTimes = result;
 
             // An empty dictionary is stored but does not refresh date marks or the highlight.
-            if (result.Count > 0)
+            if (result != null && result.Count > 0)
             {
                 view.EnsureDatesAreSelected();
                 view.OnDateListUpdated();
@@ -369,7 +369,7 @@ namespace Dranono.Mobile.Core.Common.Controls.DateTimeControls.DateTimeControl
 
 		void HighlightDate(DateViewModel item)
 		{
-			var currentItem = DateList.FirstOrDefault(x => x.FullDate.Date == item.FullDate.Date);
+			var currentItem = DateList.FirstOrDefault(x => x.FullDate.Date == item?.FullDate.Date);
 
 		    // Re-highlighting the current day returns early, so its time list is not reloaded and
 		    // unsaved toggles stay on screen.
