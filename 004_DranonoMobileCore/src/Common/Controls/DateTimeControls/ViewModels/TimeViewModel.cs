@@ -193,7 +193,7 @@ namespace Dranono.Mobile.Core.Common.Controls.DateTimeControls.ViewModels
                     }
                     else if (value == TimeAvailabilityType.Cheap && !IsAvailable)
                     {
-                        AvailabilityText = "Available";
+                        AvailabilityText = "Unavailable";
                     }
                     else
                     {
