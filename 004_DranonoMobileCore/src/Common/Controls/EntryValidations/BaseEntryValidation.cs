@@ -64,15 +64,23 @@ namespace Dranono.Mobile.Core.Common.Controls.EntryValidations
         {
             // Starts as valid, so with no custom check every value passes. When both checks are
             // set, only the synchronous one runs.
-            IsEntryValid = true;
+            var isValid = true;
             if (ValidationMethod != null)
             {
-                IsEntryValid = ValidationMethod.Invoke(entryValue);
+                isValid = ValidationMethod.Invoke(entryValue);
             }
             else if (ValidationMethodAsync != null)
             {
-                IsEntryValid = await ValidationMethodAsync.Invoke(entryValue);
+                isValid = await ValidationMethodAsync.Invoke(entryValue);
             }
+
+            // A result for a value that is no longer the current one is dropped.
+            if (!EqualityComparer<T>.Default.Equals(entryValue, EntryValue))
+            {
+                return;
+            }
+
+            IsEntryValid = isValid;
 
             ValidationIconTintHex = IsEntryValid ? PassedValidationImageTint : FailedValidationImageTint;
             ValidationIcon = IsEntryValid ? PassedValidationImage : FailedValidationImage;
