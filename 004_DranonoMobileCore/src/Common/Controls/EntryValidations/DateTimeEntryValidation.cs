@@ -44,13 +44,17 @@ namespace Dranono.Mobile.Core.Common.Controls.EntryValidations
                 if (MinimumDate > entryValue.GetValueOrDefault())
                 {
                     ValidationIcon = FailedValidationImage;
+                    IsEntryValid = false;
                 }
                 else if (MaximumDate < entryValue.GetValueOrDefault())
                 {
                     ValidationIcon = FailedValidationImage;
+                    IsEntryValid = false;
                 }
-
-                await base.ValidateEntry(entryValue);
+                else
+                {
+                    await base.ValidateEntry(entryValue);
+                }
             }
             else
             {
