@@ -92,6 +92,18 @@ namespace Dranono.Mobile.Tests.Live
         }
 
         [Fact]
+        public void FirebaseSettings_AreSavedOnTheEnvironmentTheAppStartsWith()
+        {
+            using var app = new App(_backend.Server.Url);
+
+            var output = app.Run(new[] { "menu", "run ShowAboutCommand" }.Concat(DeveloperLogin)
+                .Concat(new[] { "run ViewFirebaseSettingsCommand", "set CrashReportsEnabled False", "run SaveChangesCommand" }).ToArray());
+
+            Assert.Contains("[alert] Environment updated: Environment updated. Restart app for the changes to take effect. [OK]", output);
+            Assert.Equal(0, app.ExitCode);
+        }
+
+        [Fact]
         public void TestCrash_IsReportedByTheGlobalExceptionHandler_AndEndsTheProgram()
         {
             using var app = new App(_backend.Server.Url);

@@ -20,8 +20,8 @@ namespace Dranono.Mobile.Core.Common.Infrastructure.Environment
             // over. Copying a null UKUsername or UKPassword with string.Copy throws.
             return new EnvironmentConfig(this.Environment)
             {
-                UKUsername = string.Copy(this.UKUsername),
-                UKPassword = string.Copy(this.UKPassword),
+                UKUsername = this.UKUsername == null ? null : string.Copy(this.UKUsername),
+                UKPassword = this.UKPassword == null ? null : string.Copy(this.UKPassword),
                 CrashReportingEnabled = this.CrashReportingEnabled
             };
         }
