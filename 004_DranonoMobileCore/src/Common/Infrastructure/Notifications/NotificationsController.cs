@@ -438,6 +438,7 @@ namespace Dranono.Mobile.Core.Common.Infrastructure.Notifications
             }
 
             // we have not successfully got a valid offer to navigate to, fall over to fail safe to offers page
+            _messageDialog.HideLoadingDialog();
             await _messageDialog.AlertAsync("Offer notification not available");
 
             var properties = new Dictionary<string, string>
@@ -459,6 +460,11 @@ namespace Dranono.Mobile.Core.Common.Infrastructure.Notifications
                 // The four lookups run one after another. Each of the three checks reports false
                 // on any failure or exception.
                 var propertyModel = await LoadPreactivePropertyModel(propertyId);
+                if (propertyModel == null)
+                {
+                    await _messageDialog.AlertAsync("Valuation report notification is not available");
+                    return;
+                }
                 var recordExists = await CheckPropertyComplianceRecordExists(propertyId);
                 var customerDetailsConfirmation = await CheckCustomerDetailsConfirmationRequired(propertyId);
                 var preActiveRegionActive = await CheckRegionRequiresCompliance(propertyId);
@@ -748,7 +754,8 @@ namespace Dranono.Mobile.Core.Common.Infrastructure.Notifications
 
             // Passing null for the date asks for everything. This happens after login with no
             // stored date, or after logout or a cache failure.
-            var response = await _notificationsCoreService.GetNotifications(userTaskJson, _lastFetchDate);
+            var requestFetchDate = _lastFetchDate;
+            var response = await _notificationsCoreService.GetNotifications(userTaskJson, requestFetchDate);
 
             if (response.Content != null && response.Content.Notifications != null)
             {
@@ -769,7 +776,7 @@ namespace Dranono.Mobile.Core.Common.Infrastructure.Notifications
                         var startIndex = response.Content.PageIndex + 1;
                         SpawnFetchNotificationsTask(startIndex,
                             pageCount: response.Content.PageCount,
-                            lastFetchDate: _lastFetchDate);
+                            lastFetchDate: requestFetchDate);
                     }
                     else if (filterUpdateTime.HasValue)
                     {
