@@ -146,12 +146,16 @@ namespace Dranono.Mobile.Core.Common.Infrastructure
                         loggedInUserSurname = profileResponse.Surname;
                         loggedInUserDOB = profileResponse.DateOfBirth;
 
-                        // Enum.Parse throws when PrimaryContactNumber is null or not a
-                        // ContactNumberType name, which lands in the general catch and fails the
-                        // login. The value is then turned into its friendly form and parsed again
+                        // When PrimaryContactNumber is null or not a ContactNumberType name,
+                        // primaryNumberType stays at its default and the switch below handles it.
+                        // Otherwise the value is turned into its friendly form and parsed again
                         // case-insensitively; if that second parse fails, primaryNumberType stays
                         // at its default and the switch below handles it.
-                        Enum.TryParse<ContactNumberType>(EnumHelper.ToFriendly((ContactNumberType?)(ContactNumberType)Enum.Parse(typeof(ContactNumberType), profileResponse.PrimaryContactNumber)), true, out var primaryNumberType);
+                        ContactNumberType primaryNumberType = default;
+                        if (Enum.TryParse<ContactNumberType>(profileResponse.PrimaryContactNumber, out var parsedNumberType))
+                        {
+                            Enum.TryParse<ContactNumberType>(EnumHelper.ToFriendly((ContactNumberType?)parsedNumberType), true, out primaryNumberType);
+                        }
 
                         switch (primaryNumberType)
                         {
