@@ -53,19 +53,25 @@ namespace Dranono.Mobile.Core.Common.ViewModels
             if (!ShouldLoadMore || RefreshCancellationSource.IsCancellationRequested)
                 return;
 
-            // The page number is advanced before the request, and a null result does not roll it
-            // back.
+            // The page number is advanced before the request, and a null result rolls it back.
             PagedListQueryModel.PageNumber++;
 
             var items = await LoadListItems(useCache, RefreshCancellationSource.Token);
 
             if (items == null)
+            {
+                PagedListQueryModel.PageNumber--;
                 return;
+            }
 
+            var count = 0;
             foreach (var item in items)
             {
                 ListItems.Add(item);
+                count++;
             }
+
+            ShouldLoadMore = count == PagedListQueryModel.PageSize;
         }
     }
 }
