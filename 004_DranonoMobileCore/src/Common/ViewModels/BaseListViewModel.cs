@@ -368,15 +368,16 @@ namespace Dranono.Mobile.Core.Common.ViewModels
                 }
 
                 _cachedRefreshCancellationSource = new CancellationTokenSource();
+                var refreshToken = RefreshCancellationSource.Token;
 
 
                 Task.Run(async () =>
                 {
-                    var newItems = await LoadListItems(true, RefreshCancellationSource.Token);
+                    var newItems = await LoadListItems(true, refreshToken);
 
                     if (newItems == null)
                     {
-                        newItems = await LoadListItems(false, RefreshCancellationSource.Token);
+                        newItems = await LoadListItems(false, refreshToken);
 
                         if (newItems == null)
                         {
@@ -427,6 +428,7 @@ namespace Dranono.Mobile.Core.Common.ViewModels
 
             // A new token source is made per refresh; cancelled sources are not reused.
             RefreshCancellationSource = new CancellationTokenSource();
+            var refreshToken = RefreshCancellationSource.Token;
 
             try
             {
@@ -435,7 +437,7 @@ namespace Dranono.Mobile.Core.Common.ViewModels
 
                 Task.Run(async () =>
                 {
-                    var newItems = await LoadListItems(false, RefreshCancellationSource.Token);
+                    var newItems = await LoadListItems(false, refreshToken);
 
                     // Skips reassigning ListItems when the content is unchanged, which avoids
                     // redrawing the list on every refresh.
@@ -443,7 +445,7 @@ namespace Dranono.Mobile.Core.Common.ViewModels
                     {
                         var items = new RangeSupportObservableCollection<TList>(newItems);
 
-                        if (RefreshCancellationSource.IsCancellationRequested)
+                        if (refreshToken.IsCancellationRequested)
                         {
                             PageStateManager.SetNoResultsState(0);
                             OnLoadedListItems(false);
@@ -452,7 +454,7 @@ namespace Dranono.Mobile.Core.Common.ViewModels
 
                         ListItems = items;
                     }
-                    else if (RefreshCancellationSource.IsCancellationRequested)
+                    else if (refreshToken.IsCancellationRequested)
                     {
                         PageStateManager.SetNoResultsState(0);
                         OnLoadedListItems(false);
@@ -460,7 +462,7 @@ namespace Dranono.Mobile.Core.Common.ViewModels
                     }
 
                     OnLoadedListItems(false);
-                }, RefreshCancellationSource.Token)
+                }, refreshToken)
                     .HandleFault("RefreshData");
             }
             catch (Exception e)
