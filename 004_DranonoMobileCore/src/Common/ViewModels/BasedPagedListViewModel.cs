@@ -126,7 +126,10 @@ namespace Dranono.Mobile.Core.Common.ViewModels
                 return;
 
             if (context.IsOnline)
+            {
+                context.IsPullToRefreshEnabled = true;
                 context.RefreshData();
+            }
             else
                 context.UpdateOfflinePageState();
         }
@@ -180,6 +183,8 @@ namespace Dranono.Mobile.Core.Common.ViewModels
                 PageStateManager.SetErrorState(ListItems.Count);
                 ErrorHandler.HandleServiceException(exception);
             }
+
+            PageState = PageStateManager.PageState;
         }
     }
 }
