@@ -35,6 +35,7 @@ namespace Dranono.Mobile.Core.Common.Views
             // content and the gesture stays as it was.
             if (WebViewControl == null || viewModel == null || string.IsNullOrEmpty(viewModel.Url))
             {
+                viewModel?.OnLoadFinishedSuccess();
                 _messageDialog.ErrorAlert("Sorry, the Street View is not available at the moment. Please try later.");
                 return;
             }
@@ -51,12 +52,11 @@ namespace Dranono.Mobile.Core.Common.Views
                 };
             });
 
-            // Returning true keeps the timer repeating every two seconds for as long as the app
-            // runs; each appearance starts another one.
+            // Returning false makes the timer fire once, two seconds after each appearance.
             Device.StartTimer(TimeSpan.FromSeconds(2), () =>
             {
                 viewModel?.OnLoadFinishedSuccess();
-                return true;
+                return false;
             });
 
             // Turning off the side menu swipe stops horizontal drags inside the embedded view from
