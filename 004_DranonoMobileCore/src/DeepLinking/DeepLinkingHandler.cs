@@ -132,9 +132,9 @@ namespace Dranono.Mobile.Core.DeepLinking
             var queryString = GetQueryString(link.AbsoluteUri);
             var parametersQuery = HttpUtility.ParseQueryString(queryString);
 
-            // A key missing before "=" comes out of ParseQueryString as null, and a null
-            // dictionary key throws here.
-            var parameters = parametersQuery.AllKeys.ToDictionary(key => key, key => parametersQuery[key]);
+            // A key missing before "=" comes out of ParseQueryString as null, and such keys are
+            // skipped here.
+            var parameters = parametersQuery.AllKeys.Where(key => key != null).ToDictionary(key => key, key => parametersQuery[key]);
 
             var eventProperties = new Dictionary<string, string>()
             {

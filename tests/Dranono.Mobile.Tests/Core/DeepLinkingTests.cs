@@ -27,6 +27,7 @@ namespace Dranono.Mobile.Tests.Core
 
         [Theory]
         [InlineData(Site + "property-for-sale/3-bed-house-98765", "pba://listingDetails", "PropertyId", 98765)]
+        [InlineData(Site + "property-for-sale/3-bed-house-98765?app", "pba://listingDetails", "PropertyId", 98765)]
         [InlineData(Site + "Messages/5c2b381a", "pba://messagingchat/loginrequired", "ThreadId", "5c2b381a")]
         [InlineData(Site + "appointment#!edit?EventId=42", "pba://appointmentDetails", "AppointmentId", 42)]
         [InlineData(Site + "seller#!manageOffers?tab=1", "pba://offersListTabs", null, null)]
