@@ -142,7 +142,10 @@ namespace Dranono.Mobile.Core.Diary.ViewModels
                     await NavigateBackWithResult(DeletedItem.Id);
                 }
                 _messageDialog.HideLoadingDialog();
-                _messageDialog.ShowToast("Availability deleted");
+                if (DeletedItem != null)
+                {
+                    _messageDialog.ShowToast("Availability deleted");
+                }
             }
         }
 
