@@ -572,7 +572,7 @@ namespace Dranono.Mobile.Core.Diary.ViewModels
         {
             // The conversation is opened about the first of the user's properties, the same one
             // the agent details came from.
-            var firstProperty = UsersProperties.FirstOrDefault();
+            var firstProperty = UsersProperties?.FirstOrDefault();
 
             if (firstProperty == null)
             {
