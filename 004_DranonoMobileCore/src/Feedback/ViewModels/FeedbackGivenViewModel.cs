@@ -153,7 +153,12 @@ namespace Dranono.Mobile.Core.Feedback.ViewModels
             _pageNumber = 0;
             // Loading is queued on the main thread because the view model adds to the bound
             // collection in place.
-            _taskRunner.BeginInvokeOnMainThread(async () => await GetFeedback());
+            _taskRunner.BeginInvokeOnMainThread(async () =>
+            {
+                await GetFeedback();
+                ShowFeedbackGivenList = Feedback.Any();
+                ShowFeedbackPlaceHolder = !Feedback.Any();
+            });
         }
     }
 }
