@@ -361,8 +361,11 @@ namespace Dranono.Mobile.Core.Feedback.ViewModels
 
                 // Any page that returns a summary replaces the totals and averages.
                 _hasMorePages = !feedbackResponse.Content.PagingMetaData.IsLastPage;
-                // Reset first so that a response without a summary shows no received feedback.
-                HasReceivedFeedback = false;
+                // Reset on the first page so that a first page without a summary shows no received feedback.
+                if (_pageNumber == 1)
+                {
+                    HasReceivedFeedback = false;
+                }
 
                 if (feedbackResponse.Content.FeedbackSummary != null)
                 {
