@@ -176,9 +176,14 @@ namespace Dranono.Mobile.Core.Feedback.ViewModels
             }
             catch (Exception e)
             {
-                // An exception is only tracked, and control continues to the success messages and
-                // navigation below.
+                // An exception is tracked and an alert is shown, so the success messages and
+                // navigation below are skipped.
                 _eventTrackerService.TrackException(e, EventAreaTypes.FeedbackInt, "LeaveFeedbackViewModel.LeaveFeedback");
+                await _messageDialog.AlertAsync("It’s not you, it’s us. We’re working on getting this fixed. Please try again later.",
+                    "Sorry! Something’s gone wrong",
+                    "OK");
+
+                return;
             }
 
             _appMessagingCenter.PublishRefreshFeedbackMessage(this);
