@@ -6,7 +6,7 @@ namespace Dranono.Mobile.Core.Helpers
 {
     public static class HTMLToPlainTextHelper
     {
-        private const string TagWhiteSpace = @"(>|$)(\W|\n|\r)+<";
+        private const string TagWhiteSpace = @">(\s|\n|\r)+<";
         private const string StripFormatting = @"<[^>]*(>|$)";
         private const string LineBreak = @"<(br|BR)\s{0,1}\/{0,1}>";
         private static readonly Regex LineBreakRegex = new Regex(LineBreak, RegexOptions.Multiline);
@@ -22,7 +22,7 @@ namespace Dranono.Mobile.Core.Helpers
             var returnText = html;
 
             returnText = WebUtility.HtmlDecode(returnText);
-            // Collapses the non-word gap between tags so that formatting whitespace does not reach
+            // Collapses the whitespace gap between tags so that formatting whitespace does not reach
             // the text.
             returnText = TagWhiteSpaceRegex.Replace(returnText, "><");
             returnText = LineBreakRegex.Replace(returnText, Environment.NewLine);
