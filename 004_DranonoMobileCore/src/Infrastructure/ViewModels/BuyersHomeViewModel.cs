@@ -506,7 +506,10 @@ namespace Dranono.Mobile.Core.Infrastructure.ViewModels
             _eventTrackerService.TrackEvent("BuyersHP_NearestPropertySearch");
 
             await SearchForNearestProperties();
-            MapNearestPropertResultsToItems(NearestProperties);
+            if (NearestProperties != null)
+            {
+              MapNearestPropertResultsToItems(NearestProperties);
+            }
 
             IsLoadingPropertiesNearYou = false;
             ShowNearestProperties = true;
@@ -525,6 +528,7 @@ namespace Dranono.Mobile.Core.Infrastructure.ViewModels
       }
       catch (Exception e)
       {
+        IsLoadingPropertiesNearYou = false;
         _eventTrackerService.TrackException(e, EventAreaTypes.ScreenLayout, "SetCurrentLocation");
       }
       finally
