@@ -169,7 +169,7 @@ namespace Dranono.Mobile.Core.Infrastructure.ViewModels
                 return;
             }
 
-            _messageDialog.ShowSnackbar("Notification removed", "UNDO", RestoreRemovedNotification, RemoveNotificationCallBack);
+            _messageDialog.ShowSnackbar("Notification removed", "UNDO", RestoreRemovedNotification, () => DeleteRemovedNotification(notificationItem));
             // The index is taken before removal so that undo puts the item back where it was.
             LastDeletedNotificationIndex = NotificationsList.IndexOf(notificationItem);
             NotificationRemoved = notificationItem;
@@ -206,14 +206,24 @@ namespace Dranono.Mobile.Core.Infrastructure.ViewModels
         /// </summary>
         public async Task RemoveNotificationCallBack()
         {
-            if (NotificationsToBeRemoved?.Count == 0)
+            if (NotificationRemoved == null)
             {
                 return;
             }
 
-            var id = NotificationRemoved!.NotificationId;
+            await DeleteRemovedNotification(NotificationRemoved);
+        }
+
+        private async Task DeleteRemovedNotification(NotificationItemViewModel notificationItem)
+        {
+            if (NotificationsToBeRemoved == null || !NotificationsToBeRemoved.Contains(notificationItem))
+            {
+                return;
+            }
+
+            var id = notificationItem.NotificationId;
             await _notificationsController.DeleteNotification(id);
-            NotificationsToBeRemoved.RemoveAll(x=>x.NotificationId.Equals(id));
+            NotificationsToBeRemoved?.RemoveAll(x=>x.NotificationId.Equals(id));
         }
 
         public async Task RemoveNotifications()
@@ -223,16 +233,13 @@ namespace Dranono.Mobile.Core.Infrastructure.ViewModels
                 return;
             }
 
-            // Deletions run on a pool thread in parallel. Each DeleteNotification call is started
-            // but not awaited, so the list is cleared while requests may still be running.
+            // Deletions are started from a pool thread and run in parallel. All of them are
+            // awaited before the list is cleared.
+            var itemsToDelete = NotificationsToBeRemoved.ToList();
             await Task.Run(() =>
             {
                 // As this could take sometime doing it in a UI thread can freeze the application
-                Parallel.ForEach(NotificationsToBeRemoved!, item =>
-                {
-                    _notificationsController.DeleteNotification(item.NotificationId);
-                });
-
+                return Task.WhenAll(itemsToDelete.Select(item => _notificationsController.DeleteNotification(item.NotificationId)));
             });
 
             NotificationsToBeRemoved.Clear();
