@@ -35,7 +35,7 @@ namespace Dranono.Mobile.Core.Messaging.Extensions
             {
 				if (node != null)
 				{
-				    var latestMessageFromThreadResponse = GetLatestMessageFromThreadResponse(node);
+				    var latestMessageFromThreadResponse = node.Participants != null ? GetLatestMessageFromThreadResponse(node) : null;
                     if (latestMessageFromThreadResponse != null && node.Participants != null)
                     {
                         // First throws if every participant is the logged-in user, so a thread
@@ -94,7 +94,7 @@ namespace Dranono.Mobile.Core.Messaging.Extensions
 			{
 				PropertyId = thread.Property?.Id,
 				Date = first.Date,
-				OtherPartyName = otherParticipant.Contact.Forename+ " " + otherParticipant.Contact.Surname,
+				OtherPartyName = otherParticipant.Contact?.Forename+ " " + otherParticipant.Contact?.Surname,
 				IsFromOtherParty = isFromOtherParty,
 				Body = first.Body,
 				ThreadId = thread.Id,
@@ -103,7 +103,7 @@ namespace Dranono.Mobile.Core.Messaging.Extensions
 				OtherPartyId = otherParticipant.UserId,
 				RecipientId = first.Recipient.UserId,
 				SenderId = first.Sender.UserId,
-                SenderName = first.Sender.Contact.Forename+" "+first.Sender.Contact.Surname,
+                SenderName = first.Sender.Contact?.Forename+" "+first.Sender.Contact?.Surname,
 				HasBeenViewed = hasBeenViewed
 			};
 		}
@@ -120,7 +120,7 @@ namespace Dranono.Mobile.Core.Messaging.Extensions
 
 			foreach(var participant in otherParticipants)
 			{
-				if(participant.Contact.Forename!=null && !participant.Contact.Forename.Equals(""))
+				if(participant.Contact?.Forename!=null && !participant.Contact.Forename.Equals(""))
 				{	
 					// Puts a separator before every name except the first, e.g. "Ann Lee, Bob
 					// Ray".
