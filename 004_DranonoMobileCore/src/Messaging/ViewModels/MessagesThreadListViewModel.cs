@@ -178,6 +178,10 @@ namespace Dranono.Mobile.Core.Messaging.ViewModels
 
             Refreshing = true;
 
+            // Cleared before loading, so a failed refresh is not retried automatically on the
+            // next appearance unless LoadListItems sets it again.
+            RefreshRequired = false;
+
             try
             {
                 await _taskRunner.Run(LoadListItems);
@@ -189,9 +193,6 @@ namespace Dranono.Mobile.Core.Messaging.ViewModels
             }
             finally
             {
-                // Cleared even on failure, so a failed refresh is not retried automatically on the
-                // next appearance unless LoadListItems set it again.
-                RefreshRequired = false;
                 Refreshing = false;
             }
         }
@@ -359,7 +360,7 @@ namespace Dranono.Mobile.Core.Messaging.ViewModels
                 var good = propertyId == null
                            || propertyId == allMessagesPropertyId // show all
                            || (propertyId > generalMessagesPropertyId && propertyId == conversationListItem.LatestMessage.PropertyId) // show by property
-                           || (propertyId == generalMessagesPropertyId && conversationListItem.LatestMessage.PropertyId == null); // show general only
+                           || (propertyId == generalMessagesPropertyId && (conversationListItem.LatestMessage.PropertyId == null || conversationListItem.LatestMessage.PropertyId == generalMessagesPropertyId)); // show general only
 
                 if (good)
                 {
