@@ -194,15 +194,23 @@ namespace Dranono.Mobile.Core.Offers.ViewModels
             }
         }
 
-        private void RefreshOffers()
+        private async void RefreshOffers()
         {
-            Offers.Clear();
-            _pageNumber = 0;
-            _hasMorePages = false;
+            try
+            {
+                Offers.Clear();
+                _pageNumber = 0;
+                _hasMorePages = false;
 
-            // The fetch runs on a worker thread and is not awaited, so Offers is filled off the UI
-            // thread and exceptions from it are not observed here.
-            Task.Run(GetOffers);
+                // The fetch is awaited on the calling thread so Offers is filled on the UI thread.
+                await GetOffers();
+                ShowOffersPlaceHolder = !Offers.Any();
+                ShowOffersMadeList = Offers.Any();
+            }
+            catch (Exception ex)
+            {
+                _eventTrackerService.TrackException(ex, EventAreaTypes.UnhandledException, "OffersMadeViewModel.RefreshOffers", additionalData: AppGlobals.ToDictionary(true));
+            }
         }
     }
 }
