@@ -411,15 +411,16 @@ namespace Dranono.Mobile.Core.Offers.ViewModels
             }
         }
 
-        private void RefreshOffers()
+        private async void RefreshOffers()
         {
             // _hasMorePages is not reset here; GetOffers clears it before requesting.
             Offers = new ObservableCollection<PropertyOfferViewModel>();
             _pageNumber = 0;
-            // Fired without awaiting, so ViewAppeared returns at once and the fetch runs off the
-            // calling thread; Offers is replaced first so the fetched offers are added to an empty
-            // list.
-            Task.Run(() => GetOffers());
+            // Fired without awaiting, so ViewAppeared returns at once and the fetch continues on the
+            // calling thread's context; Offers is replaced first so the fetched offers are added to
+            // an empty list.
+            await GetOffers();
+            ShowOffersPlaceHolder = !Offers.Any();
         }
     }
 
