@@ -231,12 +231,12 @@ namespace Dranono.Mobile.Core.Property.ViewModels.Base
         {
             var initialStateAndOrTimeout = false;
 
-            // Only the Loading state counts as initial; every other state, including Initial and
-            // Timeout, returns false.
+            // Only the Initial and Timeout states count as initial; every other state returns false.
             var pageState = GetCurrentTabState(category);
             switch (pageState)
             {
-                case PageState.Loading:
+                case PageState.Initial:
+                case PageState.Timeout:
                     initialStateAndOrTimeout = true;
                     break;
             }
@@ -676,6 +676,7 @@ namespace Dranono.Mobile.Core.Property.ViewModels.Base
                                  if (tokenSource.IsCancellationRequested)
                                  {
                                      SetStateForTabStateManager(PageState.NoResults, category);
+                                     SetTabStateViaStateManager(category);
                                      OnLoadedListItems(false, category);
                                      return;
                                  }
@@ -685,6 +686,7 @@ namespace Dranono.Mobile.Core.Property.ViewModels.Base
                              else if (tokenSource.IsCancellationRequested)
                              {
                                  SetStateForTabStateManager(PageState.NoResults, category);
+                                 SetTabStateViaStateManager(category);
                                  OnLoadedListItems(false, category);
                                  return;
                              }
