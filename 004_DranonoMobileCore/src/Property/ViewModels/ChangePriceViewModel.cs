@@ -112,21 +112,29 @@ namespace Dranono.Mobile.Core.Property.ViewModels
             // path.
             MessageDialog.ShowLoadingDialog(string.Empty, MessageDialogMaskType.Black);
 
-            var result = await _propertyService.CanEditPrice(SelectedProperty.Id);
-
-            if (!result.IsSuccessStatusCode)
+            try
             {
-                ErrorHandler.HandleServiceException(result.FailedException(), "");
-                MessageDialog.HideLoadingDialog();
-                return false;
-            }
-            // When editing is blocked, the reason the service gives is kept for display; otherwise
-            // the previous reason is left in place.
-            IsEditingDisabled = !result.Content.Value;
-            if (IsEditingDisabled) BlockedReason = result.Content.Reason;
+                var result = await _propertyService.CanEditPrice(SelectedProperty.Id);
 
-            MessageDialog.HideLoadingDialog();
-            return true;
+                if (!result.IsSuccessStatusCode)
+                {
+                    ErrorHandler.HandleServiceException(result.FailedException(), "");
+                    MessageDialog.HideLoadingDialog();
+                    return false;
+                }
+                // When editing is blocked, the reason the service gives is kept for display; otherwise
+                // the previous reason is left in place.
+                IsEditingDisabled = !result.Content.Value;
+                if (IsEditingDisabled) BlockedReason = result.Content.Reason;
+
+                MessageDialog.HideLoadingDialog();
+                return true;
+            }
+            catch
+            {
+                MessageDialog.HideLoadingDialog();
+                throw;
+            }
         }
 
         void OnRangeChange()
