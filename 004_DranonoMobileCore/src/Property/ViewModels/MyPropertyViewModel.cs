@@ -286,10 +286,9 @@ namespace Dranono.Mobile.Core.Property.ViewModels
                 var expert = user.Property?.Expert;
                 var forename = expert?.Contact?.Forename;
                 var surname = expert?.Contact?.Surname;
-                // Phones is dereferenced without a null check once an expert exists; a missing
-                // list throws and ends up in the catch below. With no primary phone the number
+                // A missing phone list leaves the number null. With no primary phone the number
                 // stays null and is passed to the dialer as is.
-                _otherPartyPhoneNumber = expert?.Phones.FirstOrDefault(x => x.Primary)?.Number;
+                _otherPartyPhoneNumber = expert?.Phones?.FirstOrDefault(x => x.Primary)?.Number;
                 // 0 means "no expert"; SetupUIVisibility hides the agent card on that value.
                 OtherPartyUserId = expert?.UserId ?? 0;
 
