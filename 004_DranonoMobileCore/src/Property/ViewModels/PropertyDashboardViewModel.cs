@@ -127,6 +127,8 @@ namespace Dranono.Mobile.Core.Property.ViewModels
                 // Unlike the handler above, this one has no null check on self before using it.
                 var self = weakSelf.Target as PropertyDashboardViewModel;
 
+                try
+                {
                 var activeProperties = await self._propertyService.GetProperties(PropertyServiceOptionsHelper.UserTaskJson);
 
                 if (activeProperties.Content == null)
@@ -137,6 +139,11 @@ namespace Dranono.Mobile.Core.Property.ViewModels
                 var selectedProperty = properties.SelectMany(x => x).FirstOrDefault(x => x.Id == sender.PropertyId);
 
                 self.SelectedProperty = (PropertyModel)selectedProperty;
+                }
+                catch (Exception e)
+                {
+                    e.HandleUnexpectedError();
+                }
             });
         }
 
