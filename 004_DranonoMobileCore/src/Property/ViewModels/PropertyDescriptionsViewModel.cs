@@ -70,12 +70,12 @@ namespace Dranono.Mobile.Core.Property.ViewModels
             var highlightsString = new StringBuilder();
             if (PropertyHighlights != null)
             {
-                // Stops at the first null or empty entry, so any points after it are dropped.
+                // Skips null or empty entries and keeps the points after them.
                 foreach (var point in PropertyHighlights)
                 {
                     if(string.IsNullOrEmpty(point))
                     {
-                        break;
+                        continue;
                     }
 
                     AppendPoint(highlightsString, point);
