@@ -165,16 +165,16 @@ namespace Dranono.Mobile.Core.Property.ViewModels
 
                 _taskRunner.BeginInvokeOnMainThread(() =>
                 {
-                    // This branch depends on the current Items count at dispatch time, not on
-                    // savedProperties. During a refresh the shimmer rows make the count non-zero.
-                    if (Items.Count > 0)
+                    // This branch depends on the list built for this load, not on the current
+                    // Items, so shimmer rows do not affect it.
+                    if (savedProperties.Count > 0)
                     {
                         Items = savedProperties;
                         ShowEmptyState = false;
                     }
                     else
                     {
-                        Items.Clear();
+                        Items = savedProperties;
                         ShowEmptyState = true;
                     }
                 });
