@@ -70,11 +70,13 @@ namespace Dranono.Mobile.Tests.Live
         {
             using var app = new App(_backend.Url);
 
-            var screens = Screens(app.Run(PickPlace("dudley").Concat(new[]
+            var output = app.Run(PickPlace("dudley").Concat(new[]
             {
                 "set SalesChannel ForRent", "run SearchCommand", "back",
                 "set SalesChannel ForSale", "set LowerSelectedBedrooms LowerBedroomsCollection[12]", "run SearchCommand",
-            }).ToArray()));
+                "run SortResultsCommand", "Lowest Price",
+            }).ToArray());
+            var screens = Screens(output.Split("$ run SortResultsCommand")[0]);
 
             // Nothing to rent near Dudley and no filter chosen: the empty item asks for a wider search.
             Assert.Contains("Properties (1):\n    [1] EmptyStateDescription=Please amend your filters", screens[^5]);
@@ -82,6 +84,10 @@ namespace Dranono.Mobile.Tests.Live
             Assert.Contains("EmptyStateDescription: Take a look at the properties we’ve found within your search area below.", screens[^1]);
             Assert.Contains("DidReSearchHappen: True", screens[^1]);
             Assert.Contains("Id=6121, Title=3 bedroom semi-detached house", screens[^1]);
+            // A sort then lists each of them once, still below that message.
+            var sorted = App.After(output, "Lowest Price");
+            Assert.Equal(1, sorted.Split("Id=6121,").Length - 1);
+            Assert.Contains("EmptyStateDescription: Take a look at the properties", sorted);
         }
 
         [Fact]

@@ -159,6 +159,7 @@ namespace Dranono.Mobile.Core.PropertySearch.ViewModels
             // without showing an error.
             if (!searchResult.IsSuccessStatusCode || searchResult.Content == null)
             {
+                query.PageNumber--;
                 return null;
             }
 
@@ -197,12 +198,12 @@ namespace Dranono.Mobile.Core.PropertySearch.ViewModels
             // search and set DidReSearchHappen.
             var properties = SearchResultsWithSurveyItem(searchResult.Content.Properties);
             IsReSearchEmpty = DidReSearchHappen && searchResult.Content.Properties.Count == 0;
-            // On Android, fallback results are appended after the existing rows, which hold the
-            // empty-state item, so the message stays above the alternatives. A new collection is
-            // built so the list rebinds.
+            // On Android, fallback results follow the existing empty-state item, so the message
+            // stays above the alternatives; earlier results are left out, so a sort after a fallback
+            // does not repeat them. A new collection is built so the list rebinds.
             if (_deviceService.IsAndroid() && Properties != null && DidReSearchHappen && !IsReSearchEmpty)
             {
-                IEnumerable<IPropertySearchResultBaseItem> finalResults = Properties.Concat(properties);
+                IEnumerable<IPropertySearchResultBaseItem> finalResults = Properties.Where(x => x is PropertySearchEmptyItemViewModel).Concat(properties);
                 Properties = new MvxObservableCollection<IPropertySearchResultBaseItem>(finalResults);
                 return;
             }
@@ -224,12 +225,15 @@ namespace Dranono.Mobile.Core.PropertySearch.ViewModels
 		{
 			var messageDialogConfig = isSort ? "Sorting..." : "Searching...";
 			_messageDialog.ShowLoadingDialog(messageDialogConfig);
+			try
+			{
 			await _locationServiceWrapper.GeocodeQueryModel(_searchCoordinator.QueryModel);
-            // A 0,0 result means geocoding failed. Navigation goes back, but the method continues
-            // and still runs the search.
+            // A 0,0 result means geocoding failed. Navigation goes back and the method stops
+            // without searching.
             if (_searchCoordinator.QueryModel.Latitude == "0" && _searchCoordinator.QueryModel.Longitude == "0")
             {
                 _navigationService.GoBackView();
+                return;
             }
 
 			var propertySearchCriteria = new SearchPropertyCriteria().GetData("PropertySearchCriteria");
@@ -248,7 +252,11 @@ namespace Dranono.Mobile.Core.PropertySearch.ViewModels
 			_appMessagingCenter.PublishRefreshHomePageMessage(this, _homePageNavigationService.CurrentUserHomePage);
 
 			await PerformingSearch();
-			_messageDialog.HideLoadingDialog();
+			}
+			finally
+			{
+				_messageDialog.HideLoadingDialog();
+			}
 			// This replaces the text set in HandleSortResults with the query model's own wording
 			// for the sort.
 			SortSettingMessage = _searchCoordinator.QueryModel.GetSortSettingMessage();
