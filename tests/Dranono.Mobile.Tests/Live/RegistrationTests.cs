@@ -32,10 +32,12 @@ namespace Dranono.Mobile.Tests.Live
 
             var output = app.Run(Details("rory.register@example.com").Concat(new[]
             {
-                "set Password Rory-Pass-1", "run ContinueCommand", "set Postcode WV2 4AB", "run PostcodeLookUpCommand",
+                "show RegistrationRequest.AllowEmailMarketing", "set Password Rory-Pass-1", "run ContinueCommand", "set Postcode WV2 4AB", "run PostcodeLookUpCommand",
                 "run SelectSuggestionCommand Suggestions[2]", "run ConfirmationCommand", "run NavigateToHomeCommand",
             }).Concat(LoginTests.Login("rory.register@example.com", "Rory-Pass-1")).Concat(new[] { "menu", "run ShowAccountDetailsCommand" }).ToArray());
 
+            // Marketing emails were not chosen, so the request does not allow them.
+            Assert.Contains("RegistrationRequest.AllowEmailMarketing: False", output);
             Shows(After(output, "run SelectSuggestionCommand Suggestions[2]", -1), "== RegistrationManualAddressViewModel ==",
                 "NameNumberEntry: HasHadValue=True, IsRequired=True, ValidationIcon=Tick, ValidationIconTintHex=#2BA072, IsEntryValid=True, EntryValue=3",
                 "IsConfirmButtonEnabled: True");

@@ -284,7 +284,7 @@ public class RegistrationViewModel :BaseRegistrationViewModel
         RegistrationRequest = new RegistrationRequestModel
         {
             Source = "App",
-            AllowEmailMarketing = !AllowEmailMarketing,
+            AllowEmailMarketing = AllowEmailMarketing,
             User = new RegistrationRequestModel.UserModel
             {
                 PublicUserId = guid,
