@@ -427,7 +427,7 @@ namespace Dranono.Mobile.Core.Valuations.ViewModels
                 {"Area", "ValuationReport"},
                 {
                     "ToLet",
-                    ValuationReport.ForLet == true ? AppResources.YesWord : AppResources.NoWord
+                    ValuationReport?.ForLet == true ? AppResources.YesWord : AppResources.NoWord
                 }
             };
 
@@ -463,6 +463,9 @@ namespace Dranono.Mobile.Core.Valuations.ViewModels
 
         private async Task MessageLpe()
         {
+            if (ValuationReport == null)
+                return;
+
             var viewModelArgument = new Dictionary<string, object>
             {
                 { "PropertyId", ValuationReport.PropertyId },
