@@ -258,7 +258,7 @@ namespace Dranono.Mobile.Droid.Controls
                 return;
             }
             var leftOverWidth = containerWidth - minSpacingWidthNeeded;
-            if (leftOverWidth != 0)
+            if (leftOverWidth != 0 && chipCount > 1)
             {
                 var denominator = (chipCount - 1);
                 double spacing = leftOverWidth / denominator;
