@@ -108,7 +108,7 @@ namespace Dranono.Mobile.Droid.Controls
                 ObscureTextButton.Text = "HIDE";
                 // Visible password variation shows the characters while keeping password-style
                 // keyboard behaviour.
-                TextEntry.InputType = InputTypes.TextVariationVisiblePassword;
+                TextEntry.InputType = InputTypes.ClassText | InputTypes.TextVariationVisiblePassword;
             }
             else if (ObscureTextButton.Text == "HIDE")
             {
