@@ -63,11 +63,11 @@ namespace Dranono.Mobile.Droid.Controls
             // by default.
             var lineWasVisible = styledAttrs.GetBoolean(Resource.Styleable.IconTitleCard_android_lineSeparatorIsVisible, true);
             LineSeparatorIsVisible = lineWasVisible;
-            var imageColor = styledAttrs.GetColor(Resource.Styleable.IconTitleCard_android_iconColor, Resource.Color.BlackPen);
+            var imageColor = styledAttrs.GetColor(Resource.Styleable.IconTitleCard_android_iconColor, context.Resources.GetColor(Resource.Color.BlackPen));
             // A single tint colours both the icon and the chevron.
             _titleIconImageView.SetColorFilter(imageColor);
             _chevronImageView.SetColorFilter(imageColor);
-            var titleColor = styledAttrs.GetColor(Resource.Styleable.IconTitleCard_android_titleTextColor, Resource.Color.BlackPen);
+            var titleColor = styledAttrs.GetColor(Resource.Styleable.IconTitleCard_android_titleTextColor, context.Resources.GetColor(Resource.Color.BlackPen));
             _titleTextView.SetTextColor(titleColor);
             var chevronIsVisible = styledAttrs.GetBoolean(Resource.Styleable.IconTitleCard_android_chevronIsVisible, false);
             // A hidden chevron uses Invisible rather than Gone, so it still takes up its space in
