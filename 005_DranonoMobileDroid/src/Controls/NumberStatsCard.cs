@@ -75,13 +75,14 @@ namespace Dranono.Mobile.Droid.Controls
             SecondTitleIsVisible = secondTitleIsVisible;
             var subtitleIsVisible = styledAttrs.GetBoolean(Resource.Styleable.NumberStatsCard_android_subtitleIsVisible, false);
             SubtitleIsVisible = subtitleIsVisible;
-            var titleColor = styledAttrs.GetColor(Resource.Styleable.NumberStatsCard_android_titleTextColor, Resource.Color.BlackPen);
+            var defaultColor = context.Resources.GetColor(Resource.Color.BlackPen).ToArgb();
+            var titleColor = styledAttrs.GetColor(Resource.Styleable.NumberStatsCard_android_titleTextColor, defaultColor);
             _titleTextView.SetTextColor(titleColor);
-            var secondTitleColor = styledAttrs.GetColor(Resource.Styleable.NumberStatsCard_android_secondTitleTextColor, Resource.Color.BlackPen);
+            var secondTitleColor = styledAttrs.GetColor(Resource.Styleable.NumberStatsCard_android_secondTitleTextColor, defaultColor);
             _secondTitleTextView.SetTextColor(secondTitleColor);
-            var subtitleColor = styledAttrs.GetColor(Resource.Styleable.NumberStatsCard_android_subtitleTextColor, Resource.Color.BlackPen);
+            var subtitleColor = styledAttrs.GetColor(Resource.Styleable.NumberStatsCard_android_subtitleTextColor, defaultColor);
             _subtitleTextView.SetTextColor(subtitleColor);
-            var valueColor = styledAttrs.GetColor(Resource.Styleable.NumberStatsCard_android_valueTextColor, Resource.Color.BlackPen);
+            var valueColor = styledAttrs.GetColor(Resource.Styleable.NumberStatsCard_android_valueTextColor, defaultColor);
             _valueTextView.SetTextColor(valueColor);
             // Bold is only ever added here. Nothing in this class clears it afterwards.
             var titleIsBold = styledAttrs.GetBoolean(Resource.Styleable.NumberStatsCard_android_titleIsBold, false);
