@@ -69,7 +69,7 @@ namespace Dranono.Mobile.Droid.Controls
 
 				// Falls back to the next arrow when selectionIcon is not given.
 				_selectionImage.SetImageResource(typedArray.GetResourceId(Resource.Styleable.PropertySelection_selectionIcon, Resource.Drawable.icon_keyboard_next));
-				_selectionImage.SetColorFilter(typedArray.GetColor(Resource.Styleable.PropertySelection_selectionColour, Resource.Color.gray300));
+				_selectionImage.SetColorFilter(typedArray.GetColor(Resource.Styleable.PropertySelection_selectionColour, context.Resources.GetColor(Resource.Color.gray300).ToArgb()));
 			}
 		}
 
