@@ -32,6 +32,10 @@ namespace Dranono.Mobile.Droid.Controls
             _options = options;
         }
 
+        public RangePickerDialogFragment()
+        {
+        }
+
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             return inflater.Inflate(Resource.Layout.booking_time_range_picker_dialog, container);
@@ -40,6 +44,13 @@ namespace Dranono.Mobile.Droid.Controls
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
+
+            // A fragment recreated by the system has no options to show, so it closes itself.
+            if (_options == null)
+            {
+                DismissAllowingStateLoss();
+                return;
+            }
 
             var title = view.FindViewById<TextView>(Resource.Id.booking_time_range_picker_title);
             title.Text = _options.Title;
