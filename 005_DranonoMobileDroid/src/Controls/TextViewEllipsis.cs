@@ -21,6 +21,7 @@ namespace Dranono.Mobile.Droid.Controls
     public class TextViewEllipsis : TextView
     {
         private string _ellipsisText = string.Empty;
+        private bool _isSettingEllipsis;
 
         public TextViewEllipsis(Context context, IAttributeSet attrs) :
             base(context, attrs)
@@ -38,6 +39,7 @@ namespace Dranono.Mobile.Droid.Controls
 
         private void ExpandedTextView_TextChanged(object sender, TextChangedEventArgs e)
         {
+            if (_isSettingEllipsis) return;
             ApplyEllipsis();
         }
 
@@ -59,7 +61,7 @@ namespace Dranono.Mobile.Droid.Controls
             // Posted so that Layout and LineCount reflect the new text once layout has run.
             Post(new Action(() =>
             {
-                if (LineCount >= 3)
+                if (LineCount > 3)
                 {
                     SetMaxLines(3);
                     var dummyText = $" {EllipsisText}";
@@ -96,9 +98,16 @@ namespace Dranono.Mobile.Droid.Controls
                             ellipsisStart + EllipsisText.Length,
                             SpanTypes.ExclusiveExclusive);
 
-                        // Setting TextFormatted raises TextChanged again. On that pass the text is
-                        // already three lines or fewer, or it gets trimmed again.
-                        TextFormatted = spannableString;
+                        // Setting TextFormatted raises TextChanged again; that pass is skipped.
+                        _isSettingEllipsis = true;
+                        try
+                        {
+                            TextFormatted = spannableString;
+                        }
+                        finally
+                        {
+                            _isSettingEllipsis = false;
+                        }
                     }
                 }
             }));
