@@ -55,8 +55,8 @@ namespace Dranono.Mobile.Droid.Controls
 
             if (startIndex > -1)
             {
-                // Search starts one past the opening marker, so "___" is not read as two markers.
-                endIndex = Text.IndexOf("__", startIndex + 1, StringComparison.Ordinal);
+                // Search starts past the whole opening marker, so "___" is not read as two markers.
+                endIndex = Text.IndexOf("__", startIndex + 2, StringComparison.Ordinal);
 
                 if (endIndex > -1)
                 {
