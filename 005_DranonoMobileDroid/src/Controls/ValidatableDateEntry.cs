@@ -121,6 +121,13 @@ namespace Dranono.Mobile.Droid.Controls
         public ValidatableDateEntry(Context context) : base(context)
         {
             Initialize();
+
+            _dateEditText.TextChanged += EntryEditText_TextChanged;
+            _dateEditText.FocusChange += DateEditText_FocusChanged;
+            _monthEditText.TextChanged += EntryEditText_TextChanged;
+            _monthEditText.FocusChange += MonthEditText_FocusChanged;
+            _yearEditText.TextChanged += EntryEditText_TextChanged;
+            _yearEditText.FocusChange += YearEditText_FocusChanged;
         }
 
         public ValidatableDateEntry(Context context, IAttributeSet attrs) : base(context, attrs)
