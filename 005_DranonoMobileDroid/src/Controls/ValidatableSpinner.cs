@@ -106,7 +106,7 @@ namespace Dranono.Mobile.Droid.Controls
             set
             {
                 _validationIsVisible = value;
-                _lblValidationMessage.Visibility = value ? ViewStates.Visible : ViewStates.Gone;
+                _lblValidationMessage.Visibility = value ? (_isValid ? ViewStates.Invisible : ViewStates.Visible) : ViewStates.Gone;
             }
         }
 
@@ -170,7 +170,9 @@ namespace Dranono.Mobile.Droid.Controls
             set
             {
                 // A value not found in the list leaves the current selection unchanged.
-                var index = ItemsSource.IndexOf(value);
+                var items = ItemsSource;
+                if (items == null) return;
+                var index = items.IndexOf(value);
                 if (index >= 0) Spinner.SetSelection(index);
             }
         }
