@@ -112,7 +112,7 @@ namespace Dranono.Mobile.Droid.Controls
             set
             {
                 _validationIsVisible = value;
-                _InvalidTextView.Visibility = value ? ViewStates.Visible : ViewStates.Gone;
+                _InvalidTextView.Visibility = value && !_isValid ? ViewStates.Visible : ViewStates.Gone;
             }
         }
 
@@ -157,6 +157,7 @@ namespace Dranono.Mobile.Droid.Controls
             get => ItemsSource[Spinner.SelectedItemPosition];
             set
             {
+                if (ItemsSource == null) return;
                 var index = ItemsSource.IndexOf(value);
                 // A value not in ItemsSource gives -1 and is ignored, leaving the current
                 // selection as it is.
