@@ -134,7 +134,7 @@ namespace Dranono.Mobile.Droid.CustomRenderers
             {
                 var drawable = ContextCompat.GetDrawable(Context, resourceId);
                 var bitmapDrawable = drawable as Android.Graphics.Drawables.BitmapDrawable;
-                if (drawable != null)
+                if (bitmapDrawable != null)
                 {
                     // The icon is sized to the control's line height in both directions.
                     drawableImage = DrawableUtils.GetSizedBitmapImageToFit(Resources, bitmapDrawable, Control.LineHeight, Control.LineHeight);
