@@ -42,9 +42,8 @@ namespace Dranono.Mobile.Droid.CustomRenderers
         {
             base.OnSizeChanged(w, h, oldw, oldh);
 
-            // Bounds are replaced only when both width and height change. If only one changes, the
-            // previous bounds are kept.
-            if (w != oldw && h != oldh)
+            // Bounds are replaced when either the width or the height changes.
+            if (w != oldw || h != oldh)
             {
                 _bounds = new RectF(0, 0, w, h);
             }
