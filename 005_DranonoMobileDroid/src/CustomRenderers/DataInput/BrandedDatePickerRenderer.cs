@@ -34,9 +34,9 @@ namespace Dranono.Mobile.Droid.CustomRenderers.DataInput
         {
             base.OnElementChanged(e);
 
-            // A renderer being moved off an old element skips setup entirely, so icons, background
-            // and padding are applied only on first attach.
-            if (e.OldElement != null)
+            // A renderer left with no new element skips setup entirely, so icons, background
+            // and padding are applied whenever a new element attaches.
+            if (e.NewElement == null)
             {
                 return;
             }
@@ -133,7 +133,7 @@ namespace Dranono.Mobile.Droid.CustomRenderers.DataInput
                 }
                 else if (e.PropertyName.Equals(VisualElement.IsFocusedProperty.PropertyName) && element.NullableDate.HasValue && (element.NullableDate.Value > element.MaximumDate || element.NullableDate.Value < element.MinimumDate))
                 {
-                    element.NullableDate = element.MaximumDate;
+                    element.NullableDate = element.NullableDate.Value > element.MaximumDate ? element.MaximumDate : element.MinimumDate;
                 }
 
                 // Checked separately from the chain above so the text colour is restored whenever
