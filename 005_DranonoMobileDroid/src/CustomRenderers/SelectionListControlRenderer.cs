@@ -31,6 +31,8 @@ namespace Dranono.Mobile.Droid.CustomRenderers
 
         protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            base.OnElementPropertyChanged(sender, e);
+
             if (e.PropertyName == SelectionListControl.TintColorProperty.PropertyName)
             {
                 // The tint is applied as the text colour of every button.
@@ -106,6 +108,8 @@ namespace Dranono.Mobile.Droid.CustomRenderers
                 }
                 finally
                 {
+                    // The nested SelectedIndex change may already have reattached the handler.
+                    Control.CheckedChange -= ButtonGroup_CheckedChange;
                     Control.CheckedChange += ButtonGroup_CheckedChange;
                 }
             }
