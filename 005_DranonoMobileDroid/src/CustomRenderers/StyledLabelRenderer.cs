@@ -62,7 +62,9 @@ namespace Dranono.Mobile.Droid.CustomRenderers
                 }
                 else
                 {
-                    // Unwrapping only raises the maximum line count to unlimited.
+                    // Unwrapping leaves single-line mode, drops ellipsizing and allows unlimited lines.
+                    Control.SetSingleLine(false);
+                    Control.Ellipsize = null;
                     Control.SetMaxLines(int.MaxValue);
                 }
             }
