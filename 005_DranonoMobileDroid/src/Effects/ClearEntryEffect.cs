@@ -138,7 +138,7 @@ namespace Dranono.Mobile.Droid.Effects
                 if (editText.GetCompoundDrawables().Length > 1)
                 {
                     // Slot 2 is the right-hand drawable; returning true consumes the touch.
-                    if(editText.GetCompoundDrawables()[2] != null && e.RawX >= (editText.Right - editText.GetCompoundDrawables()[2].Bounds.Width()))
+                    if(editText.GetCompoundDrawables()[2] != null && e.GetX() >= (editText.Width - editText.GetCompoundDrawables()[2].Bounds.Width()))
                     {
                         editText.Text = string.Empty;
                         return true;
