@@ -189,8 +189,11 @@ namespace Dranono.Mobile.Droid
 		{
 			// Unsubscribing before subscribing keeps one handler per fragment manager no matter
 			// how many pages are shown.
-			CurrentFragmentManager.BackStackChanged -= CurrentFragmentManager_BackStackChanged;
-			CurrentFragmentManager.BackStackChanged += CurrentFragmentManager_BackStackChanged;
+			if (CurrentFragmentManager != null)
+			{
+				CurrentFragmentManager.BackStackChanged -= CurrentFragmentManager_BackStackChanged;
+				CurrentFragmentManager.BackStackChanged += CurrentFragmentManager_BackStackChanged;
+			}
 
 			var page = PbXfPresenterHelpers.CreatePage(request) as ContentPage;
 
