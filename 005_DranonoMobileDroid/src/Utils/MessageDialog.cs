@@ -84,7 +84,7 @@ namespace Dranono.Mobile.Droid.Utils
             Snackbar snackbar = Snackbar.Make(view.FindViewById(Android.Resource.Id.Content) ?? view,
                                               message,
                                               Snackbar.LengthLong);
-            snackbar.SetBackgroundTint(Resource.Color.color1_500);
+            snackbar.SetBackgroundTint(AndroidX.Core.Content.ContextCompat.GetColor(context, Resource.Color.color1_500));
             snackbar.SetTextColor((int)Android.Graphics.Color.White);
             snackbar.View.SetBackgroundColor(Android.Graphics.Color.ParseColor(context.Resources.GetString(Resource.Color.color1_500)));
             // Registered before Show so that OnShown is delivered for this display.
