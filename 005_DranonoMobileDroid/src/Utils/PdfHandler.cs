@@ -59,9 +59,9 @@ namespace Dranono.Mobile.Droid.Utils
             var fileName = localfilename;
             // A Content-Disposition name from the server takes precedence over localfilename. A
             // timestamped name is used only when neither exists.
-            if (response.Content.Headers.ContentDisposition != null)
+            if (!string.IsNullOrWhiteSpace(response.Content.Headers.ContentDisposition?.FileName))
             {
-                fileName = response.Content.Headers.ContentDisposition.FileName;
+                fileName = response.Content.Headers.ContentDisposition.FileName.Trim('"');
             }
             else if (string.IsNullOrWhiteSpace(localfilename))
             {
