@@ -54,7 +54,7 @@ namespace Dranono.Mobile.Droid.Views.Common
                 ParentActivity.SupportActionBar.SetDisplayHomeAsUpEnabled(true);
 
                 // A new toggle is built and registered as a drawer listener each time the view is
-                // created, so listeners accumulate across view recreation.
+                // created; it is removed again when the view is destroyed.
                 _drawerToggle = new MvxActionBarDrawerToggle(Activity, ((MainView) ParentActivity).DrawerLayout, _toolbar,
                     Resource.String.open_drawer, Resource.String.close_drawer);
                 // Hides the keyboard when the drawer opens so it does not stay over the drawer
@@ -74,6 +74,15 @@ namespace Dranono.Mobile.Droid.Views.Common
             CrossCurrentActivity.Current.Activity = Activity;
 
             return view;
+        }
+
+        public override void OnDestroyView()
+        {
+            if (_drawerToggle != null && ParentActivity is MainView mainView)
+            {
+                mainView.DrawerLayout.RemoveDrawerListener(_drawerToggle);
+            }
+            base.OnDestroyView();
         }
 
         /// <summary>
