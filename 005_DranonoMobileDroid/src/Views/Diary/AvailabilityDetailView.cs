@@ -94,10 +94,9 @@ namespace Dranono.Mobile.Droid.Views.Diary
             // Android date pickers count months from 0, so a March date is passed as month 2.
             DatePickerDialog datePicker = new DatePickerDialog(this.Context, this, date.Year, date.Month - 1, date.Day);
 
-            // Converts the bounds to milliseconds measured from 31 December 1969, one day before
-            // the Unix epoch.
-            datePicker.DatePicker.MinDate = (long)(minDate - new DateTime(1969, 12, 31)).TotalMilliseconds;
-            datePicker.DatePicker.MaxDate = (long)(ViewModel.MaxDate - new DateTime(1969, 12, 31)).TotalMilliseconds;
+            // Converts the bounds to milliseconds measured from 1 January 1970, the Unix epoch.
+            datePicker.DatePicker.MinDate = (long)(minDate - new DateTime(1970, 1, 1)).TotalMilliseconds;
+            datePicker.DatePicker.MaxDate = (long)(ViewModel.MaxDate - new DateTime(1970, 1, 1)).TotalMilliseconds;
 
             datePicker.Show();
         }
