@@ -95,7 +95,7 @@ namespace Dranono.Mobile.Droid.Views.PropertySearch
 
             var items = viewPager.CurrentItem;
 
-            if (ViewModel.Images == null)
+            if (ViewModel.Images == null || ViewModel.Images.Count == 0)
             {
                 imageCounter.Text = "0 of 0";
                 return;
