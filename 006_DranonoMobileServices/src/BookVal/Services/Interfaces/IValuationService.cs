@@ -36,11 +36,11 @@ namespace Dranono.Mobile.Services.BookVal.Services.Interfaces
         Task<ApiResponse<string>> RescheduleValuation([Header("PbRequestOptionsHeader")] string options, RearrangeEventRequestModel request);
 
         /// <summary>
-        /// The route names {eventId} but the parameter is called id, so Refit needs these names to
-        /// match for the value to be bound.
+        /// The route names {eventId} but the parameter is called id, so it is aliased to eventId
+        /// for the value to be bound.
         /// </summary>
         [Get("/api/events/valuations/{eventId}")]
-        Task<ApiResponse<EventDetailsResponseModel>> GetEventDetails([Header("PbRequestOptionsHeader")] string options, int id);
+        Task<ApiResponse<EventDetailsResponseModel>> GetEventDetails([Header("PbRequestOptionsHeader")] string options, [AliasAs("eventId")] int id);
 
         /// <summary>
         /// The only call without the options header parameter, so it is sent with the
