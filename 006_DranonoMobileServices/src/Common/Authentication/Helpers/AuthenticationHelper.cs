@@ -49,9 +49,13 @@ namespace Dranono.Mobile.Services.Common.Authentication.Helpers
                 storageService.Add("User.UpcomingValuationsAvailable", loggedInUser.UpcomingValuationsAvailable);
                 storageService.Add("User.IsDemoModeEnabled", loggedInUser.IsDemoModeEnabled);
 
-                // Nullable values are written only when present, so a key stored by an earlier
-                // login is left untouched when the new user has no value for it.
+                // Nullable values that are absent are written as null, so a key stored by an earlier
+                // login is not read back as the new user's value.
                 if (loggedInUser.PropertyCount.HasValue)
+                {
+                    storageService.Add("User.PropertyCount", loggedInUser.PropertyCount);
+                }
+                else
                 {
                     storageService.Add("User.PropertyCount", loggedInUser.PropertyCount);
                 }
@@ -60,7 +64,12 @@ namespace Dranono.Mobile.Services.Common.Authentication.Helpers
                 {
                     storageService.Add("User.DefaultPropertyId", loggedInUser.DefaultPropertyId);
                 }
+                else
+                {
+                    storageService.Add("User.DefaultPropertyId", loggedInUser.DefaultPropertyId);
+                }
 
+                storageService.Add("User.LoggedInPublicUserId", (string)null);
                 if (loggedInUser.PublicUserId.HasValue)
                 {
                     storageService.Add("User.LoggedInPublicUserId", loggedInUser.PublicUserId.ToString());
