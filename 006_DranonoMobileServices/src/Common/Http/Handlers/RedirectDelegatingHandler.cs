@@ -76,7 +76,7 @@ namespace Dranono.Mobile.Services.Common.Http.Handlers
         {
             var newRequest = new HttpRequestMessage(httpMethod, newUri)
             {
-                Content = await CloneContent(originalRequest.Content).ConfigureAwait(false),
+                Content = httpMethod != originalRequest.Method ? null : await CloneContent(originalRequest.Content).ConfigureAwait(false),
                 Version = originalRequest.Version
             };
 
