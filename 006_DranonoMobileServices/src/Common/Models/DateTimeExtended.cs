@@ -34,8 +34,7 @@ namespace Dranono.Mobile.Services.Common.Models
             UtcDateTime = utcDateTime;
             UserIanaTimeZoneId = GetUserIanaTimeZoneId();
             UserDateTime = utcDateTime.UtcToLocal(UserIanaTimeZoneId);
-            // This reads LoggedInUser.Id without a null check, so it needs a logged-in user object
-            // to exist.
+            // This treats a missing logged-in user like a user with Id zero or less.
             UserTimeZoneAbbreviation = GetUserIanaTimeZoneIdAbbreviation(UtcDateTime, UserIanaTimeZoneId);
 
             if (ianaTimezoneId != null)
@@ -74,7 +73,7 @@ namespace Dranono.Mobile.Services.Common.Models
         {
             // Users with Id zero or less get the device's daylight-time name, not an abbreviation
             // for the chosen zone.
-            return AuthenticationHelper.LoggedInUser.Id > 0
+            return AuthenticationHelper.LoggedInUser?.Id > 0
                 ? dateTimeUtc.UtcToIanaAbbreviation(ianaTimeZone)
                 : TimeZoneInfo.Local.DaylightName;
         }
