@@ -81,7 +81,7 @@ namespace Dranono.Mobile.Services.Common.Models.Request.Viewings
             [JsonProperty("phoneOther")]
             public string phoneMobile { get; set; }
 
-            [JsonProperty("viewingId")]
+            [JsonProperty("phoneMobile")]
             public string PhoneMobile { get; set; }
 
             [JsonProperty("primaryContactNumber")]
