@@ -29,10 +29,9 @@ namespace Dranono.Mobile.Services.Common.Models.Response
         public int LastItemOnPage { get; set; }
 
         /// <summary>
-        /// True whenever there is more than one page, even on the last page; it does not use
-        /// PageNumber.
+        /// True when PageNumber is before the last page.
         /// </summary>
-        public bool HasNextPage => PageCount > 1;
+        public bool HasNextPage => PageNumber < PageCount;
         public bool IsFirstPage => PageNumber == 1;
     }
 }
