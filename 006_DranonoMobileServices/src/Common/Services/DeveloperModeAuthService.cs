@@ -26,8 +26,8 @@ namespace Dranono.Mobile.Services.Common.Services
         }
 
         /// <summary>
-        /// Returns true for any non-blank body; an HTTP error status makes GetStringAsync throw
-        /// instead of returning false.
+        /// Returns true for any non-blank body and false for an unauthorized status; other HTTP
+        /// error statuses throw.
         /// </summary>
         public async Task<bool> IsValidDeveloperPassword(string username, string password)
         {
@@ -61,8 +61,13 @@ namespace Dranono.Mobile.Services.Common.Services
             using (var client = new HttpClient())
             {
                 client.DefaultRequestHeaders.Authorization = _supportProivder.GetBasicAuthHeader(username, password);
-                var response = await client.GetStringAsync(url);
-                return response;
+                using (var httpResponse = await client.GetAsync(url))
+                {
+                    if (httpResponse.StatusCode == HttpStatusCode.Unauthorized) return null;
+                    httpResponse.EnsureSuccessStatusCode();
+                    var response = await httpResponse.Content.ReadAsStringAsync();
+                    return response;
+                }
             }
         }
     }
