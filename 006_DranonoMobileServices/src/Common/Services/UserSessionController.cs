@@ -138,7 +138,7 @@ namespace Dranono.Mobile.Services.Common.Services
                     string cookieValue = sessionExpireCookie.Substring(sessionExpireCookie.IndexOf('=') + 1);
                     string strExpiry = HttpUtility.UrlDecode(cookieValue.Split(';')[0]);
                     DateTime.TryParse(strExpiry, CultureInfo.CurrentCulture,
-                        DateTimeStyles.AssumeUniversal, out _sessionExpiry);
+                        DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out _sessionExpiry);
                     Logger.Debug("UpdateSessionExpiryFromHeaders - Updated Session Expiry: " + _sessionExpiry.ToString());
 
                     _eventTrackerService.TrackEvent("HeaderSessionExpiryUpdated", new Dictionary<string, string>
@@ -270,8 +270,8 @@ namespace Dranono.Mobile.Services.Common.Services
                 if (!token.IsCancellationRequested && useModel.IsLoggedIn)
                 {
                     // In the foreground every tick checks; in the background only the first
-                    // MaxBackgroundRefresh ticks do, after which the timer stops for good rather
-                    // than pausing.
+                    // MaxBackgroundRefresh ticks do, after which ticks are skipped until the app
+                    // returns to the foreground.
                     if (!_appInBackground || _backgroundRefreshCount < MaxBackgroundRefresh)
                     {
                         var remainingTime = _sessionExpiry.Subtract(DateTime.UtcNow);
@@ -293,6 +293,8 @@ namespace Dranono.Mobile.Services.Common.Services
                         // Returning true keeps the timer running; false ends it.
                         return true;
                     }
+
+                    return true;
                 }
 
                 Logger.Info("Finishing continous task.");
