@@ -67,7 +67,7 @@ namespace Dranono.Mobile.Services.Property.Services.Queries.TrackedPropertiesRes
         [JsonProperty("property")]
         public Property Property { get; set; }
 
-        [JsonProperty("dateTracked")]
+        [JsonProperty("dateTracked", NullValueHandling = NullValueHandling.Ignore)]
         public DateTime DateTracked { get; set; }
 
         [JsonProperty("notificationOfInterest")]
@@ -77,10 +77,10 @@ namespace Dranono.Mobile.Services.Property.Services.Queries.TrackedPropertiesRes
         /// Non-nullable DateTime, so a null or missing value becomes DateTime.MinValue; the same
         /// holds for ClosingDate and DateTracked.
         /// </summary>
-        [JsonProperty("dateOfInterest")]
+        [JsonProperty("dateOfInterest", NullValueHandling = NullValueHandling.Ignore)]
         public DateTime DateOfInterest { get; set; }
 
-        [JsonProperty("closingDate")]
+        [JsonProperty("closingDate", NullValueHandling = NullValueHandling.Ignore)]
         public DateTime ClosingDate { get; set; }
     }
 
