@@ -202,6 +202,11 @@ namespace Dranono.Mobile.Services.PropertySearch.Models.Domain
             var formattedKeyFeatures = new List<string>();
             foreach (var keyFeature in StarPoints)
             {
+                if (keyFeature.Length == 0)
+                {
+                    continue;
+                }
+
                 // Upper-cases the first character of each feature and keeps the rest.
                 var firstChar = keyFeature.Substring(0, 1);
                 var afterFirstChar = keyFeature.Substring(1, keyFeature.Length - 1);
