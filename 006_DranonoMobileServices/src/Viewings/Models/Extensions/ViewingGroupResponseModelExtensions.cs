@@ -18,13 +18,13 @@ namespace Dranono.Mobile.Services.Viewings.Models.Extensions
         #region Unconfirmed
 
         /// <summary>
-        /// Every record here is marked as awaiting the owner's action; only the "PendingOtherUser"
-        /// state is left out, so any other state passes through.
+        /// Every record here is marked as awaiting the owner's action; only viewings in the "After"
+        /// state or awaiting the logged-in user's confirmation are taken, never "PendingOtherUser".
         /// </summary>
         private static ICollection<Viewing> MapUnconfirmedViewingsByYou(ViewingsResponseModel model)
         {
             return model.Data
-                        .Where(v => v.State != "PendingOtherUser")
+                        .Where(v => v.State != "PendingOtherUser" && (v.State == "After" || (v.AwaitingConfirmationTo && v.UserIdTo == AuthenticationHelper.LoggedInUser.Id)))
                         .Select(v => new Viewing
                         {
                             ViewingId = v.BookingId,
@@ -175,8 +175,8 @@ namespace Dranono.Mobile.Services.Viewings.Models.Extensions
                     // needs action by user
                     // I'm the person being viewed: Unconfirmed by other party
                     var unconfirmedViewingsByYou = MapUnconfirmedViewingsByYou(data);
-                    // A record can match both this mapping and one of the viewer mappings below,
-                    // so it may appear twice in the result.
+                    // A record matching this mapping is left out by the viewer mappings below,
+                    // so it appears only once in the result.
                     viewings.AddRange(unconfirmedViewingsByYou);
 
                     // I'm the viewer: Unconfirmed by myself, own property, non accompanied
