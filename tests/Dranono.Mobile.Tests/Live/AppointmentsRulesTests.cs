@@ -66,13 +66,13 @@ namespace Dranono.Mobile.Tests.Live
 
         /// <summary>
         /// A one-off day set against a rule already there: the same day of a one-off, or a weekday
-        /// of a repeated rule with an end; a repeated rule without an end is never compared.
+        /// of a repeated rule, with an end or without one.
         /// </summary>
         [Theory]
         [InlineData(10, 10, 10, true)]
         [InlineData(10, 10, 11, false)]
         [InlineData(1, 30, 10, true)]
-        [InlineData(1, null, 10, false)]
+        [InlineData(1, null, 10, true)]
         public async Task OneOffAvailability_ClashesWithAnExistingRule(int ruleFrom, int? ruleTo, int day, bool clashes)
         {
             InProcess.Build();

@@ -915,7 +915,7 @@ namespace Dranono.Mobile.Core.Diary.ViewModels
         {
             // Two date ranges overlap when each one starts no later than the other ends. For
             // example, 1 to 10 and 10 to 20 overlap on the 10th.
-            if (dateFrom.Date <= diaryItem.DateTo?.Date && dateTo.Date >= diaryItem.DateFrom.Date)
+            if ((!diaryItem.DateTo.HasValue || dateFrom.Date <= diaryItem.DateTo.Value.Date) && dateTo.Date >= diaryItem.DateFrom.Date)
             {
                 // When weekday toggles are selected, the rules clash if they share at least one
                 // weekday Id inside the overlapping dates.
