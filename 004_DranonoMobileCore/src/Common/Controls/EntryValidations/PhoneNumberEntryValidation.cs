@@ -47,6 +47,11 @@ namespace Dranono.Mobile.Core.Common.Controls.EntryValidations
                 // Custom checks run first. The type check can only turn a pass into a fail,
                 // because it is combined with &=.
                 await base.ValidateEntry(entryValue);
+                // A result for a value that is no longer the current one is dropped.
+                if (entryValue != EntryValue)
+                {
+                    return;
+                }
 
                 if (PhoneNumberValidationService != null)
                 {
