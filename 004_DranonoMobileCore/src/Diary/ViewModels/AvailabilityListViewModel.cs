@@ -366,7 +366,7 @@ namespace Dranono.Mobile.Core.Diary.ViewModels
             }
 
             // When no phone is marked primary, the number falls back to an empty string.
-            var phone = firstProperty.Expert.Phones.Find(x => x.Primary);
+            var phone = firstProperty.Expert.Phones?.Find(x => x.Primary);
             // A missing forename or surname leaves an empty part, so the name can have a leading
             // or trailing space.
             SetOtherPartyDetails(firstProperty.Expert.UserId, $"{firstProperty.Expert.Contact?.Forename} {firstProperty.Expert.Contact?.Surname}", phone?.Number ?? "");

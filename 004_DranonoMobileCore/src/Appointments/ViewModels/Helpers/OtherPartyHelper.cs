@@ -78,14 +78,14 @@ namespace Dranono.Mobile.Core.Appointments.ViewModels.Helpers
                 return CalculateOtherPartyDetailsForOpenDay(
                       expertId: appointment.Property.Expert.UserId,
                       expertName: appointment.Property.Expert.Contact.Fullname,
-                      expertPhone: appointment.Property.Expert.Phones.Find(x => x.Primary)?.Number
+                      expertPhone: appointment.Property.Expert.Phones?.Find(x => x.Primary)?.Number
                       );
             }
 
             return CalculateOtherPartyDetailsForValuation(
                 expertId: appointment.Property.Expert.UserId,
                 expertName: appointment.Property.Expert.Contact.Fullname,
-                expertPhone: appointment.Property.Expert.Phones.FirstOrDefault(x => x.Primary)?.Number);
+                expertPhone: appointment.Property.Expert.Phones?.FirstOrDefault(x => x.Primary)?.Number);
         }
 
         /// <summary>
