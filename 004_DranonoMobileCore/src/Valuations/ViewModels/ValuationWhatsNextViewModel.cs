@@ -118,8 +118,7 @@ namespace Dranono.Mobile.Core.Valuations.ViewModels
 
         public override async Task Initialize()
         {
-            // A null report falls through to the sale text. The call and message commands still
-            // dereference it, so they would throw.
+            // A null report falls through to the sale text.
             if (ValuationReport != null && ValuationReport.ForLet)
             {
                 Section1Title = "Instruct to let";
@@ -177,6 +176,9 @@ namespace Dranono.Mobile.Core.Valuations.ViewModels
 
         private async Task MessageLpe()
         {
+            if (ValuationReport == null)
+                return;
+
             var viewModelArgument = new Dictionary<string, object>
             {
                 { "PropertyId", ValuationReport.PropertyId },
@@ -200,7 +202,7 @@ namespace Dranono.Mobile.Core.Valuations.ViewModels
             var customProperties = new Dictionary<string, string>
             {
                 {"Area", "ValuationReport"},
-                {"ToLet", ValuationReport.ForLet == true ? AppResources.YesWord : AppResources.NoWord }
+                {"ToLet", ValuationReport?.ForLet == true ? AppResources.YesWord : AppResources.NoWord }
             };
 
             _eventTrackerService.TrackEvent("InstructAfterValuation", customProperties);
