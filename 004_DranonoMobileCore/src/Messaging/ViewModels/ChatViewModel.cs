@@ -208,7 +208,7 @@ namespace Dranono.Mobile.Core.Messaging.ViewModels
                 
                 foreach (var thread in response.Content.Data.User.Threads.ThreadEdges.Select(thread => thread.Node))
                 {
-                    if (thread.Participants.Any(x => x.UserId == otherPartyId))
+                    if (thread.Participants?.Any(x => x.UserId == otherPartyId) == true)
                     {
                         ThreadId = thread.Id;
                         return await RetrieveMessages(ThreadId);
@@ -253,7 +253,7 @@ namespace Dranono.Mobile.Core.Messaging.ViewModels
                 {
                     var firstParticipant = otherParticipants.First();
                     OtherPartyId = firstParticipant.UserId;
-                    OtherPartyName = $"{firstParticipant.Contact.Forename} {firstParticipant.Contact.Surname}";
+                    OtherPartyName = $"{firstParticipant.Contact?.Forename} {firstParticipant.Contact?.Surname}";
                     PropertyId = responseData.User.Thread.Property.Id;
                     if (string.IsNullOrEmpty(PropertyAddress))
                     {
@@ -273,7 +273,7 @@ namespace Dranono.Mobile.Core.Messaging.ViewModels
             foreach (var contact in contacts)
             {
                 // Contacts with no forename are left out of the title; names are joined with ", ".
-                if (contact.Forename is null || contact.Forename.Equals(""))
+                if (contact?.Forename is null || contact.Forename.Equals(""))
                 {
                     continue;
                 }
