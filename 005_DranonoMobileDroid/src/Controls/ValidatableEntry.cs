@@ -292,7 +292,7 @@ namespace Dranono.Mobile.Droid.Controls
             set
             {
                 _validationIsVisible = value;
-                _invalidTextView.Visibility = value ? ViewStates.Visible : ViewStates.Gone;
+                _invalidTextView.Visibility = value ? (_isValid ? ViewStates.Invisible : ViewStates.Visible) : ViewStates.Gone;
             }
         }
 
