@@ -69,11 +69,11 @@ namespace Dranono.Mobile.Core
             {
                 var coreInitializer = new CoreInitializer();
 
-                var InitStart = DateTime.UtcNow;
+                var initStart = DateTime.UtcNow;
                 var endReason = await coreInitializer.InitializeCore(null);
                 // Timed around InitializeCore only, so the slow-start event reports initialization
                 // and not the navigation that follows.
-                MonitorElaspedInitTime(InitStart, eventTracker);
+                MonitorElaspedInitTime(initStart, eventTracker);
 
                 switch (endReason)
                 {

@@ -38,8 +38,8 @@ namespace Dranono.Mobile.Core.Common.ViewModels
 				{
 					// Tracking is only attempted when an event tracker is registered, since
 					// startup may fail before registration.
-					var initilizationException = IoC.Container.TryGet<IEventTrackerService>();
-					if (initilizationException != null)
+					var eventTracker = IoC.Container.TryGet<IEventTrackerService>();
+					if (eventTracker != null)
 					{
 						Dictionary<string, string> properties = new Dictionary<string, string>
 						{

@@ -170,11 +170,11 @@ namespace Dranono.Mobile.Core.Infrastructure.ViewModels
       set => RaiseAndUpdate(ref _propertySearchQueryModel, value);
     }
 
-    private bool _showBoolVal;
+    private bool _showBookVal;
     public bool ShowBookVal
     {
-      get => _showBoolVal;
-      set => RaiseAndUpdate(ref _showBoolVal, value);
+      get => _showBookVal;
+      set => RaiseAndUpdate(ref _showBookVal, value);
     }
 
     public BuyersHomeViewModel(

@@ -30,7 +30,7 @@ namespace Dranono.Mobile.Core.Infrastructure.ViewModels
 		public IMvxAsyncCommand LoginCommand => new MvxAsyncCommand(ShowLogin);
 
 		public OnboardingViewModel(IRedirectionService redirectionService, IStoryManager storyManager, IHomePageNavigationService homePageNavigationService,
-			ICacheStorageService cacheStorageService, IUserService userServiceHomeHeaderViewModel, IHomeHeaderViewModel headerViewModel, ITaskRunner taskRunner) 
+			ICacheStorageService cacheStorageService, IUserService userService, IHomeHeaderViewModel headerViewModel, ITaskRunner taskRunner) 
 			: base(redirectionService, headerViewModel, taskRunner)
 		{
 			_storyManager = storyManager;

@@ -41,12 +41,12 @@ namespace Dranono.Mobile.Core.Offers.ViewModels
         {
             // The rules service is resolved from the container each time rather than injected, so
             // it must be registered before any row is built.
-            var workFlowStep2TypeRulesService = IoC.Container.Get<IWorkFlowStepTypeRulesService>();
-            this.PrimaryPropertyStatusPill = Offer.Property.GetPrimaryPropertyStatusPill(workFlowStep2TypeRulesService);
+            var workFlowStepTypeRulesService = IoC.Container.Get<IWorkFlowStepTypeRulesService>();
+            this.PrimaryPropertyStatusPill = Offer.Property.GetPrimaryPropertyStatusPill(workFlowStepTypeRulesService);
             // The false argument is passed straight to the secondary pill helper; its meaning lies
             // in that helper.
             this.SecondaryPropertyStatusPill = Offer.Property.GetSecondaryPropertyStatusPill(
-                workFlowStep2TypeRulesService, false);
+                workFlowStepTypeRulesService, false);
         }
 
         private void SetOfferStatus(PropertyOfferModel offer)

@@ -61,8 +61,8 @@ namespace Dranono.Mobile.Core.Property.ViewModels
 
         private bool ShouldAddHighlights(IEnumerable<Attribute> propertyAttributes)
         {
-            var getHighlights = propertyAttributes.FirstOrDefault(h => h.Title == PropertyDescriptionConstants.Keys.Highlights) != null;
-            return _propertyHighlights != null && _propertyHighlights.Count > 0 && !getHighlights;
+            var hasHighlightsAttribute = propertyAttributes.FirstOrDefault(h => h.Title == PropertyDescriptionConstants.Keys.Highlights) != null;
+            return _propertyHighlights != null && _propertyHighlights.Count > 0 && !hasHighlightsAttribute;
         }
 
         private StringBuilder ConstructHighlightString()

@@ -223,8 +223,8 @@ namespace Dranono.Mobile.Core.PropertySearch.ViewModels
         /// </summary>
         private async Task PerformSearchOrSort(bool isSort)
 		{
-			var messageDialogConfig = isSort ? "Sorting..." : "Searching...";
-			_messageDialog.ShowLoadingDialog(messageDialogConfig);
+			var loadingText = isSort ? "Sorting..." : "Searching...";
+			_messageDialog.ShowLoadingDialog(loadingText);
 			try
 			{
 			await _locationServiceWrapper.GeocodeQueryModel(_searchCoordinator.QueryModel);

@@ -146,9 +146,9 @@ namespace Dranono.Mobile.Core.Common.Infrastructure.Navigation
         /// </summary>
         private string UpdateUrlForBasicAuth(string url)
         {
-            var un = _environmentConfigProvider.Config.UKUsername + ":" +
-                     _environmentConfigProvider.Config.UKPassword + "@";
-            url = url.Replace(un, "");
+            var basicAuth = _environmentConfigProvider.Config.UKUsername + ":" +
+                            _environmentConfigProvider.Config.UKPassword + "@";
+            url = url.Replace(basicAuth, "");
             return url;
         }
     }

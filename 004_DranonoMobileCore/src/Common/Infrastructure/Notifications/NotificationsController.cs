@@ -215,14 +215,14 @@ namespace Dranono.Mobile.Core.Common.Infrastructure.Notifications
 
             if (response.IsSuccessStatusCode)
             {
-                var n1 = _notificationCache.Get(notificationIdList);
+                var cachedNotifications = _notificationCache.Get(notificationIdList);
 
-                foreach (var n in n1)
+                foreach (var n in cachedNotifications)
                 {
                     n.IsRead = true;
                 }
 
-                _notificationCache.AddOrUpdate(n1);
+                _notificationCache.AddOrUpdate(cachedNotifications);
 
                 PersistCache();
 
@@ -833,7 +833,7 @@ namespace Dranono.Mobile.Core.Common.Infrastructure.Notifications
         {
             // The token is taken when the task is spawned. A later FetchNotifications or logout
             // cancels this loop through it, even though _cts is replaced.
-            var _ct = _cts.Token;
+            var token = _cts.Token;
 
             Task.Run(async () =>
             {
@@ -849,11 +849,11 @@ namespace Dranono.Mobile.Core.Common.Infrastructure.Notifications
                     var isFinalPage = pageCount.HasValue && index >= pageCount.Value;
                     var wasDataRetrieved = false;
                     var stamp = DateTime.UtcNow;
-                    _ct.ThrowIfCancellationRequested();
+                    token.ThrowIfCancellationRequested();
 
                     while (!isFinalPage)
                     {
-                        _ct.ThrowIfCancellationRequested();
+                        token.ThrowIfCancellationRequested();
 
                         var userTaskJson = NotificationServiceOptionsHelper.BackgroundTaskJson(NotificatioServiceType.NotificationCore);
 
@@ -862,12 +862,12 @@ namespace Dranono.Mobile.Core.Common.Infrastructure.Notifications
                         // inside the loop.
                         var response = await _notificationsCoreService.GetNotifications(userTaskJson, lastFetchDate, true, NotificationDataVersion.V3, index);
 
-                        _ct.ThrowIfCancellationRequested();
+                        token.ThrowIfCancellationRequested();
                         if (response.Content != null && response.Content.Notifications != null)
                         {
-                            var (filterUpdateTime, Changed) = await ProcessNotifications(response.Content.Notifications);
+                            var (filterUpdateTime, hasChanged) = await ProcessNotifications(response.Content.Notifications);
 
-                            refreshRequired |= Changed;
+                            refreshRequired |= hasChanged;
                             wasDataRetrieved |= filterUpdateTime.HasValue;
 
                             if (!pageCount.HasValue)
@@ -897,16 +897,16 @@ namespace Dranono.Mobile.Core.Common.Infrastructure.Notifications
                         _appMessagingCenter.PublishNotificationsRefreshRequiredMessage(this);
                     }
                 }
-                catch (OperationCanceledException testException)
+                catch (OperationCanceledException ex)
                 {
-                    logger.Info(testException, "Fetching notifications task has been cancelled.");
+                    logger.Info(ex, "Fetching notifications task has been cancelled.");
                 }
                 catch (Exception ex)
                 {
                     logger.Error(ex, "Exception has occured while fetching notifications in a task - ");
                 }
                 logger.Info("Task to fetch notification data ended.");
-            }, _ct).HandleFault("SpawnFetchNotificationsTask");
+            }, token).HandleFault("SpawnFetchNotificationsTask");
         }
 
         private void SpawnContinousTask(CancellationToken token, LoggedInUserModel userModel = null)
