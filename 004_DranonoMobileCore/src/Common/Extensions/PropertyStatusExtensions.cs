@@ -114,7 +114,7 @@ namespace Dranono.Mobile.Core.Common.Extensions
                 case WorkflowStepType.ToLetSubjectToContract:
                     statusPill.Color = StatusPillViewModelColor.Green;
                     // A null toLet counts as a sale, giving "SSTC".
-                    statusPill.Text = statusPill.Text = toLet.HasValue && toLet.Value == true ? "Let agreed" : "SSTC";
+                    statusPill.Text = toLet.HasValue && toLet.Value == true ? "Let agreed" : "SSTC";
                     break;
 
                 case WorkflowStepType.BrandNewApplicationReceived:

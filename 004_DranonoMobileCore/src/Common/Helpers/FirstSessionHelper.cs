@@ -3,6 +3,7 @@ using Dranono.Mobile.Core.Common.Utils;
 using Dranono.Mobile.Services.Common.Services.Interfaces;
 using Dranono.Mobile.Services.Common.Services.Storage.Cache;
 using Dranono.Mobile.Services.InversionOfControl;
+using Dranono.Mobile.Shared.Constants;
 
 namespace Dranono.Mobile.Core.Common.Helpers
 {
@@ -71,9 +72,8 @@ namespace Dranono.Mobile.Core.Common.Helpers
                 }
                 else
                 {
-                    const int agent = 5;
                     _cacheStorageService.Add(installDateKey, _dateTimeWrapper.UtcNow.AddDays(upgradingUserDateOffset));
-                    _cacheStorageService.Add("OnboardingUserType", agent);
+                    _cacheStorageService.Add("OnboardingUserType", (int)OnboardingSelectedUserType.HaveLiveProperty);
                 }
             }
             else if (installDate.AddHours(12) >= _dateTimeWrapper.UtcNow)

@@ -67,7 +67,7 @@ namespace Dranono.Mobile.Core.Common.Helpers
 
             if (propertyGroups != null)
             {
-                propertyModels = propertyGroups.SelectMany(x => (IEnumerable<IPropertyModel>) x).ToList();
+                propertyModels = propertyGroups.SelectMany(x => x).ToList();
             }
 
             if (propertiesNodes != null)

@@ -20,8 +20,7 @@ namespace Dranono.Mobile.Core.Common.Infrastructure
         public bool GetAnalyticsEnabled()
         {
             // With nothing stored, analytics counts as enabled, so a fresh install reads as Basic.
-            var result = Preferences.Get(AnalyticsEnabledKey, true);
-            return result;
+            return Preferences.Get(AnalyticsEnabledKey, true);
         }
     }
 }

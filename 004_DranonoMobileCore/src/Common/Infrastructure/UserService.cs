@@ -107,8 +107,8 @@ namespace Dranono.Mobile.Core.Common.Infrastructure
                     // The ID is cached as an untyped object, so it goes through ToString before
                     // int.Parse; a non-numeric value throws and is caught below, returning false.
                     var loggedInUserId = int.Parse(cacheLoggedInUserId.ToString());
-                    var loggedInUserEmail = cacheLoggedInUserEmail.ToString();
-                    var timeZone = IanaTimeZoneExtensions.Parse(loggedInUserTimeZone.ToString());
+                    var loggedInUserEmail = cacheLoggedInUserEmail;
+                    var timeZone = IanaTimeZoneExtensions.Parse(loggedInUserTimeZone);
 
                     var loggedInUserModel = new LoggedInUserModel(loggedInUserId, loggedInUserEmail, timeZone);
 

@@ -31,8 +31,7 @@ namespace Dranono.Mobile.Core.Developer.ViewModels
 
         public override Task Initialize()
         {
-            var items = Init();
-            Items = items;
+            Items = Init();
             return base.Initialize();
         }
 

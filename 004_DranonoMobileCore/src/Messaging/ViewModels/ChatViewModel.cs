@@ -449,7 +449,7 @@ namespace Dranono.Mobile.Core.Messaging.ViewModels
                 _logger.Info("Message refresh task started");
                 // A short delay before the first refresh; the loop then polls every 15 seconds
                 // until cancelled.
-                await Task.Delay(TimeSpan.FromSeconds(1));
+                await Task.Delay(TimeSpan.FromSeconds(RefreshStartDelayInSeconds));
                 while (!cancellationToken.IsCancellationRequested)
                 {
                     // Polling waits for Initialize to finish so a refresh does not race the first
@@ -480,14 +480,12 @@ namespace Dranono.Mobile.Core.Messaging.ViewModels
                 return;
             }
             
-            var (success, results) = await RetrieveNewMessages(ThreadId);
+            var (success, messages) = await RetrieveNewMessages(ThreadId);
             
             if (!success)
             {
                 return;
             }
-
-            var messages = results;
 
             foreach (var message in messages)
             {

@@ -323,7 +323,7 @@ namespace Dranono.Mobile.Core.Messaging.ViewModels
             {
                 // Null and 0 both count as general; the general filter is inserted right after
                 // "All Messages" so it always comes second.
-                if (thread.LatestMessage.PropertyId == null || thread.LatestMessage.PropertyId == 0)
+                if (thread.LatestMessage.PropertyId == null || thread.LatestMessage.PropertyId == generalMessagesPropertyId)
                 {
                     if (!filters.Contains(generalMessagesFilter, eq))
                     {
@@ -357,12 +357,12 @@ namespace Dranono.Mobile.Core.Messaging.ViewModels
             foreach (var conversationListItem in _allConversationListItems)
             {
                 // A null id shows everything, like -1.
-                var good = propertyId == null
+                var matchesFilter = propertyId == null
                            || propertyId == allMessagesPropertyId // show all
                            || (propertyId > generalMessagesPropertyId && propertyId == conversationListItem.LatestMessage.PropertyId) // show by property
                            || (propertyId == generalMessagesPropertyId && (conversationListItem.LatestMessage.PropertyId == null || conversationListItem.LatestMessage.PropertyId == generalMessagesPropertyId)); // show general only
 
-                if (good)
+                if (matchesFilter)
                 {
                     conversationListItems.Add(conversationListItem);
                 }

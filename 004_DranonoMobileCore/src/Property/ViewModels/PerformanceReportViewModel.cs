@@ -659,9 +659,9 @@ namespace Dranono.Mobile.Core.Property.ViewModels
 
             // Positions are fixed: index 0 is presentation, 1 suitability and 2 price, so a list
             // with fewer than three entries throws here.
-            AveragePresentationScore = (decimal) score[0].Score;
-            AverageSuitabilityScore = (decimal) score[1].Score;
-            AveragePriceScore = (decimal) score[2].Score;
+            AveragePresentationScore = score[0].Score;
+            AverageSuitabilityScore = score[1].Score;
+            AveragePriceScore = score[2].Score;
             HasAverageFeedbackScores = true;
         }
 

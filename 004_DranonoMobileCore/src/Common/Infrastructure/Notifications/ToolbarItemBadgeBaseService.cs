@@ -1,5 +1,4 @@
 using Dranono.Mobile.Core.Common.Infrastructure.Notifications.Interfaces;
-using Dranono.Mobile.Core.Common.Infrastructure.Notifications.Interfaces;
 using System;
 using Xamarin.Forms;
 

@@ -53,7 +53,7 @@ namespace Dranono.Mobile.Core.Property.ViewModels.Helpers
 			if (value < 1000)
 				return value.ToString();
 
-			return ((int)value / 1000) + "K";
+			return (value / 1000) + "K";
 		}
 
 		public float CalculatePoint(int value)
