@@ -72,30 +72,30 @@ namespace Dranono.Mobile.Services.InversionOfControl
                 // Each live binding resolves IHttpServiceFactory from the container and asks it
                 // for a typed client on the PbClient HTTP client type; the factory must already be
                 // registered before any of these resolve.
-                Mvx.IoCProvider.RegisterType<IViewingService, IHttpServiceFactory>(service => service.For<IViewingService>(HttpClientType.PbClient));
-                Mvx.IoCProvider.RegisterType<IProfileService, IHttpServiceFactory>(service => service.For<IProfileService>(HttpClientType.PbClient));
-                Mvx.IoCProvider.RegisterType<IPrivacyConsentService, IHttpServiceFactory>(service => service.For<IPrivacyConsentService>(HttpClientType.PbClient));
+                Mvx.IoCProvider.RegisterType<IViewingService, IHttpServiceFactory>(factory => factory.For<IViewingService>(HttpClientType.PbClient));
+                Mvx.IoCProvider.RegisterType<IProfileService, IHttpServiceFactory>(factory => factory.For<IProfileService>(HttpClientType.PbClient));
+                Mvx.IoCProvider.RegisterType<IPrivacyConsentService, IHttpServiceFactory>(factory => factory.For<IPrivacyConsentService>(HttpClientType.PbClient));
                 // Messaging, appointments and property graph data use GraphQL service classes
                 // rather than the HTTP factory, so their container registrations are concrete
                 // types.
                 Mvx.IoCProvider.RegisterType<IMessagingService, MessagingGraphQLService>();
-                Mvx.IoCProvider.RegisterType<IPropertyService, IHttpServiceFactory>(service => service.For<IPropertyService>(HttpClientType.PbClient));
+                Mvx.IoCProvider.RegisterType<IPropertyService, IHttpServiceFactory>(factory => factory.For<IPropertyService>(HttpClientType.PbClient));
                 // Both the demo and the live branch must bind the same interfaces, or a service
                 // would keep its previous mode's implementation after a switch.
-                Mvx.IoCProvider.RegisterType<IPropertyServiceV3, IHttpServiceFactory>(service => service.For<IPropertyServiceV3>(HttpClientType.PbClient));
-                Mvx.IoCProvider.RegisterType<IComplianceSalesService, IHttpServiceFactory>(service => service.For<IComplianceSalesService>(HttpClientType.PbClient));
-                Mvx.IoCProvider.RegisterType<IReportService, IHttpServiceFactory>(service => service.For<IReportService>(HttpClientType.PbClient));
-                Mvx.IoCProvider.RegisterType<IOfferService, IHttpServiceFactory>(service => service.For<IOfferService>(HttpClientType.PbClient));
+                Mvx.IoCProvider.RegisterType<IPropertyServiceV3, IHttpServiceFactory>(factory => factory.For<IPropertyServiceV3>(HttpClientType.PbClient));
+                Mvx.IoCProvider.RegisterType<IComplianceSalesService, IHttpServiceFactory>(factory => factory.For<IComplianceSalesService>(HttpClientType.PbClient));
+                Mvx.IoCProvider.RegisterType<IReportService, IHttpServiceFactory>(factory => factory.For<IReportService>(HttpClientType.PbClient));
+                Mvx.IoCProvider.RegisterType<IOfferService, IHttpServiceFactory>(factory => factory.For<IOfferService>(HttpClientType.PbClient));
                 Mvx.IoCProvider.RegisterType<IOffersServiceV3, IHttpServiceFactory>(factory => factory.For<IOffersServiceV3>(HttpClientType.PbClient));
-                Mvx.IoCProvider.RegisterType<ISellerNegotiationService, IHttpServiceFactory>(service => service.For<ISellerNegotiationService>(HttpClientType.PbClient));
-                Mvx.IoCProvider.RegisterType<IBaseNegotiationService<SellerNegotiationResponseModel>, IHttpServiceFactory>(service => service.For<IBaseNegotiationService<SellerNegotiationResponseModel>>(HttpClientType.PbClient));
+                Mvx.IoCProvider.RegisterType<ISellerNegotiationService, IHttpServiceFactory>(factory => factory.For<ISellerNegotiationService>(HttpClientType.PbClient));
+                Mvx.IoCProvider.RegisterType<IBaseNegotiationService<SellerNegotiationResponseModel>, IHttpServiceFactory>(factory => factory.For<IBaseNegotiationService<SellerNegotiationResponseModel>>(HttpClientType.PbClient));
                 Mvx.IoCProvider.RegisterType<IBuyerNegotiationService, IHttpServiceFactory>(factory => factory.For<IBuyerNegotiationService>(HttpClientType.PbClient));
                 Mvx.IoCProvider.RegisterType<IBaseNegotiationService<BuyerNegotiationResponseModel>, IHttpServiceFactory>(factory => factory.For<IBaseNegotiationService<BuyerNegotiationResponseModel>>(HttpClientType.PbClient));
-                Mvx.IoCProvider.RegisterType<IFeedbackService, IHttpServiceFactory>(service => service.For<IFeedbackService>(HttpClientType.PbClient));
-                Mvx.IoCProvider.RegisterType<IPropertyTrackService, IHttpServiceFactory>(service => service.For<IPropertyTrackService>(HttpClientType.PbClient));
-                Mvx.IoCProvider.RegisterType<INotificationsCoreService, IHttpServiceFactory>(service => service.For<INotificationsCoreService>(HttpClientType.PbClient));
-                Mvx.IoCProvider.RegisterType<IPropertyDetailService, IHttpServiceFactory>(service => service.For<IPropertyDetailService>(HttpClientType.PbClient));
-                Mvx.IoCProvider.RegisterType<IValuationService, IHttpServiceFactory>(service => service.For<IValuationService>(HttpClientType.PbClient));
+                Mvx.IoCProvider.RegisterType<IFeedbackService, IHttpServiceFactory>(factory => factory.For<IFeedbackService>(HttpClientType.PbClient));
+                Mvx.IoCProvider.RegisterType<IPropertyTrackService, IHttpServiceFactory>(factory => factory.For<IPropertyTrackService>(HttpClientType.PbClient));
+                Mvx.IoCProvider.RegisterType<INotificationsCoreService, IHttpServiceFactory>(factory => factory.For<INotificationsCoreService>(HttpClientType.PbClient));
+                Mvx.IoCProvider.RegisterType<IPropertyDetailService, IHttpServiceFactory>(factory => factory.For<IPropertyDetailService>(HttpClientType.PbClient));
+                Mvx.IoCProvider.RegisterType<IValuationService, IHttpServiceFactory>(factory => factory.For<IValuationService>(HttpClientType.PbClient));
                 Mvx.IoCProvider.RegisterType<IAppointmentsService, AppointmentsGraphQLService>();
                 Mvx.IoCProvider.RegisterType<IPropertyGraphQLService, PropertyGraphQLService>();
             }

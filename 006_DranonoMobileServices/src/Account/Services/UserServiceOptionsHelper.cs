@@ -10,7 +10,7 @@ namespace Dranono.Mobile.Services.Account.Services
         /// Appended straight after BaseDomain with no separator, so BaseDomain must supply its own
         /// trailing dot or slash.
         /// </summary>
-        private const string AccountDomain = "users-api";
+        private const string UsersDomain = "users-api";
 
         /// <summary>
         /// Resolved once on first use of the class; ISiteConfig must be registered in the IoC
@@ -21,7 +21,7 @@ namespace Dranono.Mobile.Services.Account.Services
         public static string UserTaskJson => new HttpServiceOptions
         {
             ClientType = HttpClientType.PbClient,
-            BaseUrl = $"https://{siteConfig.BaseDomain}{AccountDomain}",
+            BaseUrl = $"https://{siteConfig.BaseDomain}{UsersDomain}",
             RequestTaskType = HttpRequestTaskType.UserInitialised
         }.ToJson();
     }

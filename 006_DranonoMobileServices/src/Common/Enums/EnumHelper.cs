@@ -181,7 +181,7 @@ namespace Dranono.Mobile.Services.Common.Enums
         /// Returns the stored code for a status. The codes are not contiguous, since 5 is skipped
         /// and Unemployed is 6. Null and unlisted values, including None, give 0.
         /// </summary>
-        public static int IntToEmploymentStatus(TenantEmploymentStatus? value)
+        public static int EmploymentStatusToInt(TenantEmploymentStatus? value)
         {
             if (value != null)
             {
@@ -358,11 +358,11 @@ namespace Dranono.Mobile.Services.Common.Enums
         }
 
         /// <summary>
-        /// Despite the name, this turns a month count into LettingTermV2. Null and any count other
+        /// Turns a month count into LettingTermV2. Null and any count other
         /// than 6, 12, 18, 24, 30 or 36 fall back to SixMonths, so an invalid term looks like a
         /// real six-month choice.
         /// </summary>
-        public static LettingTermV2 LettingTermToInt(int? term)
+        public static LettingTermV2 MonthsToLettingTerm(int? term)
         {
             if (term != null)
             {
@@ -386,10 +386,10 @@ namespace Dranono.Mobile.Services.Common.Enums
         }
 
         /// <summary>
-        /// Inverse of LettingTermToInt. Unlisted values fall back to 6 months, matching that
+        /// Inverse of MonthsToLettingTerm. Unlisted values fall back to 6 months, matching that
         /// method's default.
         /// </summary>
-        public static int IntToLettingTerm(LettingTermV2 term)
+        public static int LettingTermToMonths(LettingTermV2 term)
         {
             switch (term)
             {
@@ -640,11 +640,9 @@ namespace Dranono.Mobile.Services.Common.Enums
 
             // Enum.GetValues returns values in ascending numeric order, which sets the order in
             // which the options appear.
-            var selectList = System.Enum.GetValues(typeof(ViewingPurpose)).Cast<ViewingPurpose>()
-                                       .Select(t => (ViewingPurpose)t)
+            return System.Enum.GetValues(typeof(ViewingPurpose)).Cast<ViewingPurpose>()
                                        .Where(t => !ukSkipList.Contains(t))
                                        .ToDictionary(vp => ((ViewingPurpose?)vp).ToFriendly(), vp => vp);
-            return selectList;
         }
     }
 }

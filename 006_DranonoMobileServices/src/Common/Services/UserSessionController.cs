@@ -91,8 +91,8 @@ namespace Dranono.Mobile.Services.Common.Services
         public async Task RefreshUserSession()
         {
             var service = IoC.Container.TryGet<ILoginService>();
-            var basePath = LoginServiceOptionsHelper.BackgroundTaskJson(HttpClientType.PbClient);
-            var refreshSessionResponse = await service.RefreshSession(basePath).ConfigureAwait(false);
+            var options = LoginServiceOptionsHelper.BackgroundTaskJson(HttpClientType.PbClient);
+            var refreshSessionResponse = await service.RefreshSession(options).ConfigureAwait(false);
 
             if (refreshSessionResponse.IsSuccessStatusCode && refreshSessionResponse.Headers != null && refreshSessionResponse.Headers.Contains("Set-Cookie"))
             {
@@ -193,10 +193,10 @@ namespace Dranono.Mobile.Services.Common.Services
             }
 
             index += separator.Length;
-            // Assumes the value ends with ';'; with none, index2 is -1 and Substring throws.
-            var index2 = header.IndexOf(";", index, StringComparison.Ordinal);
+            // Assumes the value ends with ';'; with none, endIndex is -1 and Substring throws.
+            var endIndex = header.IndexOf(";", index, StringComparison.Ordinal);
 
-            var authCookie = header.Substring(index, index2 - index);
+            var authCookie = header.Substring(index, endIndex - index);
             Logger.Debug(cookieName + " Auth part of Cookie extracted");
 
             return authCookie;

@@ -51,7 +51,7 @@ namespace Dranono.Mobile.Services.Offers.Extensions
 
             var latestOffer = offerHistoryOffers.FirstOrDefault();
             // Skips expert-negotiating markers, so the status reflects the last real offer action.
-            var latestOfferHistoryWithOfferActionedByHeSpoke = offerHistoryOffers.FirstOrDefault(x => x.OfferStatus != OfferStatus.ExpertNegotiating && x.OfferStatus != OfferStatus.ExpertNotNegotiating);
+            var negotiationHistoryLatestOfferAction = offerHistoryOffers.FirstOrDefault(x => x.OfferStatus != OfferStatus.ExpertNegotiating && x.OfferStatus != OfferStatus.ExpertNotNegotiating);
             // The buyer's latest own offer, meaning the newest OfferMade or OfferUpdated entry.
             var latestOffererOfferAction = offerHistoryOffers.FirstOrDefault(x => x.OfferStatus == OfferStatus.OfferMade || x.OfferStatus == OfferStatus.OfferUpdated);
 
@@ -60,14 +60,14 @@ namespace Dranono.Mobile.Services.Offers.Extensions
             var latestOffereeOfferAction = offerHistoryOffers.FirstOrDefault(x =>
                                                  x.DranoNoUserId != data.BuyerId && x.OfferStatus != OfferStatus.ExpertNegotiating && x.OfferStatus != OfferStatus.ExpertNotNegotiating && x.OfferStatus != OfferStatus.OfferMade && x.OfferStatus != OfferStatus.OfferUpdated);
 
-            // An empty history makes latestOffer and latestOfferHistoryWithOfferActionedByHeSpoke
+            // An empty history makes latestOffer and negotiationHistoryLatestOfferAction
             // null, and reading from them throws here. At least one non-expert entry is required.
             var model = new BuyerNegotiationModel
             {
                     LatestOfferId = latestOffer.Id,
                     ExpertNegotiating = latestOffer.ExpertNegotiating,
                     CanOffereeNegotiate = data.CanOffereeNegotiate,
-                    NegotiationHistoryLatestOfferActionStatus = latestOfferHistoryWithOfferActionedByHeSpoke.OfferStatus,
+                    NegotiationHistoryLatestOfferActionStatus = negotiationHistoryLatestOfferAction.OfferStatus,
                     OfferStatus = data.OfferStatus,
                     OfferHistory = offerHistoryOffers,
                     NegotiationHistoryOffererOffer = latestOffererOfferAction,

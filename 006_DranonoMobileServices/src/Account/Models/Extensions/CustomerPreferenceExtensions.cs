@@ -20,7 +20,7 @@ namespace Dranono.Mobile.Services.Account.Models.Extensions
 
             // Only the exact, case-sensitive "Active" counts as consent; any other status,
             // including null, reads as false.
-            var Consents = records.Select(x => new ConsentModel
+            var consents = records.Select(x => new ConsentModel
             {
                 ConsentKey = x.Code,
                 ConsentGiven = x.Status == "Active",
@@ -32,7 +32,7 @@ namespace Dranono.Mobile.Services.Account.Models.Extensions
 
             return new MarketingConsentModel
             {
-                Consents = Consents
+                Consents = consents
             };
         }
 

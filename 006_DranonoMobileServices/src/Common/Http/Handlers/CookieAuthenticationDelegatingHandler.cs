@@ -101,8 +101,8 @@ namespace Dranono.Mobile.Services.Common.Http.Handlers
                     if (lastStatusCode.Value == HttpStatusCode.Unauthorized ||
                         lastStatusCode.Value == HttpStatusCode.Forbidden)
                     {
-                        var properties2 = new Dictionary<string, string> { { "StatusCode", lastStatusCode.Value.ToString() }, { "Request", request.Method + " " + request.RequestUri?.AbsolutePath } };
-                        _eventTrackerService.TrackEvent("AuthenticationIssueDetected", properties2);
+                        var eventProperties = new Dictionary<string, string> { { "StatusCode", lastStatusCode.Value.ToString() }, { "Request", request.Method + " " + request.RequestUri?.AbsolutePath } };
+                        _eventTrackerService.TrackEvent("AuthenticationIssueDetected", eventProperties);
                         return true;
                     }
 

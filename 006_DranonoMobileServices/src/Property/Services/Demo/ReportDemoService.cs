@@ -44,14 +44,14 @@ namespace Dranono.Mobile.Services.Property.Services.Demo
             // The range includes both ends. Example: from = today-10 and to = today-1 gives 10
             // days. With EarlierDataAvailable true and LaterDataAvailable false, the caller can
             // page back but not forward.
-            var viewingData = new AdvertPerformanceResponseModel()
+            var advertPerformance = new AdvertPerformanceResponseModel()
                                   {
                                       Dates = _advertPerformanceData.Where(x => x.Date >= from && x.Date <= to).ToList(),
                                       EarlierDataAvailable = from > minDate,
                                       LaterDataAvailable = to < maxDate
                                   };
 
-            return Task.FromResult(new ApiResponse<AdvertPerformanceResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, viewingData, null));
+            return Task.FromResult(new ApiResponse<AdvertPerformanceResponseModel>(new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = new HttpRequestMessage() }, advertPerformance, null));
         }
 
         /// <summary>

@@ -20,11 +20,11 @@ namespace Dranono.Mobile.Services.Property.Services.Extensions
 
             if (data.User.TrackedProperties.Edges != null)
             {
-                foreach (var propertiesResponse in data.User.TrackedProperties.Edges)
+                foreach (var edge in data.User.TrackedProperties.Edges)
                 {
                     // The edge provides the paging cursor and its node provides every other field.
                     // A null Node throws inside the mapper.
-                    properties.Add(MapTrackedPropertiesResponseToDomainMessage(propertiesResponse, propertiesResponse.Node));
+                    properties.Add(MapTrackedPropertyResponseToSavedProperty(edge, edge.Node));
                 }
             }
             return properties;
@@ -35,7 +35,7 @@ namespace Dranono.Mobile.Services.Property.Services.Extensions
         /// The cursor is taken from the enclosing edge so the caller can ask for the following
         /// page.
         /// </summary>
-        private static SavedPropertyModel MapTrackedPropertiesResponseToDomainMessage(TrackedPropertiesResponseModel.Edge propertiesResponse, TrackedPropertiesResponseModel.Node propertyResponse)
+        private static SavedPropertyModel MapTrackedPropertyResponseToSavedProperty(TrackedPropertiesResponseModel.Edge edge, TrackedPropertiesResponseModel.Node propertyResponse)
         {
             return new SavedPropertyModel
             {
@@ -46,7 +46,7 @@ namespace Dranono.Mobile.Services.Property.Services.Extensions
                 NotificationOfInterest = propertyResponse.NotificationOfInterest,
                 DateOfInterest = propertyResponse.DateOfInterest,
                 ClosingDate = propertyResponse.ClosingDate,
-                Cursor = propertiesResponse.Cursor
+                Cursor = edge.Cursor
             };
         }
     }

@@ -111,12 +111,12 @@ namespace Dranono.Mobile.Services.Offers.Models.Domain.OfferNegotiation
                 if (latestOffer == null) return false;
 
                 // True when the primary offerer made the latest entry. PrimaryOfferer must be set.
-                var isBothParty = PrimaryOfferer.Id == latestOffer.DranoNoUserId;
+                var isLatestByPrimaryOfferer = PrimaryOfferer.Id == latestOffer.DranoNoUserId;
 
                 var isBelongingAcceptedOffer = false;
                 // Someone other than the primary offerer may accept only their own latest entry,
                 // and only after it was declined or an acceptance or counter offer was withdrawn.
-                if (!isBothParty && AuthenticationHelper.LoggedInUser.Id == latestOffer.DranoNoUserId)
+                if (!isLatestByPrimaryOfferer && AuthenticationHelper.LoggedInUser.Id == latestOffer.DranoNoUserId)
                     isBelongingAcceptedOffer = NegotiationHistoryLatestOfferActionStatus == OfferStatus.Declined ||
                                                NegotiationHistoryLatestOfferActionStatus ==
                                                OfferStatus.WithdrawAcceptance ||
@@ -131,7 +131,7 @@ namespace Dranono.Mobile.Services.Offers.Models.Domain.OfferNegotiation
                 var hasBidDeadlineExpired = Property.OtherNotesOfInterestCount > 0 && Property.HasClosingDate &&
                                             Property.ClosingDate < DateTime.UtcNow;
 
-                return (isBothParty || isBelongingAcceptedOffer) &&
+                return (isLatestByPrimaryOfferer || isBelongingAcceptedOffer) &&
                        (hasNoNotesOfInterest || hasBidDeadlineExpired);
             }
         }
