@@ -29,17 +29,10 @@ namespace Dranono.Mobile.Services.Common.Helpers
             // These colours come from the running application's resource dictionary, so
             // Application.Current must exist and hold Fern, Plum, Cool6 and Cool3 as Color values,
             // or the lookup or cast throws.
-            var fern = (Color)Application.Current.Resources["Fern"];
-            item.SelectedBackgroundColor = fern;
-
-            var plum = (Color)Application.Current.Resources["Plum"];
-            item.HighlightedBackgroundColor = plum;
-
-            var cool6 = (Color)Application.Current.Resources["Cool6"];
-            item.DefaultTextColor = cool6;
-
-            var cool3 = (Color)Application.Current.Resources["Cool3"];
-            item.UnavailableTextColor = cool3;
+            item.SelectedBackgroundColor = (Color)Application.Current.Resources["Fern"];
+            item.HighlightedBackgroundColor = (Color)Application.Current.Resources["Plum"];
+            item.DefaultTextColor = (Color)Application.Current.Resources["Cool6"];
+            item.UnavailableTextColor = (Color)Application.Current.Resources["Cool3"];
         }
     }
 }

@@ -160,8 +160,7 @@ namespace Dranono.Mobile.Services.Common.Services
             // Null, empty or whitespace input becomes an empty string rather than null.
             if (!string.IsNullOrWhiteSpace(value))
             {
-                var val = string.Copy(EnsureSafeLength(value, valueType));
-                return val;
+                return string.Copy(EnsureSafeLength(value, valueType));
             }
             return string.Empty;
         }
@@ -207,7 +206,7 @@ namespace Dranono.Mobile.Services.Common.Services
 
             // A missing model or Id 0 counts as anonymous; the other user properties are left
             // unchanged.
-            if (userModel == null || userModel.Id == 0)
+            if (userModel == null || userModel.Id == AnonymousUserId)
             {
                 SetUserId(AnonymousUserId.ToString());
                 return;

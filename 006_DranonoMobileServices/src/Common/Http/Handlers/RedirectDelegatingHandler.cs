@@ -20,7 +20,7 @@ namespace Dranono.Mobile.Services.Common.Http.Handlers
             // Only one redirect hop is followed; a second redirect response is returned as is.
             if (response.StatusCode == HttpStatusCode.Moved ||
                 response.StatusCode == HttpStatusCode.Found ||
-                response.StatusCode == (HttpStatusCode)308 ||
+                response.StatusCode == HttpStatusCode.PermanentRedirect ||
                 response.StatusCode == HttpStatusCode.RedirectKeepVerb)
             {
                 var redirectUri = GetRedirectUri(response.Headers, request.RequestUri);

@@ -31,7 +31,6 @@ namespace Dranono.Mobile.Services.Offers.Services.Demo
             // The market price of the demo property. GetOffersMade in OfferDemoServiceV3 uses the
             // same asking price, 335000, for its single accepted offer.
             const int price = 335000;
-            BuyerNegotiationResponseModel model;
             var response = new BuyerNegotiationResponseModel
             {
                 BuyerId = 4,
@@ -112,12 +111,11 @@ namespace Dranono.Mobile.Services.Offers.Services.Demo
 
             // The model is built fresh on each call with dates relative to DateTime.Today. A
             // caller may change the returned object without affecting later calls.
-            model = response;
 
             // Task.FromResult already holds the result, so awaiting it only wraps the value in
             // this async method and never yields.
             return await Task.FromResult(new ApiResponse<BuyerNegotiationResponseModel>(
-                new HttpResponseMessage { RequestMessage = new HttpRequestMessage(), StatusCode = HttpStatusCode.OK }, model, null));
+                new HttpResponseMessage { RequestMessage = new HttpRequestMessage(), StatusCode = HttpStatusCode.OK }, response, null));
         }
 
         /// <summary>

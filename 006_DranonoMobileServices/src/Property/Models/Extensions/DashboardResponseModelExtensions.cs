@@ -80,12 +80,10 @@ namespace Dranono.Mobile.Services.Property.Models.Extensions
                 .Select(MapPropertyResponseToPropertyModel));
 
             var toLetLet = new PropertyGroup("Let Properties");
-            var forRentLet = data.Where(x => x.ToLet.GetValueOrDefault())
+            toLetLet.AddRange(data.Where(x => x.ToLet.GetValueOrDefault())
                 .Where(x => x.IsLet)
                 .Select(MapPropertyResponseToPropertyModel)
-                .ToList();
-
-            toLetLet.AddRange(forRentLet);
+                .ToList());
 
             var toLetNotLive = new PropertyGroup("To Let - Not Live");
             // Only pre-active or removed lettings that are not live and not let appear here; other

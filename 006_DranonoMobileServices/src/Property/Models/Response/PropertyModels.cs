@@ -286,8 +286,8 @@ namespace Dranono.Mobile.Services.Property.Models.Response
         public string FormattedPriceText =>
             InversionOfControl.IoC.Container.Get<Common.Formatters.IPriceFormatter>().From(
                 MarketPrice,
-                MinimalAdvertPrice != null ? (decimal?)MinimalAdvertPrice : null,
-                MaximalAdvertPrice != null ? (decimal?)MaximalAdvertPrice : null,
+                MinimalAdvertPrice,
+                MaximalAdvertPrice,
                 PriceText);
 
         /// <summary>

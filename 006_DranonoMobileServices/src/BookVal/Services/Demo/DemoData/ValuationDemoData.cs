@@ -51,9 +51,7 @@ namespace Dranono.Mobile.Services.BookVal.Services.Demo.DemoData
             {
                  new ValuationReportResponseModel
                 {
-                    // Must equal RestOfUkValuationReportId so lookups by that constant find this
-                    // report.
-                    Id = 1,
+                    Id = RestOfUkValuationReportId,
                     AppointmentDate = new DateTime(appointmentTime.Year,appointmentTime.Month,appointmentTime.Day,9,30,0).ToString("G"),
                     PricesFrom = "245,000",
                     PricesTo = "255,000",
