@@ -158,14 +158,14 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Helpers
             switch (offerData.Version)
             {
               case NotificationDataVersion.V2:
-                message = "You've received a new offer!";
+                title = "You've received a new offer!";
                 // Amount uses N0, so pence are rounded away, e.g. 250000.50 shows as £250,000
                 // under banker's rounding.
-                title = $"Offer of £{offerData.Amount:N0} received from {offerData.OtherPartyFullName}";
+                message = $"Offer of £{offerData.Amount:N0} received from {offerData.OtherPartyFullName}";
                 break;
-              // Non-V2 payloads fill only the title variable; the message variable stays empty.
+              // Non-V2 payloads fill only the message variable; the title stays empty.
               default:
-                title = "You have a new offer!";
+                message = "You have a new offer!";
                 break;
             }
 
@@ -174,11 +174,11 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Helpers
             switch (offerData.Version)
             {
               case NotificationDataVersion.V2:
-                message = "Offer has been withdrawn";
-                title = $"Offer of £{offerData.Amount:N0} withdrawn by {offerData.OtherPartyFullName}";
+                title = "Offer has been withdrawn";
+                message = $"Offer of £{offerData.Amount:N0} withdrawn by {offerData.OtherPartyFullName}";
                 break;
               default:
-                title = "A buyer has withdrawn their offer.";
+                message = "A buyer has withdrawn their offer.";
                 break;
             }
             break;
@@ -187,11 +187,11 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Helpers
             switch (offerData.Version)
             {                
               case NotificationDataVersion.V2:
-                message = "Your offer has been accepted!";
-                title = $"Offer of £{offerData.Amount:N0} accepted by {offerData.OtherPartyFullName}";
+                title = "Your offer has been accepted!";
+                message = $"Offer of £{offerData.Amount:N0} accepted by {offerData.OtherPartyFullName}";
                 break;
               default:
-                title = "Your offer has been accepted!";
+                message = "Your offer has been accepted!";
                 break;
             }
             break;
@@ -200,11 +200,11 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Helpers
             switch (offerData.Version)
             {
               case NotificationDataVersion.V2:
-                message = "Your offer has been declined";
-                title = $"Offer of £{offerData.Amount:N0} declined by {offerData.OtherPartyFullName}";
+                title = "Your offer has been declined";
+                message = $"Offer of £{offerData.Amount:N0} declined by {offerData.OtherPartyFullName}";
                 break;
               default:
-                title = "Your offer has been declined.";
+                message = "Your offer has been declined.";
                 break;
             }
             break;
@@ -213,11 +213,11 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Helpers
             switch (offerData.Version)
             {
               case NotificationDataVersion.V2:
-                message = "You have an updated offer!";
-                title = $"Offer of £{offerData.Amount:N0} updated by {offerData.OtherPartyFullName}";
+                title = "You have an updated offer!";
+                message = $"Offer of £{offerData.Amount:N0} updated by {offerData.OtherPartyFullName}";
                 break;
               default:
-                title = "You have an updated offer!";
+                message = "You have an updated offer!";
                 break;
             }
             break;
@@ -225,17 +225,17 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Helpers
             switch (offerData.Version)
             {
               case NotificationDataVersion.V2:
-                message = "Offer acceptance withdrawn";
-                title = $"{offerData.OtherPartyFullName} withdrew acceptance of your offer of £{offerData.Amount:N0}";
+                title = "Offer acceptance withdrawn";
+                message = $"{offerData.OtherPartyFullName} withdrew acceptance of your offer of £{offerData.Amount:N0}";
                 break;
               default:
-                title = "Your offer acceptance has been withdrawn.";
+                message = "Your offer acceptance has been withdrawn.";
                 break;
             }
             break;
         }
 
-      return (message, title);
+      return (title, message);
     }
 
     /// <summary>
@@ -254,12 +254,12 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Helpers
               // ViewingDate is read as UTC and shown in London time. For example, 2024-07-05T13:00
               // UTC displays as "Friday, 05 July" at 14:00 during BST.
               var toBeConfirmedLocalDate = ConvertUtcDateToLocalDate(viewingData.ViewingDate);
-              message = "This viewing is awaiting confirmation";
-              title =
+              title = "This viewing is awaiting confirmation";
+              message =
                 $"Viewing requested by {viewingData.OtherPartyFullName} on {toBeConfirmedLocalDate:dddd, dd MMMM} at {toBeConfirmedLocalDate:HH:mm}";
               break;
             default:
-              title = "You need to confirm availability for a requested viewing";
+              message = "You need to confirm availability for a requested viewing";
               break;
           }
           break;
@@ -268,12 +268,12 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Helpers
           {
             case NotificationDataVersion.V2:
               var arrangedLocalDate = ConvertUtcDateToLocalDate(viewingData.ViewingDate);
-              message = "Your viewing is confirmed!";
-              title =
+              title = "Your viewing is confirmed!";
+              message =
                 $"For {arrangedLocalDate:dddd, dd MMMM} at {arrangedLocalDate:HH:mm} with {viewingData.OtherPartyFullName}";
               break;
             default:
-              title = "New viewing arranged!";
+              message = "New viewing arranged!";
               break;
           }
           break;
@@ -282,12 +282,12 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Helpers
           {
             case NotificationDataVersion.V2:
               var confirmedLocalDate = ConvertUtcDateToLocalDate(viewingData.ViewingDate);
-              message = "Your viewing is confirmed!";
-              title =
+              title = "Your viewing is confirmed!";
+              message =
                 $"For {confirmedLocalDate:dddd, dd MMMM} at {confirmedLocalDate:HH:mm} with {viewingData.OtherPartyFullName}";
               break;
             default:
-              title = "Viewing confirmed!";
+              message = "Viewing confirmed!";
               break;
           }
           break;
@@ -296,12 +296,12 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Helpers
           {
             case NotificationDataVersion.V2:
               var cancelledLocalDate = ConvertUtcDateToLocalDate(viewingData.ViewingDate);
-              message = "Your viewing has been cancelled";
-              title =
+              title = "Your viewing has been cancelled";
+              message =
                 $"For {cancelledLocalDate:dddd, dd MMMM} at {cancelledLocalDate:HH:mm} with {viewingData.OtherPartyFullName}";
               break;
             default:
-              title = "One of your viewings has been cancelled.";
+              message = "One of your viewings has been cancelled.";
               break;
           }
           break;
@@ -310,12 +310,12 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Helpers
           {
             case NotificationDataVersion.V2:
               var outcomeRequiredLocalDate = ConvertUtcDateToLocalDate(viewingData.ViewingDate);
-              message = "Feedback required";
+              title = "Feedback required";
               // Unlike the other viewing V2 texts, this one omits the other party's name.
-              title = $"Let the seller know how your viewing went on {outcomeRequiredLocalDate:dddd, dd MMMM} at {outcomeRequiredLocalDate:HH:mm}";
+              message = $"Let the seller know how your viewing went on {outcomeRequiredLocalDate:dddd, dd MMMM} at {outcomeRequiredLocalDate:HH:mm}";
               break;
             default:
-              title = "Please leave feedback for your recent viewing.";
+              message = "Please leave feedback for your recent viewing.";
               break;
           }
           break;
@@ -324,17 +324,17 @@ namespace ELDALIA.Mobile.PushNotifications.Contract.Helpers
           {
             case NotificationDataVersion.V2:
               var rearrangedLocalDate = ConvertUtcDateToLocalDate(viewingData.ViewingDate);
-              message = "Your viewing has been rescheduled";
-              title = $"By {viewingData.OtherPartyFullName} new date and time requested: {rearrangedLocalDate:dddd, dd MMMM} at {rearrangedLocalDate:HH:mm}";
+              title = "Your viewing has been rescheduled";
+              message = $"By {viewingData.OtherPartyFullName} new date and time requested: {rearrangedLocalDate:dddd, dd MMMM} at {rearrangedLocalDate:HH:mm}";
               break;
             default:
-              title = "One of your viewings has been rearranged.";
+              message = "One of your viewings has been rearranged.";
               break;
           }
           break;
       }
 
-      return (message, title);
+      return (title, message);
     }
 
     /// <summary>
