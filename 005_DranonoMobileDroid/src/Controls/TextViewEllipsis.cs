@@ -49,8 +49,7 @@ namespace Dranono.Mobile.Droid.Controls
                 .Theme
                 .ObtainStyledAttributes(attrs, Resource.Styleable.TextViewEllipsis, 0, 0);
 
-            var ellipsisText = (string)typedArray.GetString(Resource.Styleable.TextViewEllipsis_ellipsisText);
-            EllipsisText = ellipsisText;
+            EllipsisText = typedArray.GetString(Resource.Styleable.TextViewEllipsis_ellipsisText);
         }
 
         public void ApplyEllipsis()
@@ -64,16 +63,16 @@ namespace Dranono.Mobile.Droid.Controls
                 if (LineCount > 3)
                 {
                     SetMaxLines(3);
-                    var dummyText = $" {EllipsisText}";
+                    var suffix = $" {EllipsisText}";
                     // The cut point leaves room for "..." and the suffix inside the three visible
                     // lines. For example, if line 2 ends at 120 and the suffix is " more" (5
                     // characters), the text is cut at 112.
-                    var index = Layout.GetLineVisibleEnd(2) - dummyText.Length - 3;
+                    var index = Layout.GetLineVisibleEnd(2) - suffix.Length - 3;
                     // A negative index means the third line cannot fit the suffix, so the text is
                     // left as it is.
                     if (index >= 0)
                     {
-                        var modifiedString = $"{Text[..index]}...{dummyText}";
+                        var modifiedString = $"{Text[..index]}...{suffix}";
                         var spannableString = new SpannableString(modifiedString);
                         // This uses the first occurrence, so if the body text already contains the
                         // ellipsis text, the spans land there instead.

@@ -57,8 +57,7 @@ namespace Dranono.Mobile.Droid.Utils
                 sr.Close();
             }
 
-            var objPack = JsonConvert.DeserializeObject<T>(json);
-            return objPack;
+            return JsonConvert.DeserializeObject<T>(json);
         }
 
         public async Task<T> FileToObjAsync<T>(string filename)
@@ -74,8 +73,7 @@ namespace Dranono.Mobile.Droid.Utils
                     sr.Close();
                 }
 
-                var objPack = JsonConvert.DeserializeObject<T>(json);
-                return objPack;
+                return JsonConvert.DeserializeObject<T>(json);
             }
             catch (Exception e)
             {

@@ -22,16 +22,16 @@ namespace Dranono.Mobile.Droid.CustomRenderers.DataInput
         {
             Drawable displayImageDrawable = null;
             var resourceId = DrawableUtils.DrawableResourceIdForName(rightImageName);
-            var food_bitmap = BitmapFactory.DecodeResource(context.Resources, resourceId);
+            var bitmap = BitmapFactory.DecodeResource(context.Resources, resourceId);
 
-            if(food_bitmap != null)
+            if(bitmap != null)
             {
                 // The icon box is 30 units wide times density, for example 90 px at density 3, and
                 // as tall as one text line.
                 var width = 30 * displayDensity; // button width to fit up and down lines
                 var height = lineHeight;
 
-                displayImageDrawable = DrawableUtils.GetSizedBitmapImageToFit(context.Resources, food_bitmap, width, height);
+                displayImageDrawable = DrawableUtils.GetSizedBitmapImageToFit(context.Resources, bitmap, width, height);
             }
 
             //tint the image if a tint colour is given

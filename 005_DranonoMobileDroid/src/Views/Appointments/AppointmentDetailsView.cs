@@ -7,7 +7,6 @@ using Dranono.Mobile.Core.Appointments.ViewModels;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Droid.ExtensionMethods;
 using Dranono.Mobile.Droid.Views.Common;
-using BUR = Dranono.Mobile.Core.Resources;
 
 namespace Dranono.Mobile.Droid.Views.Appointments
 {

@@ -139,7 +139,7 @@ namespace Dranono.Mobile.Droid.Views.PropertyDetails
                 case MotionEventActions.PointerUp:
                     // The index bits of the action say which pointer left.
                     int pointerIndex = ((int)(e.Action & MotionEventActions.PointerIndexMask) >> (int)MotionEventActions.PointerIndexShift);
-                    if (e.GetPointerId((int)pointerIndex) == _activePointerId)
+                    if (e.GetPointerId(pointerIndex) == _activePointerId)
                     {
                         // When the tracked finger lifts, tracking moves to the other one and the
                         // last position resets, so the image does not jump.
@@ -263,21 +263,21 @@ namespace Dranono.Mobile.Droid.Views.PropertyDetails
         /// </summary>
         private bool InitilizeSizes()
         {
-            bool _shouldInitializeConstraints1 = this._imageHeight == 0;
-            bool _shouldInitializeConstraints2 = this._imageWidth == 0;
+            bool heightUnset = this._imageHeight == 0;
+            bool widthUnset = this._imageWidth == 0;
 
-            if (_shouldInitializeConstraints1)
+            if (heightUnset)
             {
                 this._imageHeight = (_view as Android.Widget.ImageView).Height;
             }
                 
 
-            if (_shouldInitializeConstraints1)
+            if (heightUnset)
             {
                 this._imageWidth = (_view as Android.Widget.ImageView).Width;
             }
                
-            return _shouldInitializeConstraints1 && _shouldInitializeConstraints2;
+            return heightUnset && widthUnset;
         }
 
         private void InitializeConstraints()

@@ -6,7 +6,6 @@ using MvvmCross.Platforms.Android.Presenters.Attributes;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Droid.ExtensionMethods;
 using Dranono.Mobile.Droid.Views.Common;
-using BUR = Dranono.Mobile.Core.Resources;
 
 namespace Dranono.Mobile.Droid.Views.Registration
 {
