@@ -68,7 +68,7 @@ namespace Dranono.Mobile.ConsoleHost
             MvxIoCContainer.Initialize();
             Mvx.IoCProvider.RegisterSingleton(settings);
             Mvx.IoCProvider.RegisterSingleton(shell);
-            var logProvider = new MvxNLogProvider();
+            var logProvider = new NLogLogProvider();
             Mvx.IoCProvider.RegisterSingleton<IMvxLogProvider>(logProvider);
             Mvx.IoCProvider.RegisterSingleton(logProvider.GetLogFor("Dranono"));
             Mvx.IoCProvider.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());

@@ -64,7 +64,7 @@ namespace Dranono.Backend
                     return new JsonObject { ["user"] = new JsonObject { ["thread"] = null } };
 
                 var cursor = (string)variables?["messageInput"]?["cursor"];
-                var older = Messages(thread).SkipWhile(m => !string.IsNullOrEmpty(cursor) && (string)m["id"]?.ToString() != cursor)
+                var older = Messages(thread).SkipWhile(m => !string.IsNullOrEmpty(cursor) && m["id"]?.ToString() != cursor)
                     .Skip(string.IsNullOrEmpty(cursor) ? 0 : 1).ToList();
                 var page = older.Take(MessagePageSize);
                 return new JsonObject

@@ -38,7 +38,7 @@ namespace MvvmCross.Logging
         IMvxLog GetLogFor(string name);
     }
 
-    public class MvxNLogProvider : IMvxLogProvider
+    public class NLogLogProvider : IMvxLogProvider
     {
         public IMvxLog GetLogFor(Type type) => GetLogFor(type.FullName);
         public IMvxLog GetLogFor<T>() => GetLogFor(typeof(T));

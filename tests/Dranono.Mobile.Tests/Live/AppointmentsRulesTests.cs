@@ -21,7 +21,7 @@ namespace Dranono.Mobile.Tests.Live
     /// cancellation may be sent, and which availability clashes with one already set.
     /// </summary>
     [Collection(InProcess.Name)]
-    public class AppointmentsLiveRulesTests
+    public class AppointmentsRulesTests
     {
         private static Appointment Viewing(int ownerId, int hostId, int viewerId) => new Appointment
         {
