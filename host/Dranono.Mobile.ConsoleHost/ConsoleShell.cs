@@ -130,7 +130,7 @@ namespace Dranono.Mobile.ConsoleHost
                 switch (parts[0])
                 {
                     case "show":
-                        // A row's inner values, such as a message list cell's last message (005 MessageListCell).
+                        // A row's inner values, such as a message list cell's last message (Droid MessageListCell).
                         if (parts.Length > 1)
                         {
                             var shown = Resolve(parts[1]);
@@ -267,7 +267,7 @@ namespace Dranono.Mobile.ConsoleHost
         }
 
         /// <summary>
-        /// The list scrolled to its end: the screen's LoadMoreAsync, as the 005 view's scroll
+        /// The list scrolled to its end: the screen's LoadMoreAsync, as the Droid view's scroll
         /// listener calls it (PropertySearchResultsView).
         /// </summary>
         private Task ScrollToEnd()
@@ -399,7 +399,7 @@ namespace Dranono.Mobile.ConsoleHost
 
         /// <summary>
         /// A list row also shows its parts (its status pill, its offer's amount), one level down,
-        /// as the 005 list rows bind them (OffersMyPropertyFragment, FeedbackCellTemplateSelector).
+        /// as the Droid list rows bind them (OffersMyPropertyFragment, FeedbackCellTemplateSelector).
         /// </summary>
         private static string Describe(object item, bool row = false)
         {

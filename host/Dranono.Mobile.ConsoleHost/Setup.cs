@@ -29,7 +29,7 @@ using Xamarin.Forms.Internals;
 namespace Dranono.Mobile.ConsoleHost
 {
     /// <summary>
-    /// Does what the Android host does before the first screen: 005 Setup.CreateApp (the
+    /// Does what the Android host does before the first screen: Droid Setup.CreateApp (the
     /// registrations in its order, the environment and the event tracker), the presenter, the
     /// Xamarin.Forms application as MainView makes it, then NativeApp and the app start.
     /// </summary>

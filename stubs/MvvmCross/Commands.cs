@@ -1,4 +1,4 @@
-// Stand-in for MvvmCross (not served here): commands, written from the callers in 004 and 006.
+// Stand-in for MvvmCross (not served here): commands, written from the callers in Core and Services.
 using System;
 using System.Threading;
 using System.Threading.Tasks;

@@ -1,4 +1,4 @@
-// Stand-in for MvvmCross value converters (not served here), written from the callers in 004.
+// Stand-in for MvvmCross value converters (not served here), written from the callers in Core.
 using System;
 using System.Globalization;
 

@@ -1,4 +1,4 @@
-// Stand-in for MvvmCross (not served here): the IoC container, written from the callers in 004 and 006.
+// Stand-in for MvvmCross (not served here): the IoC container, written from the callers in Core and Services.
 using System;
 using System.Collections.Generic;
 using System.Linq;

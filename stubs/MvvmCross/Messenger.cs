@@ -1,5 +1,5 @@
-// Stand-in for the MvvmCross messenger plugin (not served here), written from the callers in 004
-// and 006.
+// Stand-in for the MvvmCross messenger plugin (not served here), written from the callers in Core
+// and Services.
 using System;
 using System.Collections.Generic;
 using System.Linq;

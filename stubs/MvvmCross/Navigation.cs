@@ -1,5 +1,5 @@
 // Stand-in for MvvmCross (not served here): navigation by view model type or by URL route, the
-// presentation hints and the presenter contract, written from the callers in 004 and 006.
+// presentation hints and the presenter contract, written from the callers in Core and Services.
 using System;
 using System.Collections.Generic;
 using System.Linq;

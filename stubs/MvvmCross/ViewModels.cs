@@ -1,5 +1,5 @@
 // Stand-in for MvvmCross (not served here): view models, their lifecycle, the application and the
-// app start, written from the callers in 004 and 006.
+// app start, written from the callers in Core and Services.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.Essentials off a device: preferences and secure storage are kept in files
 // under FileSystem.AppDataDirectory (set by the host), main-thread work runs in place, the network
-// is reported as present, and the location fix is the one the host sets. Only the members 004 and 006 call.
+// is reported as present, and the location fix is the one the host sets. Only the members Core and Services call.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Stand-in for 005 IntentHandlerActivity and MainView's deep-link handling: a link handed to the
+// Stand-in for Droid IntentHandlerActivity and MainView's deep-link handling: a link handed to the
 // app (the host's command-line argument at start, the console's "intent" command while it runs)
 // goes through MainView.ParseAndroidDeepLink and, while the app runs, CheckForDeepLinkRedirection.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the Android MessageDialog (005 Utils/MessageDialog.cs, built on Acr.UserDialogs and
+// Stand-in for the Android MessageDialog (Droid Utils/MessageDialog.cs, built on Acr.UserDialogs and
 // Android toasts): dialogs, toasts and snackbars print to the console; a confirm, prompt or choice
 // reads its answer from the console's next input line.
 using System;

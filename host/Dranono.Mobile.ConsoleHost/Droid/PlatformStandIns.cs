@@ -1,8 +1,8 @@
-// Stand-ins for the Android platform services that 005 IoCModule registers and that have no
+// Stand-ins for the Android platform services that Droid IoCModule registers and that have no
 // meaning in a console (store page, review prompt, push notifications, Firebase app, badges,
 // calendar, status bar, screen size, popups, PDF viewer, text measuring, the encrypted
 // site-config values): each does the plain thing the console can do, or prints what the phone
-// would do. The class names are the Android ones, so 005 IoCModule.cs is linked in unchanged.
+// would do. The class names are the Android ones, so Droid IoCModule.cs is linked in unchanged.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -157,7 +157,7 @@ namespace Dranono.Mobile.Droid.Services.PushNotifications
 
     /// <summary>
     /// A push message that arrives is shown as the phone's notification, with the title and text
-    /// 001's NotificationMessageProvider gives for its type and data; the next input line answers
+    /// ELDALIA's NotificationMessageProvider gives for its type and data; the next input line answers
     /// it: "Open" taps it, which brings MainView forward with the message's data (MainView.OnResume).
     /// </summary>
     public class AndroidPushNotificationHandler : IPushNotificationHandler

@@ -70,7 +70,7 @@ namespace Dranono.Mobile.Services.Common.Enums
 		ViewModelLoadingError,
 		Xamarin,
 		page,
-		// 005 MainView.ProcessPushNotification tracks under this area.
+		// Droid MainView.ProcessPushNotification tracks under this area.
 		PushNotification,
 		Api = API,
 		None = Unknown
