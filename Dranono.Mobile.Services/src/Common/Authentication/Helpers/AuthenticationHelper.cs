@@ -51,29 +51,9 @@ namespace Dranono.Mobile.Services.Common.Authentication.Helpers
 
                 // Nullable values that are absent are written as null, so a key stored by an earlier
                 // login is not read back as the new user's value.
-                if (loggedInUser.PropertyCount.HasValue)
-                {
-                    storageService.Add("User.PropertyCount", loggedInUser.PropertyCount);
-                }
-                else
-                {
-                    storageService.Add("User.PropertyCount", loggedInUser.PropertyCount);
-                }
-
-                if (loggedInUser.DefaultPropertyId.HasValue)
-                {
-                    storageService.Add("User.DefaultPropertyId", loggedInUser.DefaultPropertyId);
-                }
-                else
-                {
-                    storageService.Add("User.DefaultPropertyId", loggedInUser.DefaultPropertyId);
-                }
-
-                storageService.Add("User.LoggedInPublicUserId", (string)null);
-                if (loggedInUser.PublicUserId.HasValue)
-                {
-                    storageService.Add("User.LoggedInPublicUserId", loggedInUser.PublicUserId.ToString());
-                }                
+                storageService.Add("User.PropertyCount", loggedInUser.PropertyCount);
+                storageService.Add("User.DefaultPropertyId", loggedInUser.DefaultPropertyId);
+                storageService.Add("User.LoggedInPublicUserId", loggedInUser.PublicUserId?.ToString());
             }
             catch (Exception ex)
             {

@@ -191,10 +191,6 @@ namespace Dranono.Mobile.Core.Common.Controls.DateTimeControls.ViewModels
                         // The lower-cased enum name, e.g. Cheap gives "cheap".
                         AvailabilityText = Enum.GetName(typeof(TimeAvailabilityType), value)?.ToLower();
                     }
-                    else if (value == TimeAvailabilityType.Cheap && !IsAvailable)
-                    {
-                        AvailabilityText = "Unavailable";
-                    }
                     else
                     {
                         AvailabilityText = "Unavailable";
