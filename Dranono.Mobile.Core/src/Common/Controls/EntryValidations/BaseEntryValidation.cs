@@ -172,6 +172,12 @@ namespace Dranono.Mobile.Core.Common.Controls.EntryValidations
                 // runs.
                 _taskRunner.Run(async () =>
                 {
+                    // A value that is no longer the current one is not validated.
+                    if (!ReferenceEquals(value, EntryValue) && !EqualityComparer<T>.Default.Equals(value, EntryValue))
+                    {
+                        return;
+                    }
+
                     await ValidateEntry(value);
                     MainThread.BeginInvokeOnMainThread(() => { ValidationUpdate?.Invoke(); });
                 })
