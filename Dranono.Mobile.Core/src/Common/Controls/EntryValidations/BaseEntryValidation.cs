@@ -75,7 +75,7 @@ namespace Dranono.Mobile.Core.Common.Controls.EntryValidations
             }
 
             // A result for a value that is no longer the current one is dropped.
-            if (!EqualityComparer<T>.Default.Equals(entryValue, EntryValue))
+            if (!IsCurrent(entryValue))
             {
                 return;
             }
@@ -111,6 +111,11 @@ namespace Dranono.Mobile.Core.Common.Controls.EntryValidations
                 _taskRunner.BeginInvokeOnMainThread(() => { ValidationUpdate(); });
             }
         }
+
+        /// <summary>
+        /// Whether the value is still the one in the field: the same object, or an equal value.
+        /// </summary>
+        protected bool IsCurrent(T value) => ReferenceEquals(value, EntryValue) || EqualityComparer<T>.Default.Equals(value, EntryValue);
 
         public Func<T, bool> ValidationMethod { get; set; }
         public Func<T, Task<bool>> ValidationMethodAsync { get; set; }
@@ -173,7 +178,7 @@ namespace Dranono.Mobile.Core.Common.Controls.EntryValidations
                 _taskRunner.Run(async () =>
                 {
                     // A value that is no longer the current one is not validated.
-                    if (!ReferenceEquals(value, EntryValue) && !EqualityComparer<T>.Default.Equals(value, EntryValue))
+                    if (!IsCurrent(value))
                     {
                         return;
                     }

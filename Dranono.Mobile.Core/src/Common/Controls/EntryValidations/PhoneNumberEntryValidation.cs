@@ -48,7 +48,7 @@ namespace Dranono.Mobile.Core.Common.Controls.EntryValidations
                 // because it is combined with &=.
                 await base.ValidateEntry(entryValue);
                 // A result for a value that is no longer the current one is dropped.
-                if (entryValue != EntryValue)
+                if (!IsCurrent(entryValue))
                 {
                     return;
                 }
