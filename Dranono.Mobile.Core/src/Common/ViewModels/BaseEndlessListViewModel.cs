@@ -64,14 +64,12 @@ namespace Dranono.Mobile.Core.Common.ViewModels
                 return;
             }
 
-            var count = 0;
             foreach (var item in items)
             {
                 ListItems.Add(item);
-                count++;
             }
 
-            ShouldLoadMore = count == PagedListQueryModel.PageSize;
+            ShouldLoadMore = items.Count == PagedListQueryModel.PageSize;
         }
     }
 }

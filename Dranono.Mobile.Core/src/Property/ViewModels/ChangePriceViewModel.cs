@@ -119,7 +119,6 @@ namespace Dranono.Mobile.Core.Property.ViewModels
                 if (!result.IsSuccessStatusCode)
                 {
                     ErrorHandler.HandleServiceException(result.FailedException(), "");
-                    MessageDialog.HideLoadingDialog();
                     return false;
                 }
                 // When editing is blocked, the reason the service gives is kept for display; otherwise
@@ -127,13 +126,11 @@ namespace Dranono.Mobile.Core.Property.ViewModels
                 IsEditingDisabled = !result.Content.Value;
                 if (IsEditingDisabled) BlockedReason = result.Content.Reason;
 
-                MessageDialog.HideLoadingDialog();
                 return true;
             }
-            catch
+            finally
             {
                 MessageDialog.HideLoadingDialog();
-                throw;
             }
         }
 
