@@ -15,22 +15,26 @@ namespace Dranono.Mobile.Droid.Services.Http
     public class PlatformClientHandler : IPlatformClientHandler
     {
         private readonly Uri _backend;
+        private readonly ConsoleShell _shell;
 
-        public PlatformClientHandler(HostSettings settings)
+        public PlatformClientHandler(HostSettings settings, ConsoleShell shell)
         {
             _backend = new Uri(settings.BackendUrl);
+            _shell = shell;
         }
 
-        public HttpMessageHandler GetPlatformHandler() => new BackendHandler(_backend);
+        public HttpMessageHandler GetPlatformHandler() => new BackendHandler(_backend, _shell);
 
         private class BackendHandler : DelegatingHandler
         {
             private readonly Uri _backend;
+            private readonly ConsoleShell _shell;
 
-            public BackendHandler(Uri backend)
+            public BackendHandler(Uri backend, ConsoleShell shell)
                 : base(new HttpClientHandler { UseCookies = false, AllowAutoRedirect = false, AutomaticDecompression = DecompressionMethods.All })
             {
                 _backend = backend;
+                _shell = shell;
             }
 
             /// <summary>
@@ -39,6 +43,7 @@ namespace Dranono.Mobile.Droid.Services.Http
             protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
                 request.RequestUri = new UriBuilder(request.RequestUri) { Scheme = _backend.Scheme, Host = _backend.Host, Port = _backend.Port }.Uri;
+                _shell.RequestSent();
                 try
                 {
                     return await base.SendAsync(request, cancellationToken);
@@ -46,6 +51,10 @@ namespace Dranono.Mobile.Droid.Services.Http
                 catch (HttpRequestException ex) when (ex.InnerException is SocketException)
                 {
                     throw new WebException(ex.Message, ex, WebExceptionStatus.ConnectFailure, null);
+                }
+                finally
+                {
+                    _shell.AnswerCame();
                 }
             }
         }
