@@ -168,10 +168,10 @@ namespace Dranono.Mobile.Core.Account.ViewModels
                 ShowMarketingConsents = true;
             });
 
-            // The snapshot is read right after queuing the main-thread update, so it only matches
-            // the loaded list if that update has already run; it holds shallow copies so later
-            // toggles on the live items do not alter the baseline.
-            _marketingConsentOriginal = new List<ConsentModel>(MarketingConsents.Select(c => c.ShallowCopy()));
+            // The snapshot is taken from the loaded list, as the main-thread update may not have
+            // run yet; it holds shallow copies so later toggles on the live items do not alter the
+            // baseline.
+            _marketingConsentOriginal = new List<ConsentModel>(consentModels.Select(c => c.ShallowCopy()));
 
             return true;
         }
@@ -330,7 +330,9 @@ namespace Dranono.Mobile.Core.Account.ViewModels
 
             if (_marketingConsentOriginal != null)
             {
-                foreach (var originalConsent in _marketingConsentOriginal)
+                // Title rows all share the key "Title", so only the consents themselves are
+                // compared.
+                foreach (var originalConsent in _marketingConsentOriginal.Where(c => !c.IsTitle))
                 {
                     // Single throws if a baseline key is missing from, or repeated in, the live
                     // list; that exception is caught in SaveConsent and logged as a save failure.
