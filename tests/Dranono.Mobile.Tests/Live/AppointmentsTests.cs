@@ -151,6 +151,7 @@ namespace Dranono.Mobile.Tests.Live
             var refused = After(output, "run CancelAppointmentCommand");
             Assert.Contains("[toast] An unexpected error has occurred, please try again.", refused);
             Assert.Contains("CanContinue: False", refused);
+            Assert.Matches(@"AppointmentDate: \w+day \d+ \w+ at \d+:\d\d", refused);
             Assert.Contains("HeaderText: Your viewing has been cancelled", After(output, "run CancelAppointmentCommand", 2));
             var upcoming = App.LastScreen(output);
             Assert.StartsWith("== AppointmentsUpcomingViewModel ==", upcoming);
@@ -205,7 +206,8 @@ namespace Dranono.Mobile.Tests.Live
             Assert.Contains("IsNotInConflict: False", clash);
             var conflicts = After(output, "run NavigateToConflicsCommand");
             Assert.Contains("== AvailabilityDiaryConflictsViewModel ==", conflicts);
-            Assert.Contains("[1] RuleId=9002, GroupTitle=One-off:", conflicts);
+            // When day 10 falls on a weekend, the repeated rule 9001 is listed first.
+            Assert.Contains("RuleId=9002, GroupTitle=One-off:", conflicts);
             Assert.Contains("DetailText1=09:00 - 12:00", After(output, "run SaveCommand"));
             Assert.Contains("DetailText1=Fri  Sat  Sun", After(output, "run SaveCommand", 2));
             Assert.Contains("[2] PropertyId=5003, Address=8 Trial Close, Solihull, B91 1QT", After(output, "run SelectPropertyCommand"));

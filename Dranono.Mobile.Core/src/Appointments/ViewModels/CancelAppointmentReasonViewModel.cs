@@ -146,7 +146,7 @@ namespace Dranono.Mobile.Core.Appointments.ViewModels
         private void SetValues()
         {
             var dateFormatter = IoC.Container.Get<IDateFormatter>();
-            AppointmentDate = dateFormatter.ToString(_appointment.StartTime, DateTimeFormat.TwelveHourTime);
+            AppointmentDate = dateFormatter.ToString(_appointment.StartTime, DateTimeFormat.FullDayMonthTime);
 
             Address = _appointment.Property.Address.FullAddress;
 
