@@ -1,14 +1,16 @@
 using System;
+using System.Globalization;
 using Dranono.Mobile.Core;
 using Dranono.Mobile.Core.Common.Helpers;
 using Dranono.Mobile.Core.Common.ViewModels;
+using Dranono.Mobile.Core.PropertySearch.ViewModels;
 using Xunit;
 
 namespace Dranono.Mobile.Tests.Core
 {
     /// <summary>
-    /// The login screen's check for the demo log-in, and the status pill an appointment's status
-    /// text gives in the lists, the details and the home page.
+    /// The login screen's check for the demo log-in, the status pill an appointment's status text
+    /// gives in the lists, the details and the home page, and the search's location.
     /// </summary>
     public class HelpersTests
     {
@@ -44,6 +46,24 @@ namespace Dranono.Mobile.Tests.Core
         public void AnUnknownStatus_Throws(AppointmentType type)
         {
             Assert.Throws<InvalidOperationException>(() => AppointmentStatusHelper.GetStatus(type, "Postponed"));
+        }
+
+        [Fact]
+        public void TheSearchLocation_IsSentWithADecimalPoint_OnADeviceWithADecimalComma()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var coordinator = new SearchCoordinator();
+                coordinator.UpdateLocation(-1.8904, 52.4862, "Birmingham");
+
+                Assert.Equal(("52.4862", "-1.8904"), (coordinator.QueryModel.Latitude, coordinator.QueryModel.Longitude));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }

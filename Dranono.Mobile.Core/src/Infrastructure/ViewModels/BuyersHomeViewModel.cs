@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using MvvmCross.Commands;
@@ -541,8 +542,8 @@ namespace Dranono.Mobile.Core.Infrastructure.ViewModels
 
     private void UpdateLocationQuery(double longitude, double latitude)
     {
-      PropertySearchQueryModel.Longitude = longitude.ToString();
-      PropertySearchQueryModel.Latitude = latitude.ToString();
+      PropertySearchQueryModel.Longitude = longitude.ToString(CultureInfo.InvariantCulture);
+      PropertySearchQueryModel.Latitude = latitude.ToString(CultureInfo.InvariantCulture);
     }
 
     /// <summary>

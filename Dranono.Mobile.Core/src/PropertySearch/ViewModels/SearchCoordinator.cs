@@ -1,3 +1,4 @@
+using System.Globalization;
 using Dranono.Mobile.Core.Common.ViewModels;
 using Dranono.Mobile.Core.PropertySearch.ViewModels.Interfaces;
 using Dranono.Mobile.Services.Common.Models;
@@ -51,13 +52,12 @@ namespace Dranono.Mobile.Core.PropertySearch.ViewModels
         }
 
         /// <summary>
-        /// Coordinates are stored as strings via ToString() with the current culture, so a decimal
-        /// comma can appear on some devices.
+        /// Coordinates are stored as strings with a decimal point, whatever the device's culture.
         /// </summary>
         public void UpdateLocation(double longitude, double latitude, string locationName = null)
         {
-            this.QueryModel.Longitude = longitude.ToString();
-            this.QueryModel.Latitude = latitude.ToString();
+            this.QueryModel.Longitude = longitude.ToString(CultureInfo.InvariantCulture);
+            this.QueryModel.Latitude = latitude.ToString(CultureInfo.InvariantCulture);
             // Passing no name clears any previously stored location name.
             this.QueryModel.Location = locationName;
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Policy = Polly.Policy;
@@ -117,10 +118,9 @@ namespace Dranono.Mobile.Services.Common.Services
                 && response.Content.Results.Any())
             {
                 var firstResult = response.Content.Results.First();
-                // Coordinates use the current culture's number format, so a culture with a decimal
-                // comma writes "51,5" rather than "51.5".
-                queryModel.Latitude = firstResult.Location.Lat.ToString();
-                queryModel.Longitude = firstResult.Location.Lng.ToString();
+                // Coordinates are written with a decimal point, "51.5", whatever the culture.
+                queryModel.Latitude = firstResult.Location.Lat.ToString(CultureInfo.InvariantCulture);
+                queryModel.Longitude = firstResult.Location.Lng.ToString(CultureInfo.InvariantCulture);
                 // Trimmed after geocoding so the full text was used for the lookup while the
                 // stored location keeps only its first part.
                 queryModel.Location = PrepareSearchLocation(queryModel.Location);
