@@ -585,8 +585,7 @@ namespace Dranono.Mobile.Core.PropertySearch.ViewModels
 
             if (PropertyDetailsCalled)
             {
-                // StreetViewData is read here without a null check once SelectedProperty is set.
-                if (SelectedProperty == null || (!SelectedProperty.StreetViewData.Latitude.HasValue || !SelectedProperty.StreetViewData.Longitude.HasValue))
+                if (SelectedProperty?.StreetViewData == null || (!SelectedProperty.StreetViewData.Latitude.HasValue || !SelectedProperty.StreetViewData.Longitude.HasValue))
                 {
                     _messageDialog.Alert("Sorry, Street View is not available on this property", null,
                         "OK");
@@ -604,13 +603,14 @@ namespace Dranono.Mobile.Core.PropertySearch.ViewModels
 
             _eventTrackerService.TrackEvent("ViewedPropertyStreetView");
 
-            // Heading and pitch are added only when present, and the field of view is fixed at 35.
-            // For example, coordinates 55.9,-3.2 with heading 90 give
+            // Heading and pitch are added only when present, with a decimal point whatever the
+            // culture, and the field of view is fixed at 35. For example, coordinates 55.9,-3.2
+            // with heading 90 give
             // "&location=55.9,-3.2&heading=90&fov=35".
             var dic = new Dictionary<string, object>
             {
                 {"Title", "Street View"},
-                {"Url", $"https://www.google.com/maps/embed/v1/streetview?key=" + SiteConfig.GoogleAPIKey + $"&location={SelectedProperty.StreetViewData.Latitude},{SelectedProperty.StreetViewData.Longitude}" + (SelectedProperty.StreetViewData.Heading.HasValue ? $"&heading={SelectedProperty.StreetViewData.Heading}" : "") + (SelectedProperty.StreetViewData.Pitch.HasValue ? $"&pitch={SelectedProperty.StreetViewData.Pitch}" : "") + "&fov=35"}
+                {"Url", $"https://www.google.com/maps/embed/v1/streetview?key=" + SiteConfig.GoogleAPIKey + FormattableString.Invariant($"&location={SelectedProperty.StreetViewData.Latitude},{SelectedProperty.StreetViewData.Longitude}") + (SelectedProperty.StreetViewData.Heading.HasValue ? FormattableString.Invariant($"&heading={SelectedProperty.StreetViewData.Heading}") : "") + (SelectedProperty.StreetViewData.Pitch.HasValue ? FormattableString.Invariant($"&pitch={SelectedProperty.StreetViewData.Pitch}") : "") + "&fov=35"}
             };
             await _navigationService.Navigate<StreetViewContainerViewModel>(dic);
         }
@@ -753,7 +753,10 @@ namespace Dranono.Mobile.Core.PropertySearch.ViewModels
             _messageDialog.ShowLoadingDialog("Loading...");
             _eventTrackerService.TrackEvent("StartedMakeOfferFromPropertyListing", _salesChannelTrackingData);
             if (SelectedProperty == null)
+            {
+                _messageDialog.HideLoadingDialog();
                 return;
+            }
 
             if (AuthenticationHelper.LoggedInUser.IsLoggedIn)
             {
