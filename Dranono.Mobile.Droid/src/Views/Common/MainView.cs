@@ -374,9 +374,11 @@ namespace Dranono.Mobile.Droid.Views.Common
         private void CheckForDeepLinkRedirection()
         {
             var redirectionService = Mvx.IoCProvider.Resolve<IRedirectionService>();
-            try
+            MainThread.BeginInvokeOnMainThread(async () =>
             {
-                MainThread.BeginInvokeOnMainThread(async () =>
+                // The catch is inside the action, as what the awaited navigation throws reaches
+                // only this async action.
+                try
                 {
                     if (redirectionService.AppUrlAndData != null)
                     {
@@ -393,14 +395,14 @@ namespace Dranono.Mobile.Droid.Views.Common
                             await navigationService.Navigate(url, urlData);
                         }
                     }
-                });
-            }
-            catch (Exception ex)
-            {
-                Logger.Error(ex);
-                IoC.Container.Get<IEventTrackerService>().TrackException(ex, EventAreaTypes.DeepLinking, nameof(CheckForDeepLinkRedirection));
-                Toast.MakeText(this, "Unable to load URL link", ToastLength.Short).Show();
-            }
+                }
+                catch (Exception ex)
+                {
+                    Logger.Error(ex);
+                    IoC.Container.Get<IEventTrackerService>().TrackException(ex, EventAreaTypes.DeepLinking, nameof(CheckForDeepLinkRedirection));
+                    Toast.MakeText(this, "Unable to load URL link", ToastLength.Short).Show();
+                }
+            });
         }
 
         private void SetupDemoModeMessages()
