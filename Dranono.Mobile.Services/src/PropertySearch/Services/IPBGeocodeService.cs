@@ -11,9 +11,9 @@ namespace Dranono.Mobile.Services.PropertySearch.Services
     {
         /// <summary>
         /// The options string carries the serialised HttpServiceOptions JSON from
-        /// PBGeocodeServiceOptionsHelper.UserTaskJson.
+        /// PBGeocodeServiceOptionsHelper.UserTaskJson, as the request-options header.
         /// </summary>
         [Get("/api/Search/geocode")]
-        Task<ApiResponse<PBGeocodeServiceResponseModel>> Geocode(string options, string address);
+        Task<ApiResponse<PBGeocodeServiceResponseModel>> Geocode([Header("PbRequestOptionsHeader")] string options, string address);
     }
 }

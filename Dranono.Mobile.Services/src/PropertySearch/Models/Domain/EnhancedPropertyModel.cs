@@ -117,9 +117,9 @@ namespace Dranono.Mobile.Services.PropertySearch.Models.Domain
 
         /// <summary>
         /// Uses the local clock and drops partial days, while PostedDaysAgo measures the same span
-        /// in UTC.
+        /// in UTC. Null when the posted date is not known.
         /// </summary>
-        public int DaysOnMarket => (int) (DateTime.Now - DatePosted.GetValueOrDefault()).TotalDays;
+        public int? DaysOnMarket => !DatePosted.HasValue ? (int?) null : (int) (DateTime.Now - DatePosted.Value).TotalDays;
 
         public string FormattedListPrice => IoC.Container
             .Get<IPriceFormatter>().From(MarketPrice);
