@@ -42,7 +42,7 @@ namespace Dranono.Mobile.ConsoleHost
         private readonly object _printLock = new object();
         private TaskCompletionSource<string> _question;
         private long _lastActivity = DateTime.UtcNow.Ticks;
-        private int _requests;
+        private int _work;
 
         public ConsoleShell(TextReader input, TextWriter output, bool echo = false)
         {
@@ -76,13 +76,14 @@ namespace Dranono.Mobile.ConsoleHost
         public void Touch() => Interlocked.Exchange(ref _lastActivity, DateTime.UtcNow.Ticks);
 
         /// <summary>
-        /// A request the app has sent counts as the app working until its answer has come.
+        /// A request the app has sent, or a task it has run in the background, counts as the app
+        /// working until its answer has come or the task has ended.
         /// </summary>
-        public void RequestSent() => Interlocked.Increment(ref _requests);
+        public void WorkStarted() => Interlocked.Increment(ref _work);
 
-        public void AnswerCame()
+        public void WorkEnded()
         {
-            Interlocked.Decrement(ref _requests);
+            Interlocked.Decrement(ref _work);
             Touch();
         }
 
@@ -193,9 +194,9 @@ namespace Dranono.Mobile.ConsoleHost
         }
 
         /// <summary>
-        /// Waits until the command has ended, no request is awaiting its answer and the app has been
-        /// quiet for a moment, or until a dialog asks a question (then false: the next line answers
-        /// it).
+        /// Waits until the command has ended, no request or background task is still at work and the
+        /// app has been quiet for a moment, or until a dialog asks a question (then false: the next
+        /// line answers it).
         /// </summary>
         public async Task<bool> Settle(Task running)
         {
@@ -207,7 +208,7 @@ namespace Dranono.Mobile.ConsoleHost
                 var current = Presenter?.Current;
                 // A list that loads more after the screen appeared shows its spinner until it has.
                 var loading = (current?.InitializeTask?.IsNotCompleted ?? false) || (current as NativeBaseViewModel)?.IsLoadingMore == true;
-                if (running.IsCompleted && !loading && Ui.IsIdle && Volatile.Read(ref _requests) == 0 && DateTime.UtcNow.Ticks - Interlocked.Read(ref _lastActivity) > Quiet.Ticks)
+                if (running.IsCompleted && !loading && Ui.IsIdle && Volatile.Read(ref _work) == 0 && DateTime.UtcNow.Ticks - Interlocked.Read(ref _lastActivity) > Quiet.Ticks)
                     break;
                 await Task.Delay(50);
             }

@@ -18,6 +18,7 @@ using Dranono.Mobile.Core.Common.Infrastructure.Environment;
 using Dranono.Mobile.Core.Common.Infrastructure.Environment.Interfaces;
 using Dranono.Mobile.Core.Common.Infrastructure.Interfaces;
 using Dranono.Mobile.Core.Common.Infrastructure.Navigation;
+using Dranono.Mobile.Core.Common.Utils;
 using Dranono.Mobile.Droid.Services;
 using Dranono.Mobile.Droid.Utils;
 using Dranono.Mobile.Services;
@@ -80,6 +81,7 @@ namespace Dranono.Mobile.ConsoleHost
             Droid.IoCModule.RegisterInstance();
 
             Core.IoCModule.LazyRegisterSingletons();
+            Mvx.IoCProvider.RegisterSingleton<ITaskRunner>(new ConsoleTaskRunner(shell));
             Core.IoCModule.RegisterSingletons();
             Core.IoCModule.RegisterInstance();
 

@@ -43,7 +43,7 @@ namespace Dranono.Mobile.Droid.Services.Http
             protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
                 request.RequestUri = new UriBuilder(request.RequestUri) { Scheme = _backend.Scheme, Host = _backend.Host, Port = _backend.Port }.Uri;
-                _shell.RequestSent();
+                _shell.WorkStarted();
                 try
                 {
                     return await base.SendAsync(request, cancellationToken);
@@ -54,7 +54,7 @@ namespace Dranono.Mobile.Droid.Services.Http
                 }
                 finally
                 {
-                    _shell.AnswerCame();
+                    _shell.WorkEnded();
                 }
             }
         }
